@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Numbering starts at 1, so default(GP_QuestState) is 0 and matches no member.
+/// </summary>
+public enum GP_QuestState 
+{
+	STATE_UPCOMING = 1,
+	STATE_OPEN = 2,
+	STATE_ACCEPTED = 3,
+	STATE_COMPLETED = 4,
+	STATE_EXPIRED = 5,
+	STATE_FAILED = 6
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Values 0–3 are explicit; a default field reads as INVITED.
+/// </summary>
+public enum GP_TBM_MatchTurnStatus 
+{
+	MATCH_TURN_STATUS_INVITED    = 0,
+	MATCH_TURN_STATUS_MY_TURN    = 1,
+	MATCH_TURN_STATUS_THEIR_TURN = 2,
+	MATCH_TURN_STATUS_COMPLETE   = 3
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Zero, the default value, selects most recent first.
+/// </summary>
+public enum GP_TBM_MatchesSortOrder 
+{
+	SORT_ORDER_MOST_RECENT_FIRST = 0,
+	SORT_ORDER_SOCIAL_AGGREGATION = 1
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Zero is RESULT_OK, so an unset result reads as success.
+/// </summary>
+public enum InstagramPostResult
+{
+    RESULT_OK = 0,
+    NO_APPLICATION_INSTALLED = 1,
+    USER_CANCELLED = 2,
+    SYSTEM_VERSION_ERROR = 3,
+    INTERNAL_EXCEPTION = 4
+}
