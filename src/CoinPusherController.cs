@@ -1023,7 +1023,7 @@ public class CoinPusherController : MonoBehaviour {
 		
 		// Stone prefabs follow one another in eUsePrefab, so an index of 1 to 3 selects stone_1 to
 		// stone_3.
-		GameObject makeObject = (GameObject) Instantiate(scObjCtl.GetUseObject((eUsePrefab)(( (int)eUsePrefab.stone_1) + index-1)), makePosition, makeRotation);
+		GameObject makeObject = (GameObject) Instantiate(scObjCtl.GetUseObject((eUsePrefab)(( (int)eUsePrefab.stone_01) + index-1)), makePosition, makeRotation);
 		makeObject.name = "stone_" + index;
 		makeObject.transform.parent = CoinParent.transform;
 		makeObject.rigidbody.velocity = new Vector3(0.0f, -10.0f, 0.0f);
@@ -1103,7 +1103,7 @@ public class CoinPusherController : MonoBehaviour {
 			break;
 		// Win, Lose and Draw use the full tower table. Results 3 and 4 use 15 and 20 entries. Any
 		// other result places no coins. The table must have at least 20 rows.
-		case ( int )CardGameState.ResultType.Win:
+		case CardRule.CARD_WIN:
 			// プレイヤー属性が有利
 			towerCount = TowerPattern.Length;
 			CoinIndex = 2;
@@ -1113,12 +1113,12 @@ public class CoinPusherController : MonoBehaviour {
 			towerCount = 20;
 			CoinIndex=0;
 			break;
-		case ( int )CardGameState.ResultType.Lose:
+		case CardRule.CARD_LOSE:
 			// プレイヤー属性が不利
 			towerCount = TowerPattern.Length;
 			CoinIndex = 0;
 			break;
-		case ( int )CardGameState.ResultType.Draw:
+		case CardRule.CARD_DRAW:
 			// 属性が同じ
 			towerCount = TowerPattern.Length;
 			CoinIndex = 1;

@@ -214,7 +214,7 @@ public class CreateCoin : MonoBehaviour
 
 		lineRenderer = objLine.GetComponent<LineRenderer>();
 		int element = scCGS.PlayerCards[ 0 ].Element;
-		lineRenderer.sharedMaterial = scObjCtl.GetUseMaterial( (GameEnum.eUseMaterial)( GameEnum.eUseMaterial.shot_line_dark + element ) );
+		lineRenderer.sharedMaterial = scObjCtl.GetUseMaterial( (GameEnum.eUseMaterial)( GameEnum.eUseMaterial.shot_line00 + element ) );
 
 		shaderGray = Shader.Find("Custom/GrayscaleLol");
 		shaderTran = Shader.Find("Unlit/Transparent Colored");
@@ -296,7 +296,7 @@ public class CreateCoin : MonoBehaviour
 		}
 
 		// Relies on the shooter prefabs being consecutive in eUsePrefab starting at shooter0_1.
-		int prefabType = (int)GameEnum.eUsePrefab.shooter0_1 + index;
+		int prefabType = (int)GameEnum.eUsePrefab.shooter00 + index;
 
 		GameObject prefabShooter = scObjCtl.GetUseObject( (GameEnum.eUsePrefab)prefabType );
 		
@@ -837,7 +837,7 @@ public class CreateCoin : MonoBehaviour
 		}else{
 			// Needs a selected card; SelectPlayerCard of -1 would index out of range.
 			int element = scCGS.PlayerCards[ scCGS.SelectPlayerCard ].Element;
-			lineRenderer.sharedMaterial = scObjCtl.GetUseMaterial( (GameEnum.eUseMaterial)( GameEnum.eUseMaterial.shot_line_dark + element ) );
+			lineRenderer.sharedMaterial = scObjCtl.GetUseMaterial( (GameEnum.eUseMaterial)( GameEnum.eUseMaterial.shot_line00 + element ) );
 			lineRenderer.SetWidth(0.2f,0.2f);
 			objEFF_boost00.SetActive( false );
 		}

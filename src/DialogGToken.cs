@@ -61,21 +61,21 @@ public class DialogGToken : MonoBehaviour
 
 	void Awake()
 	{
-		MelveLor.Instance.TYPE_DEVICE = MelveLor.Device.AndroidPhone;
-		MelveLor.Instance.UseLiveServer = true;
+		MelveLor.MelveLor.Instance.TYPE_DEVICE = MelveLor.Device.AndroidPhone;
+		MelveLor.MelveLor.Instance.UseLiveServer = true;
 
 		// Handlers are removed in OnDestroy so a destroyed dialog gets no SDK events.
-		MelveLor.Instance.OnLogOut += HandleOnLogout;
-		MelveLor.Instance.OnRegister += HandleOnRegister;
+		MelveLor.MelveLor.Instance.OnLogOut += HandleOnLogout;
+		MelveLor.MelveLor.Instance.OnRegister += HandleOnRegister;
 
 		scriptTop = GameObject.Find ("UI Root (2D)/Camera/Anchor/UIPanel/TOP/top").GetComponent<Top> ();
 
 		objInputRetype = transform.FindChild( INPUT_RETYPE ).gameObject;
 
 		// 로그인 되서 돌아왔을때는 로그아웃 시켜준다
-		if( MelveLor.Instance.UserSession.HasLoggedIn ){
+		if( MelveLor.MelveLor.Instance.UserSession.HasLoggedIn ){
 			// A session still open on return is closed so the player logs in again.
-			MelveLor.Instance.LogOut();
+			MelveLor.MelveLor.Instance.LogOut();
 		}
 
 		// Set to Register so TapSwitch flips it and the dialog opens on the Login tab.
@@ -98,9 +98,9 @@ public class DialogGToken : MonoBehaviour
 
 	void OnDestroy() 
 	{
-		if( MelveLor.Instance != null ){
-			MelveLor.Instance.OnLogOut -= HandleOnLogout;
-			MelveLor.Instance.OnRegister -= HandleOnRegister;
+		if( MelveLor.MelveLor.Instance != null ){
+			MelveLor.MelveLor.Instance.OnLogOut -= HandleOnLogout;
+			MelveLor.MelveLor.Instance.OnRegister -= HandleOnRegister;
 		}
 	}
 
@@ -217,8 +217,8 @@ public class DialogGToken : MonoBehaviour
 
 				// The login handler is added per attempt and removed in HandleOnLogin, so it runs
 				// once per attempt.
-				MelveLor.Instance.OnLogin += HandleOnLogin;
-				MelveLor.Instance.Login( id, pw );
+				MelveLor.MelveLor.Instance.OnLogin += HandleOnLogin;
+				MelveLor.MelveLor.Instance.Login( id, pw );
 				// Button label none leaves the player no way to close this wait; the SDK callback
 				// closes it.
 				dialogController.open(string.Empty, "Connecting...", gameObject, "dialogButton", BaseDialog.Label.none, BaseDialog.Pivot.Center );
@@ -242,7 +242,7 @@ public class DialogGToken : MonoBehaviour
 					return;
 				}
 
-				MelveLor.Instance.Register( id, pw, string.Empty, string.Empty, string.Empty, string.Empty, Gender.Other, string.Empty );
+				MelveLor.MelveLor.Instance.Register( id, pw, string.Empty, string.Empty, string.Empty, string.Empty, Gender.Other, string.Empty );
 				dialogController.open(string.Empty, "Connecting...", gameObject, "dialogButton", BaseDialog.Label.none, BaseDialog.Pivot.Center );
 
 				break;
@@ -265,7 +265,7 @@ public class DialogGToken : MonoBehaviour
 	private void HandleOnLogin(IResult result)
 	{
 		// Unsubscribed first so a non-LoginResult still ends this attempt's subscription.
-		MelveLor.Instance.OnLogin -= HandleOnLogin;
+		MelveLor.MelveLor.Instance.OnLogin -= HandleOnLogin;
 
 		var response = result as LoginResult;
 		if (response == null)

@@ -7,6 +7,8 @@ using System.Collections;
 /// </summary>
 public class DialogInduce : BaseDialog
 {
+	// GetInduce() values
+	public class Induce { public const int MONSTER_SCOUT = 0; }
 	private FadeOut _fadeOut;
 	private TweenScale _induce;
 	private int _induceType;

@@ -9,6 +9,7 @@ public class DialogRankUpSpecial : BaseDialog
     /// <summary>
     /// There are 6 stamps, one per special rank, matching the special_reward_lv1 to 6 config keys.
     /// </summary>
+    public const int SpecialRankupTablMax = 6;	// special_reward_lv1..6
     UISprite[] _stempList = new UISprite[6]; // 6は特別なランクアップ回数
     int _stempIndex = -1;
 

@@ -15,14 +15,14 @@ public class GTokenAnalytics
 	/// </summary>
 	public static void StartFenroRiaTracker (String currency)
 	{
-		if (MelveLor.Instance.TYPE_DEVICE == 1) {
+		if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 1) {
 			try {
 				// The order must match the native signature: Game_ID is game_id, AppId_iOS is
 				// track_guid, App_ID is track_id and App_Name is track_name.
-				HookPlugin.initGoPayHooBridge (MelveLor.Instance.Game_ID, MelveLor.Instance.AppId_iOS, MelveLor.Instance.App_ID, MelveLor.Instance.App_Name, currency, true, MelveLor.Instance.VersionIOS);
+				HookPlugin.initGoPayHooBridge (MelveLor.MelveLor.Instance.Game_ID, MelveLor.MelveLor.Instance.AppId_iOS, MelveLor.MelveLor.Instance.App_ID, MelveLor.MelveLor.Instance.App_Name, currency, true, MelveLor.MelveLor.Instance.VersionIOS);
 			} catch (Exception) {
 			}
-		} else if (MelveLor.Instance.TYPE_DEVICE == 0) {
+		} else if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 0) {
 			try {
 				// On Android the IDs are read from MelveLor inside the plugin, using
 				// AppId_Android rather than AppId_iOS.
@@ -35,12 +35,12 @@ public class GTokenAnalytics
 
 	public static void loginTracking (String username)
 	{
-		if (MelveLor.Instance.TYPE_DEVICE == 1) {
+		if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 1) {
 			try{
 			HookPlugin.trackLogin (username);
 			} catch (Exception) {
 			}
-		} else if (MelveLor.Instance.TYPE_DEVICE == 0) {
+		} else if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 0) {
 			try {
 				GtokenAndroidPlugin.loginTracking (username);
 			} catch (Exception) {
@@ -50,12 +50,12 @@ public class GTokenAnalytics
 
 	public static void registrationTracking (String username, String countryCode)
 	{
-		if (MelveLor.Instance.TYPE_DEVICE == 1) {
+		if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 1) {
 			try {
 				HookPlugin.trackRegistrationCompletes (username, countryCode);
 			} catch (Exception) {
 			}
-		} else if (MelveLor.Instance.TYPE_DEVICE == 0) {
+		} else if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 0) {
 			try {
 				GtokenAndroidPlugin.registrationTracking (username, countryCode);
 			} catch (Exception) {
@@ -65,12 +65,12 @@ public class GTokenAnalytics
 
 	public static void startTutorialCompleteTracking ()
 	{
-		if (MelveLor.Instance.TYPE_DEVICE == 1) {
+		if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 1) {
 			try {
 				HookPlugin.trackTutorialStarts ();
 			} catch (Exception) {
 			}
-		} else if (MelveLor.Instance.TYPE_DEVICE == 0) {
+		} else if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 0) {
 			try {
 				GtokenAndroidPlugin.startTutorialCompleteTracking ();
 			} catch (Exception) {
@@ -80,13 +80,13 @@ public class GTokenAnalytics
 
 	public static void endTutorialCompleteTracking ()
 	{
-		if (MelveLor.Instance.TYPE_DEVICE == 1) {
+		if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 1) {
 			try {
 				
 				HookPlugin.trackTutorialCompletes ();
 			} catch (Exception) {
 			}
-		} else if (MelveLor.Instance.TYPE_DEVICE == 0) {
+		} else if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 0) {
 			try {
 				GtokenAndroidPlugin.endTutorialCompleteTracking ();
 			} catch (Exception) {
@@ -96,12 +96,12 @@ public class GTokenAnalytics
 
 	public static void pauseGameTracking ()
 	{
-		if (MelveLor.Instance.TYPE_DEVICE == 1) {
+		if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 1) {
 			try {
 				HookPlugin.trackPauseGame ();
 			} catch (Exception) {
 			}
-		} else if (MelveLor.Instance.TYPE_DEVICE == 0) {
+		} else if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 0) {
 			try {
 				GtokenAndroidPlugin.pauseGameTracking ();
 			} catch (Exception) {
@@ -111,12 +111,12 @@ public class GTokenAnalytics
 
 	public static void levelStartTracking (String levelName, int levelNumber)
 	{
-		if (MelveLor.Instance.TYPE_DEVICE == 1) {
+		if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 1) {
 			try {	
 				HookPlugin.trackLevelStarts (levelName, levelNumber);
 			} catch (Exception) {
 			}
-		} else if (MelveLor.Instance.TYPE_DEVICE == 0) {
+		} else if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 0) {
 			try {
 				GtokenAndroidPlugin.levelStartTracking (levelName, levelNumber);
 			} catch (Exception) {
@@ -126,12 +126,12 @@ public class GTokenAnalytics
 
 	public static void levelCompleteTracking ()
 	{
-		if (MelveLor.Instance.TYPE_DEVICE == 1) {
+		if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 1) {
 			try {
 				HookPlugin.trackLevelCompletes ();
 			} catch (Exception) {
 			}
-		} else if (MelveLor.Instance.TYPE_DEVICE == 0) {
+		} else if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 0) {
 			try {
 				GtokenAndroidPlugin.levelCompleteTracking ();
 			} catch (Exception) {
@@ -141,12 +141,12 @@ public class GTokenAnalytics
 
 	public static void achievementCompleteTracking (String achievementName, String achievementReward)
 	{
-		if (MelveLor.Instance.TYPE_DEVICE == 1) {
+		if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 1) {
 			try {
 				HookPlugin.trackAchievementCompletes (achievementName, achievementReward);
 			} catch (Exception) {
 			}
-		} else if (MelveLor.Instance.TYPE_DEVICE == 0) {
+		} else if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 0) {
 			try {
 				GtokenAndroidPlugin.achievementCompleteTracking (achievementName, achievementReward);
 			} catch (Exception) {
@@ -156,12 +156,12 @@ public class GTokenAnalytics
 
 	public static void startSessionTracking ()
 	{
-		if (MelveLor.Instance.TYPE_DEVICE == 1) {
+		if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 1) {
 			try {
 				HookPlugin.trackSessionStarts ();
 			} catch (Exception) {
 			}
-		} else if (MelveLor.Instance.TYPE_DEVICE == 0) {
+		} else if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 0) {
 			try {
 				GtokenAndroidPlugin.startSessionTracking ();
 			} catch (Exception) {
@@ -171,12 +171,12 @@ public class GTokenAnalytics
 
 	public static void endSessionTracking ()
 	{
-		if (MelveLor.Instance.TYPE_DEVICE == 1) {
+		if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 1) {
 			try {
 				HookPlugin.trackSessionEnds ();
 			} catch (Exception) {
 			}
-		} else if (MelveLor.Instance.TYPE_DEVICE == 0) {
+		} else if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 0) {
 			try {
 				GtokenAndroidPlugin.endSessionTracking ();
 			} catch (Exception) {
@@ -208,14 +208,14 @@ public class GTokenAnalytics
 	                                     bool is_free,
 	                                     string segregation)
 	{
-		if (MelveLor.Instance.TYPE_DEVICE == 1) {
+		if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 1) {
 			try {
 			// The iOS binding takes segregation fourth, ahead of the numeric arguments. Android
 			// takes it last. Each call must follow its own native signature.
 			HookPlugin.purchaseTracking (transaction_id, exchange_option_type, exchange_option_identifier, segregation, fenroria_token_value, quantity, is_free);
 			} catch (Exception) {
 			}
-		} else if (MelveLor.Instance.TYPE_DEVICE == 0) {
+		} else if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 0) {
 			try {
 				GtokenAndroidPlugin.purchaseTracking (transaction_id, exchange_option_type, exchange_option_identifier, 
                                fenroria_token_value, quantity, is_free, segregation);
@@ -226,12 +226,12 @@ public class GTokenAnalytics
 
 	public static void trackEnterScreen (String screenName)
 	{
-		if (MelveLor.Instance.TYPE_DEVICE == 1) {
+		if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 1) {
 			try {
 				HookPlugin.trackEnterScreen (screenName);
 			} catch (Exception) {
 			}
-		} else if (MelveLor.Instance.TYPE_DEVICE == 0) {
+		} else if (MelveLor.MelveLor.Instance.TYPE_DEVICE == 0) {
 			try {
 				GtokenAndroidPlugin.trackEnterScreen (screenName);
 			} catch (Exception) {

@@ -641,7 +641,7 @@ public class GameState : MonoBehaviour
 				UITexture texture;
 				// Offsets the operator_E_1 texture enum by the selected enemy card index, so the
 				// operator_E_n entries must stay contiguous; card index 2 gives operator_E_1 + 2.
-				GameEnum.eUseMonsterTexture monster = GameEnum.eUseMonsterTexture.operator_E_1 + (int)scCGS.SelectEnemyCard;
+				GameEnum.eUseMonsterTexture monster = GameEnum.eUseMonsterTexture.e_RACE_M_0 + (int)scCGS.SelectEnemyCard;
 				texture = objGoalE.transform.Find( "GoalEnemyPanel/enemy_texture" ).GetComponent<UITexture>();
 				texture.mainTexture = scObjCtl.GetUseMonsterTexture( monster );
 				texture.MakePixelPerfect();
@@ -772,7 +772,7 @@ public class GameState : MonoBehaviour
 				UITexture texture;
 				// Same contiguous-enum rule as the enemy goal panel, applied to operator_P_n and
 				// the selected player card.
-				GameEnum.eUseMonsterTexture monster = GameEnum.eUseMonsterTexture.operator_P_1 + (int)scCGS.SelectPlayerCard;
+				GameEnum.eUseMonsterTexture monster = GameEnum.eUseMonsterTexture.p_RACE_M_0 + (int)scCGS.SelectPlayerCard;
 				texture = objGoalP.transform.Find( "GoalEnemyPanel/enemy_texture" ).GetComponent<UITexture>();
 				texture.mainTexture = scObjCtl.GetUseMonsterTexture( monster );
 				texture.MakePixelPerfect();
@@ -1063,7 +1063,7 @@ public class GameState : MonoBehaviour
 			PusherIndex = Share.get().dataTableManager.pvpTable[ titleId ].PusherID;
 		}
         // 不用意な条文分岐は無駄
-        int enumNum = (int)GameEnum.eUsePrefab.mst_pus_pusher01 + (PusherIndex - 1);	// 番号から、使用しているprefabのみに抽出
+        int enumNum = (int)GameEnum.eUsePrefab.p_set01 + (PusherIndex - 1);	// 番号から、使用しているprefabのみに抽出
         obj = scObjCtl.GetUseObject( (GameEnum.eUsePrefab)enumNum );
 
 		GameObject clone = (GameObject)UnityEngine.Object.Instantiate( obj );

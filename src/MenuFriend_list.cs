@@ -93,7 +93,7 @@ public class MenuFriend_list : BasePage
 		_backButton.clear();
 
         _friend = Utility.friend();
-        _friend.setPageTitleName(true, (int)MenuFriend.Page.friendList);
+        _friend.setPageTitleName(true, (int)MenuFriend.Page.list);
         _friend.setBackButton(true, gameObject, "backButton");
         
         _friend.backButtonMoveIn();
@@ -150,7 +150,7 @@ public class MenuFriend_list : BasePage
 			{
                 if (androidBackKey == false)
                 {
-                    if (Utility.friend().pageMgr().getPage() != (int)MenuFriend.Page.friendList)
+                    if (Utility.friend().pageMgr().getPage() != (int)MenuFriend.Page.list)
                     {
                         return;
                     }
@@ -216,7 +216,7 @@ public class MenuFriend_list : BasePage
             return;
         }
 
-        _friend.pageMgr().moveRight((int)MenuFriend.Page.top, (int)MenuFriend.Page.friendList);
+        _friend.pageMgr().moveRight((int)MenuFriend.Page.top, (int)MenuFriend.Page.list);
         _friend.setButtonCollider(false);
     }
 
@@ -330,7 +330,7 @@ public class MenuFriend_list : BasePage
 		_dialogMonster.open(string.Empty, string.Empty, gameObject, "dialogMonsterButton");
 
 		// 描画内容を更新～
-		Utility.monsterDialogParam(_dialogMonster, cell.monseterId, (int)cell.rank);
+		Utility.monsterDialogParam(_dialogMonster, cell.monseterId, cell.rank.Value);
 	}
 
 	// ----------------------------------------------------------------

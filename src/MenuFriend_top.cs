@@ -120,11 +120,11 @@ public class MenuFriend_top : BasePage
 
 		switch (obj.name) {
 			case "btn_friendList":
-				next = (int)MenuFriend.Page.friendList;
+				next = (int)MenuFriend.Page.list;
 				break;
 				
 			case "btn_friendApproval":
-				next = (int)MenuFriend.Page.friendApproval;
+				next = (int)MenuFriend.Page.approval;
 				break;
 				
 			case "btn_friendIDsearch":

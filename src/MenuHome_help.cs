@@ -92,7 +92,7 @@ public class MenuHome_help : BasePage
 												if (Input.GetKeyUp (KeyCode.Escape) && !androidBackKey) {
 																// The back key is handled only while the menu page
 																// is showing and the tutorial flag equals 100.
-																if(Utility.home().pageMgr().getPage() != PageMgr.PAGE.MENU) return;
+																if(Utility.home().pageMgr().getPage() != MenuHome.Page.help) return;
 																if(Share.get().save.tutorialFlg != 100) return;
 
 																// Only the first active dialog is checked, in the

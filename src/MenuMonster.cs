@@ -372,6 +372,13 @@ public class MenuMonster : MonoBehaviour
 		}
 	}
 
+	// SortLabel values under the names the order and old evolve pages use
+	public class Label
+	{
+		public const int element = SortLabel.attr, level = SortLabel.level, time = SortLabel.speed, type = SortLabel.life, rarity = SortLabel.cost;
+		public const int Get = SortLabel.attr, Level = SortLabel.level, Speed = SortLabel.speed, Type = SortLabel.life, Rarity = SortLabel.cost;
+	}
+
 	/// <summary>
 	/// Resting positions and scale captured once so tweens can return to them.
 	/// </summary>

@@ -74,7 +74,7 @@ public class MenuMonster_order : BasePage {
 
 
         _order = gameObject.GetComponent<Order>();
-        _order.awake((int)Order.Mode.order);
+        _order.awake((int)Order.Mode.Monster);
 		_backButton = Utility.addBackButton (gameObject);
 		
 		InitText_MenuMonster_order();
@@ -128,7 +128,7 @@ public class MenuMonster_order : BasePage {
 		Utility.tab ().headerMoveUp();
         _monster.setSortLabel();
 
-        _order.setPage((int)Order.Page.deck);
+        _order.setPage(0);
         setDeck();
         _order.setTeam(Share.get().save.team);
         // The deck serials and the team must be set before setUp so the cells are built from the
@@ -187,7 +187,7 @@ public class MenuMonster_order : BasePage {
     void nextScene() {
         Share.get().save.team = _order.getTeam();
         Share.get().file.save();
-        _monster.pageMgr().moveRight((int)MenuMonster.Page.status, (int)MenuMonster.Page.order);
+        _monster.pageMgr().moveRight((int)MenuMonster.Page.top, (int)MenuMonster.Page.order);
         _monster.setButtonCollider(false);
     }
 

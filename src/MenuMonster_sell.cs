@@ -148,10 +148,10 @@ public class MenuMonster_sell : BasePage
 		for(int i = 0; i < _pageDrop.dropRoot.Length; i++)
 		{
 			_pageDrop.dropRoot[i]._dropAttrNG = 0x00;
-			_pageDrop.dropRoot[i]._dropAttrNG |= (uint)DropAttrTypeNG.CARD;
+			_pageDrop.dropRoot[i]._dropAttrNG |= (int)DropAttrTypeNG.CARD;
 		}
 		
-		_userDrag.move = UserDrag.Move.Right;
+		_userDrag.move = UserDrag.Move.TeamAll;
 		_userDrag.setPage(0);
 		_userDrag.cardList().setTouch(true);
 		_userDrag.pageUpdate(_monster.getLabel());

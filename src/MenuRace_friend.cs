@@ -75,7 +75,7 @@ public class MenuRace_friend : BasePage
             if (androidBackKey)return;
             // Escape is handled only on this page and only when tutorialFlg is 100. It only
             // cancels an open monster dialog.
-            if (Utility.race().pageMgr().getPage() != (int)MenuRace.Page.FriendList)return; 
+            if (Utility.race().pageMgr().getPage() != (int)MenuRace.Page.friend)return; 
             if (Share.get().save.tutorialFlg != 100)return;
             if (_dialogMonster != null && _dialogMonster.gameObject.activeSelf)
             {
@@ -107,7 +107,7 @@ public class MenuRace_friend : BasePage
         _race.setBackButton(true, gameObject, "backButton");
         _race.setSortButton(true, gameObject, "sortButton");
         _race.sortButtonMoveIn();
-        _race.setPageTitleName(true, (int)MenuRace.Page.FriendList);
+        _race.setPageTitleName(true, (int)MenuRace.Page.friend);
         // _win0 is the cell template. It is made active only while _scroll.init and makeList run,
         // then hidden again.
         RaldanoNGUIUtility.setActive(_win0, true);
@@ -145,7 +145,7 @@ public class MenuRace_friend : BasePage
             }
         }
         // When returning from the Supporter page the list is not fetched again.
-        if (_race.pageMgr().getPage() != (int)MenuRace.Page.Supporter)
+        if (_race.pageMgr().getPage() != (int)MenuRace.Page.confirm)
         {
             connectSupportList();
         }
@@ -175,7 +175,7 @@ public class MenuRace_friend : BasePage
         else
         {
             Utility.se(SoundControl_menu.SOUND_LIST_SE.NO_005);
-            _race.pageMgr().moveRight((int)MenuRace.Page.MyPage, (int)MenuRace.Page.FriendList);
+            _race.pageMgr().moveRight((int)MenuRace.Page.order, (int)MenuRace.Page.friend);
             setSupporter(-1);
             _race.setBackCollider(false);
         }
@@ -278,7 +278,7 @@ public class MenuRace_friend : BasePage
     {
     _backButton.isDisabled = true;
         CellRace_friend cell = obj_.GetComponent<CellRace_friend>();
-        _race.pageMgr().moveLeft((int)MenuRace.Page.Supporter, (int)MenuRace.Page.FriendList);
+        _race.pageMgr().moveLeft((int)MenuRace.Page.confirm, (int)MenuRace.Page.friend);
         //配置初期化
         MonsterCard card_;
         // All deck ids are zeroed first. Slots without a card stay empty, and the rest are filled

@@ -54,7 +54,7 @@ public class MenuRace_map : BasePage
 
 	public override void init()
 	{
-		Utility.race().setPageTitleName(true);
+		Utility.race().setPageTitleName(true, MenuRace.Page.map);
 		_dialogOver = Utility.dialogOver();
 		_dialog = Utility.dialog();
 

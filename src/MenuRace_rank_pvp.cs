@@ -577,9 +577,9 @@ public class MenuRace_rank_pvp : BasePage {
 				Utility.tab().headerParam();
 				// The list page closes and the order page opens only after all enemy data is
 				// filled in, because the opened page reads it.
-				_race.pageMgr().ClosePage((int) MenuRace.PAGEID.LIST);
+				_race.pageMgr().ClosePage((int) MenuRace.Page.rank);
 				_rankManager.HidePage_Left(_rankManager.GetCurrentState());
-				_race.pageMgr().OpenPage((int) MenuRace.PAGEID.ORDER);
+				_race.pageMgr().OpenPage((int) MenuRace.Page.start_pvp);
 					_dialog.close (string.Empty);
 					
 					break;

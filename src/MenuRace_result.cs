@@ -135,7 +135,7 @@ public class MenuRace_result : BasePage
 		MenuRace race = Utility.race();
 		race.setBackButton(false, null, string.Empty);
 		race.setSortButton(false, null, string.Empty);
-		race.setPageTitleName(true, MenuRace.TitleName.Result);
+		race.setPageTitleName(true, MenuRace.Page.result_easy);
 		RaldanoNGUIUtility.setBoxColliderInChildren(Utility.tab().footer(), false);
 		
 		RaldanoNGUIUtility.setActive(race.getPage(0).gameObject, true);
@@ -449,7 +449,7 @@ public class MenuRace_result : BasePage
 			// The back key does nothing during the 0.5 s lock, on other pages, or before the
 			// tutorial ends. Otherwise it presses cancel or OK on the topmost open dialog, in this
 			// order of checks.
-			if( androidBackKey || Utility.race().pageMgr().getPage() != MenuRace.PAGE_TYPE_RESULT || Share.get().save.tutorialFlg != SaveData.TUTORIAL_END )
+			if( androidBackKey || Utility.race().getPage(Utility.race().pageMgr().getPage()) != this || Share.get().save.tutorialFlg != SaveData.TUTORIAL_END )
 			{
 				return;
 			}
@@ -546,7 +546,7 @@ public class MenuRace_result : BasePage
 	}
 	private void InitText_MenuRace_result()
 	{
-		if (Utility.race().pageMgr().getPage() == MenuRace.PAGE_TYPE_RESULT)
+		if (Utility.race().getPage(Utility.race().pageMgr().getPage()) == this)
 		{
 			transform.FindChild("btn_open").FindChild("btn_open_Label").GetComponent<UILabel>().text = Share.get().dataTableManager.GetString("RACE_btn02");//開封
 			transform.FindChild("Exp_Label").GetComponent<UILabel>().text = Share.get().dataTableManager.GetString("RESULT_mes01");// // 経験値
@@ -788,11 +788,11 @@ public class MenuRace_result : BasePage
 		Utility.tab().changeTab(TabController.page_monster);
 		if(receipt == DialogInduce.Induce.MONSTER_SCOUT)
 		{
-			Utility.monster().pageMgr().moveLeft(MenuMonster.PAGE_TYPE_BOX, 0);
+			Utility.monster().pageMgr().moveLeft(MenuMonster.Page.box, 0);
 		}
 		else
 		{
-			Utility.monster().pageMgr().moveLeft(MenuMonster.PAGE_TYPE_SHOP, 0);
+			Utility.monster().pageMgr().moveLeft(MenuMonster.Page.box, 0);
 		}
 	}
 	
@@ -863,7 +863,7 @@ public class MenuRace_result : BasePage
 		// When the monster box is full, the page stays where it is.
 		if (!Utility.isMonsterBoxFull())
 		{
-			Utility.race().pageMgr().moveLeft(MenuRace.PAGE_TYPE_TEAM, (Share.get().save.gameMode == (int)Config.GAME_MODE.NORMAL ? MenuRace.PAGE_TYPE_MISSION : MenuRace.PAGE_TYPE_RANKING));
+			Utility.race().pageMgr().moveLeft(MenuRace.Page.race, (Share.get().save.gameMode == (int)Config.GAME_MODE.NORMAL ? MenuRace.Page.result_easy : MenuRace.Page.result_normal));
 		}
 	}
 

@@ -27,6 +27,9 @@ public class Order : MonoBehaviour
 		public	const	int	Race	= 0;
 		public	const	int	Monster	= 1;
 	}
+	// sort label (MenuRace.SortLabel) and its Utility.sort code (SortType)
+	public	enum SORTMODE { STYLE = MenuRace.SortLabel.attr, LV = MenuRace.SortLabel.level, ATK = MenuRace.SortLabel.speed, HP = MenuRace.SortLabel.life, TYPE = MenuRace.SortLabel.cost }
+	public	enum LISTSORT { STYLE_ATK = SortType.cost, HP = SortType.life, STYLE = SortType.attr, LEVEL = SortType.level, ATK = SortType.speed }
 
 	private			CellRace_order[]	_cell;
 	private			UserDrag			_userDrag;
@@ -92,11 +95,11 @@ public class Order : MonoBehaviour
 
 				if( _mode == Order.Mode.Race )
 				{
-					Tutorial	= Utility.race().pageMgr().getPage() == MenuRace.Page.RaceFloorList;
+					Tutorial	= Utility.race().pageMgr().getPage() == MenuRace.Page.order;
 				}
 				else
 				{
-					Tutorial	= Utility.monster().pageMgr().getPage() == MenuMonster.Page.MonsterEdit;
+					Tutorial	= Utility.monster().pageMgr().getPage() == MenuMonster.Page.order;
 				}
 
 				// The back key only acts once the tutorial is complete and the page matching _mode

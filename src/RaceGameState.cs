@@ -1036,7 +1036,7 @@ void SetGamePhase(RACE_PHASE phase)
 	private Vector3 GetLifePos(int cardIndex)
 	{
 		// Life targets rely on the home_life enum entries being consecutive by card index.
-		GameObject tmpObj = scObjCtl.GetUseObject((GameEnum.eUseObject)((int)GameEnum.eUseObject.home_life_1 + cardIndex));
+		GameObject tmpObj = scObjCtl.GetUseObject((GameEnum.eUseObject)((int)GameEnum.eUseObject.p_card0_font1 + cardIndex));
 		return objTamaParent.transform.parent.InverseTransformPoint(tmpObj.transform.position);
 	}
 

@@ -31,6 +31,8 @@ public class UserDrag : MonoBehaviour
 		public	const int Team		= 1	;
 		public	const int TeamAll	= 2	;
 	}
+	// Utility.sort codes for MenuMonster.Label
+	public class Sort { public const int element = SortType.attr, level = SortType.level, time = SortType.speed, type = SortType.life, rarity = SortType.cost; }
 	public	int			move		;
 
 	public	int			dropAttrNG	;
