@@ -5,23 +5,33 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
-public static class Host
+public static partial class Host
 {
 	static TextWriter output = Console.Out;
 
 	// Build order; each builder makes the objects whose scripts that scene starts and that nothing else creates.
 	static readonly (string name, Action build)[] scenes = {
 		("Init", () => Add<InitLevelManager>("InitLevelManager").splash = new Texture2D(2, 2)),
-		("Top", () => Add("UI Root (2D)/Camera/Anchor/UIPanel/TOP/top", "Top")),
-		("Opening", null),
-		("Loading", null),
-		("Menu", null),
-		("MainGame", null),
-		("FeverGame", null),
-		("SerifTest", null),
-		("MainGameSerifTest", null),
-		("ClippingTest", null),
+		("Top", () => BuildTop()),
+		("Opening", () => BuildOpening()),
+		("Loading", () => BuildLoading()),
+		("Menu", () => BuildMenu()),
+		("MainGame", () => BuildMainGame()),
+		("FeverGame", () => BuildFeverGame()),
+		("SerifTest", () => BuildSerifTest()),
+		("MainGameSerifTest", () => BuildMainGameSerifTest()),
+		("ClippingTest", () => BuildClippingTest()),
 	};
+	// Each scene's objects, in a file of its own (Scenes*.cs).
+	static partial void BuildTop();
+	static partial void BuildOpening();
+	static partial void BuildLoading();
+	static partial void BuildMenu();
+	static partial void BuildMainGame();
+	static partial void BuildFeverGame();
+	static partial void BuildSerifTest();
+	static partial void BuildMainGameSerifTest();
+	static partial void BuildClippingTest();
 
 	/// Places the object at PATH and gives it a component, by type or by type name (none when the type does not exist yet).
 	static T Add<T>(string path) where T : Component => Engine.Place(path).AddComponent<T>();

@@ -53,7 +53,7 @@ public class Request
 	public int Int(string k) => int.TryParse(Str(k), out int i) ? i : 0;
 }
 
-public class Server
+public partial class Server
 {
 	static readonly string[][] Groups = {
 		new[] { "monster_master", "monster_evol_master", "monster_skill_master" },
@@ -107,7 +107,17 @@ public class Server
 			Users[u.Id] = u;
 		}
 		_routes = new() { ["ApVer"] = ApVer, ["UserLogin"] = UserLogin, ["UserHome"] = Session(UserHome) };
+		AddHomeRoutes(); AddFriendGachaRoutes(); AddMonsterRoutes(); AddRaceRoutes(); AddPvpRoutes(); AddGameRoutes(); AddTutorialRoutes();
 	}
+
+	// Each job's routes, in a file of its own (Routes*.cs).
+	partial void AddHomeRoutes();
+	partial void AddFriendGachaRoutes();
+	partial void AddMonsterRoutes();
+	partial void AddRaceRoutes();
+	partial void AddPvpRoutes();
+	partial void AddGameRoutes();
+	partial void AddTutorialRoutes();
 
 	static JsonNode Enc(JsonNode n) => n switch
 	{
