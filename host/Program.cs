@@ -35,6 +35,22 @@ public static partial class Host
 
 	/// Places the object at PATH and gives it a component, by type or by type name (none when the type does not exist yet).
 	static T Add<T>(string path) where T : Component => Engine.Place(path).AddComponent<T>();
+	/// A button: UIButtonMessage sending METHOD to TARGET (itself when null).
+	static UIButtonMessage Button(string path, GameObject target, string method)
+	{
+		var b = Add<UIButtonMessage>(path); b.target = target; b.functionName = method; return b;
+	}
+	/// A dialog (Dialog, DialogHelp, ...) at PATH with the widgets BaseDialog binds by name; hidden by its Awake.
+	static T AddDialog<T>(string path) where T : BaseDialog
+	{
+		Add<UISlicedSprite>(path + "/base"); Add<UILabel>(path + "/text_title"); Add<UILabel>(path + "/text");
+		foreach (var s in new[] { "left", "right" })
+		{
+			Add<UISprite>(path + "/btn_" + s); Add<UIButtonMessage>(path + "/btn_" + s);
+			Add<UISprite>(path + "/btn_" + s + "_text"); Add<UILabel>(path + "/btn_" + s + "_text_Label");
+		}
+		return Add<T>(path);
+	}
 	static Component Add(string path, string type)
 	{
 		var g = Engine.Place(path); var t = Engine.TypeByName(type);
@@ -95,11 +111,22 @@ public static partial class Host
 			case "frames": Engine.Frames(int.Parse(rest)); break;
 			case "wait": Engine.Frames((int)Math.Ceiling(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture) / Time.Step)); break;
 			case "tap":
+			{
 				if ((g = Find(rest)) == null) break;
+				// pressed on PATH; where `point` names another object, the finger moves there while held (a drag)
+				var to = Engine.Pointed; bool drag = to != null && to != g;
+				Vector3 from = Engine.Finger = OnScreen(g);
 				g.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+				for (int n = 1; drag && n <= 3; n++)
+				{
+					var f = Engine.Finger; Engine.Finger = Vector3.Lerp(from, OnScreen(to), n / 3f) + (n < 3 ? Vector3.up : Vector3.zero);
+					g.SendMessage("OnDrag", (Vector2)(Engine.Finger - f), SendMessageOptions.DontRequireReceiver); Engine.Frame();
+				}
 				g.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-				g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+				if (!drag) g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+				else Engine.Pointed = null;	// the finger lifts off
 				Engine.Frame(); break;
+			}
 			case "send":
 			{
 				var p = SplitPaths(rest);
@@ -120,7 +147,7 @@ public static partial class Host
 			case "key":
 				if (!Enum.TryParse(rest, true, out KeyCode k)) { output.WriteLine("[host] no key: " + rest); break; }
 				Input.Press(k); Engine.Frames(2); break;
-			case "point": Engine.Pointed = rest.Length == 0 ? null : Find(rest); break;
+			case "point": if ((Engine.Pointed = rest.Length == 0 ? null : Find(rest)) != null) Engine.Finger = OnScreen(Engine.Pointed); break;
 			case "hit":
 			{
 				var two = Split2(rest);
@@ -175,6 +202,15 @@ public static partial class Host
 		return new[] { s };
 	}
 
+	/// Where G shows on the screen: through the camera above it (else the first camera).
+	static Vector3 OnScreen(GameObject g)
+	{
+		Camera c = null;
+		for (var t = g.transform; t != null && c == null; t = t.parent) c = t.GetComponent<Camera>();
+		c ??= Camera.allCameras.FirstOrDefault();
+		var p = c != null ? c.WorldToScreenPoint(g.transform.position) : g.transform.position;
+		return new Vector3(p.x, p.y, 0);
+	}
 	static GameObject[] Roots(string path)
 	{
 		if (path.Length > 0) { var g = Find(path); return g == null ? new GameObject[0] : new[] { g }; }

@@ -87,7 +87,7 @@ public class CoinPusherController : MonoBehaviour {
 	public   bool    isAutoTime;
 	[HideInInspector] public float PlayNowTime = 0;
 	float StartTime;
-	int CoinMaterialIndex;
+	public int CoinMaterialIndex;
 	Material[] CoinMaterial;
 
 

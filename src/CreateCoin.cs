@@ -779,7 +779,7 @@ public class CreateCoin : MonoBehaviour
 			if(Share.get().param.mainGame.isPVP){
 				if(scGS.isPvpStart){
 					//PVPで相手の減速中は、相手視点の演出を実装
-					StartCoroutine(scRGS.InvokeSpeedEffect(scRGS.GetRacePos(true), scCGS.CardGameResult, true, 0f, ShotRandom));
+					StartCoroutine(scRGS.InvokeSpeedEffect(scRGS.GetRacePos(true), scCPC.CoinMaterialIndex, true, 0f, ShotRandom));
 					scRGS.SpeedEnemyEffect(pos, element, true, ShotRandom);
 					
 				}

@@ -837,7 +837,7 @@ public class DataTableManager : MonoBehaviour
 
 					// モンスター関係
 					isTableRecv = RecvTableWrite((json.GetField("monster_master")), DATA_TYPE.MONSTER);
-					isTableRecv = RecvTableWrite((json.GetField("monster_skill_master")), DATA_TYPE.SKILL);
+					isTableRecv = RecvTableWrite((json.GetField("monster_evol_master")), DATA_TYPE.EVOL);
 
 					// パーラー操作関係
 					isTableRecv = RecvTableWrite((json.GetField("monster_skill_master")), DATA_TYPE.SKILL);
@@ -862,6 +862,9 @@ public class DataTableManager : MonoBehaviour
 
 					if (isTableRecv)
 					{
+						save.versionCheck[0] = NetUtility.getFieldInt(json, "ver_monster");
+						save.versionCheck[1] = NetUtility.getFieldInt(json, "ver_race");
+						save.versionCheck[2] = NetUtility.getFieldInt(json, "ver_kernel");
 						Share.get().LanguageChangeFlag = 0;
 						Share.get().file.save();
 						SetNextState(DATA_STATE.DATA_DOWNLOAD);
@@ -2218,9 +2221,9 @@ public class DataTableManager : MonoBehaviour
 		ret += LINE_FEED_CODE_STR;
 		ret += NetUtility.getFieldInt(jo, "evolution_01_rate");
 		ret += LINE_FEED_CODE_STR;
-		ret += NetUtility.getFieldInt(jo, "evolution_01_rate");
+		ret += NetUtility.getFieldInt(jo, "evolution_02_rate");
 		ret += LINE_FEED_CODE_STR;
-		ret += NetUtility.getFieldInt(jo, "evolution_01_rate");
+		ret += NetUtility.getFieldInt(jo, "evolution_03_rate");
 		ret += LINE_FEED_CODE_STR;
 		ret += NetUtility.getFieldFloat(jo, "race_coefficient1");
 		ret += LINE_FEED_CODE_STR;
@@ -2308,7 +2311,7 @@ public class DataTableManager : MonoBehaviour
 		ret += LINE_FEED_CODE_STR;
 		ret += NetUtility.getFieldFloat(jo, "change_lose4");
 		ret += LINE_FEED_CODE_STR;
-		ret += NetUtility.getFieldFloat(jo, "change_biglose1");
+		ret += NetUtility.getFieldFloat(jo, "change_biglose4");
 		return ret;
 	}
 

@@ -914,7 +914,7 @@ public class GameState : MonoBehaviour
 
 				scCPC.Milestone = raceData.MileStone;
 				scCPC.skillMilestone = raceData.skillNum + 1;
-				scCPC.ChuckerLotTable = Share.get().dataTableManager.raceDetailTable[GameMode][MapID].ChuckerLot;
+				scCPC.ChuckerLotTable = (int[])Share.get().dataTableManager.raceDetailTable[GameMode][MapID].ChuckerLot.Clone();
 				scCPC.operaSkillIDs = new int[3];
 				scCPC.operaSkillIDs[0] = raceData.OperaSkillID1;
 				scCPC.operaSkillIDs[1] = raceData.OperaSkillID2;
@@ -943,15 +943,13 @@ public class GameState : MonoBehaviour
 				scCPC.Milestone = Share.get().dataTableManager.pvpTable[titleId].Milestone;
 				
 				// Lotテーブルをリセット
-				for( int i = 0; i < Share.get().dataTableManager.pvpTable[titleId].ChuckerLot.Length; i++ )
+				scCPC.ChuckerLotTable = (int[])Share.get().dataTableManager.pvpTable[titleId].ChuckerLot.Clone();
+				for( int i = 0; i < scCPC.ChuckerLotTable.Length; i++ )
 				{
-					// This zeroes the shared pvpTable entry in place; it is not a copy, and
-					// ChuckerLotTable points at the same array. That leaves ChuckerLotRandomMax at
+					// This zeroes a copy of the pvpTable entry, which leaves ChuckerLotRandomMax at
 					// 0 for PVP.
-					Share.get().dataTableManager.pvpTable[titleId].ChuckerLot[i] = 0;
+					scCPC.ChuckerLotTable[i] = 0;
 				}
-				
-				scCPC.ChuckerLotTable = Share.get().dataTableManager.pvpTable[titleId].ChuckerLot;
 			}
 			scCPC.ChuckerEggMaxCnt = Share.get().param.mainGame.capsule.Length;
 		}else
@@ -961,7 +959,7 @@ public class GameState : MonoBehaviour
 			scRGS.raceAdjusts = Share.get().dataTableManager.raceDetailTable[GameMode][MapID].RaceAdjust;
 			scCPC.Milestone = raceData.MileStone;
 			scCPC.skillMilestone = raceData.skillNum + 1;
-			scCPC.ChuckerLotTable = Share.get().dataTableManager.raceDetailTable[GameMode][MapID].ChuckerLot;
+			scCPC.ChuckerLotTable = (int[])Share.get().dataTableManager.raceDetailTable[GameMode][MapID].ChuckerLot.Clone();
 			scCPC.operaSkillIDs = new int[3];
 			scCPC.operaSkillIDs[0] = raceData.OperaSkillID1;
 			scCPC.operaSkillIDs[1] = raceData.OperaSkillID2;

@@ -794,7 +794,7 @@ public class MainGameButton : MonoBehaviour
 		Time.timeScale = 1f;
 		scCreCoin.isShotOK = true;
 		scGS.scRGS.isPause = false;
-		coinShotHitArea1.collider.enabled = false;
+		coinShotHitArea1.collider.enabled = true;
 	}
 	
 	public void PauseOffButton()
@@ -1023,6 +1023,26 @@ public class MainGameButton : MonoBehaviour
 		if(b){
 			labBuy.text = "ERROR";
 			Invoke("CrystalWindowClose", 3.0f);
+		}
+	}
+
+	// 再ログインのレスポンス（保存した購入を送り直す）
+	private void responseUserLogin()
+	{
+		RaldanoNetwork net = Share.get().network;
+		if (net.getStatus() != 1) {
+			return;
+		}
+		int status = NetUtility.getStatus(new JSONObject(net.textUTF8()));
+		if (status != 0) {
+			Share.get().alertDialog(status);
+			return;
+		}
+		Save save = Share.get().save;
+		if (0 < save.skuDataLength) {
+			NetUtility.sendShopBuy_android(gameObject, "responseBuy",
+				System.Text.Encoding.UTF8.GetString(save.skuData, 0, save.skuDataLength),
+				System.Text.Encoding.UTF8.GetString(save.skuSignature, 0, save.skuSignatureLength));
 		}
 	}
 

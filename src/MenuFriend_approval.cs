@@ -321,6 +321,54 @@ public class MenuFriend_approval : BasePage
 		RaldanoNGUIUtility.setActive(_cellBtn.gameObject, false);
 	}
 
+	// 申請一覧のレスポンス
+	private void responseUserFriend()
+	{
+		RaldanoNetwork network = Share.get().network;
+
+		if (network.getStatus() == 1) {
+			JSONObject jsonObj = new JSONObject(network.textUTF8());
+			int status = NetUtility.getStatus(jsonObj);
+
+			switch (status) {
+				case 0:
+					// This page's own list holds the requests (status 1).
+					_friendsList.Clear();
+					JSONObject friends = jsonObj.GetField("friends");
+					if (friends != null) {
+						foreach (JSONObject m in friends.list) {
+							if (m.ToString() != Config.NET_NULL) {
+								Utility.addFriend(_friendsList, m, 1);
+							}
+						}
+					}
+					makeList();
+					if (_friendsList.Count == 0) {
+						_msg = Msg.FriendApproval_none;
+						_dialog.open("", Share.get().dataTableManager.GetString("FRIEND_06100_approval_none"), gameObject, "dialogButton", BaseDialog.Label.ok, BaseDialog.Pivot.Center);
+					}
+					else {
+						_dialog.close("");
+						setBoxCollider(true);
+					}
+					return;
+
+				case 2:
+				case 3:
+				case 22:
+				case 25:
+				case 99:
+					Share.get().alertDialog(status);
+					return;
+			}
+		}
+
+		_dialog.close("");
+		_msg = Msg.NetError;
+		_dialog.open(Share.get().dataTableManager.GetString("NET_title"), Share.get().dataTableManager.GetString("NET_error"), gameObject, "dialogButton", BaseDialog.Label.ok, BaseDialog.Pivot.Center);
+		Utility.se(SoundControl_menu.SOUND_LIST_SE.NO_011);
+	}
+
 	private void responseFriendCommit()
 	{
 		RaldanoNetwork network = Share.get().network;
@@ -342,6 +390,7 @@ public class MenuFriend_approval : BasePage
 						// is refreshed.
 						addFriend = Utility.SearchFriendList(_friendsList, _targetUserID);
 						if( addFriend != null ){
+							addFriend.status = 2;
 							Share.get().param.friendsList.Add(addFriend);
 						}
 						_friend.SetFriendNum( Share.get().param.friendsList.Count );

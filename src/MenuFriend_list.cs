@@ -383,6 +383,60 @@ public class MenuFriend_list : BasePage
     }
 
 	// ----------------------------------------------------------------
+	// レスポンスメッセージ（お友達一覧）
+	// ----------------------------------------------------------------
+	private void responseUserFriend()
+	{
+		RaldanoNetwork work = Share.get().network;
+
+		if(work.getStatus() == RaldanoNetwork.OK){
+			JSONObject jsonObj = new JSONObject(work.textUTF8());
+			int status = NetUtility.getStatus(jsonObj);
+
+			switch(status){
+			case (int)NetUtility.Status.ok:
+				// _friendsList is param.friendsList: refilled in place with the friends (status 2)
+				_friendsList.Clear();
+				JSONObject friends = jsonObj.GetField("friends");
+				if(friends != null){
+					foreach(JSONObject m in friends.list){
+						if(m.ToString() != Config.NET_NULL){
+							Utility.addFriend(_friendsList, m, 2);
+						}
+					}
+				}
+				_friend.SetFriendNum(_friendsList.Count);
+				makeList();
+
+				if(_friendsList.Count == 0){
+					_msg = Msg.FriendList_none;
+					_dialog.open(string.Empty, Share.get().dataTableManager.GetString("FRIEND_06100_friend_none"), gameObject, "dialogButton",
+						BaseDialog.Label.ok, BaseDialog.Pivot.Center);
+				}else{
+					_dialog.close(string.Empty);
+					setBoxCollider(true);
+				}
+				return;
+
+			case (int)NetUtility.Status.param_err 	:
+			case (int)NetUtility.Status.auth_fail 	:
+			case (int)NetUtility.Status.maintenance	:
+			case (int)NetUtility.Status.force_update:
+			case (int)NetUtility.Status.other		:
+				Share.get().alertDialog(status);
+				return;
+			}
+		}
+
+		// 通信エラー
+		_dialog.close(string.Empty);
+		_msg = Msg.NetError;
+		_dialog.open(Share.get().dataTableManager.GetString("NET_title"), Share.get().dataTableManager.GetString("NET_error"),
+			gameObject, "dialogButton", BaseDialog.Label.ok, BaseDialog.Pivot.Center);
+		Utility.se(SoundControl_menu.SOUND_LIST_SE.NO_011);
+	}
+
+	// ----------------------------------------------------------------
 	// レスポンスメッセージ
 	// ----------------------------------------------------------------
 	private void responseDelete()

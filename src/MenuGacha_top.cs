@@ -421,6 +421,114 @@ public class MenuGacha_top : BasePage
 		setBoxCollider(false);
     }
 	
+	/// <summary>
+	/// sendGachaEvent's answer: the gacha banners, then input comes back.
+	/// </summary>
+	void responseGachaEvent()
+	{
+		RaldanoNetwork work = Share.Instance.network;
+		if (work.getStatus() == RaldanoNetwork.OK) {
+			JSONObject jsonObj = new JSONObject(work.textUTF8());
+			int status = NetUtility.getStatus(jsonObj);
+			switch (status) {
+			case (int)NetUtility.Status.ok:
+				Share.Instance.param.gachasList.Clear();
+				JSONObject events = jsonObj.GetField("events");
+				if (events != null) {
+					foreach (JSONObject ev in events.list) {
+						if (ev.ToString() != Config.NET_NULL) {
+							Share.Instance.param.gachasList.Add(Utility.ExchangeJsonToEventData(ev));
+						}
+					}
+				}
+				transform.FindChild("TopBanner").GetComponent<EventsHeld>().SetEventData(Share.Instance.param.gachasList);
+				_dialog.close("");
+				fo.collider.enabled = false;
+				setBoxCollider( true );
+				return;
+			case 2: case 3: case 22: case 25: case 99:
+				Share.Instance.alertDialog(status);
+				return;
+			}
+		}
+		// 通信エラー: the next visit asks again
+		_initConnect = false;
+		fo.collider.enabled = false;
+		_dialog.close("");
+		_msg = Msg.NetError;
+		_dialog.open(Share.Instance.dataTableManager.GetString("NET_title"), Share.Instance.dataTableManager.GetString("NET_error"), gameObject, "dialogButton", BaseDialog.Label.ok, BaseDialog.Pivot.Center);
+		Utility.se( SoundControl_menu.SOUND_LIST_SE.NO_011 );
+	}
+
+	/// <summary>
+	/// sendShopGacha's answer: monsters (friend, rare) or stones (VS) drawn, points left; then the show.
+	/// </summary>
+	void GachaResponse()
+	{
+		RaldanoNetwork work = Share.Instance.network;
+		if (work.getStatus() == RaldanoNetwork.OK) {
+			JSONObject jsonObj = new JSONObject(work.textUTF8());
+			int status = NetUtility.getStatus(jsonObj);
+			switch (status) {
+			case (int)NetUtility.Status.ok:
+				Param param = Share.Instance.param;
+				param.gachaMonstersList.Clear();
+				JSONObject list = jsonObj.GetField(param.gachaFlg == 3 ? "items" : "monsters");
+				if (list != null) {
+					foreach (JSONObject obj in list.list) {
+						if (obj.ToString() == Config.NET_NULL) {
+							continue;
+						}
+						if (param.gachaFlg != 3) {
+							Utility.addMonster(obj);
+							Utility.addGachaMonster(obj);
+							continue;
+						}
+						S_GACHA_RESPONSE item = new S_GACHA_RESPONSE();
+						item._index = param.gachaMonstersList.Count;
+						item._type = NetUtility.getFieldStr(obj, "type");
+						item._count = NetUtility.getFieldInt(obj, "count");
+						param.gachaMonstersList.Add(item);
+						switch (item._type) {
+						case "enchant_01":   addStone(ref param.user.upgradeStone1, item._count);   break;
+						case "enchant_02":   addStone(ref param.user.upgradeStone2, item._count);   break;
+						case "enchant_03":   addStone(ref param.user.upgradeStone3, item._count);   break;
+						case "evolution_01": addStone(ref param.user.evolutionStone1, item._count); break;
+						case "evolution_02": addStone(ref param.user.evolutionStone2, item._count); break;
+						case "evolution_03": addStone(ref param.user.evolutionStone3, item._count); break;
+						}
+					}
+				}
+				// 残りのポイント・クリスタル
+				param.user.friendPoint = NetUtility.getFieldInt(jsonObj, "point");
+				param.user.crystal = NetUtility.getFieldInt(jsonObj, "crystal");
+				Utility.tab().headerParam();
+				_dialog.close("");
+				_dialogGacha.close("");
+				GachaLoad();
+				return;
+			case 2: case 3: case 22: case 25: case 99:
+				Share.Instance.alertDialog(status);
+				return;
+			}
+		}
+		_dialog.close("");
+		_dialogGacha.close("");
+		_msg = Msg.NetError;
+		_dialog.open(Share.Instance.dataTableManager.GetString("NET_title"), Share.Instance.dataTableManager.GetString("NET_error"), gameObject, "dialogButton", BaseDialog.Label.ok, BaseDialog.Pivot.Center);
+		Utility.se( SoundControl_menu.SOUND_LIST_SE.NO_011 );
+	}
+
+	// 石の加算（999まで、超えた分は受け取れない）
+	void addStone(ref int have, int count)
+	{
+		have += count;
+		if (have > Config.AMOUNT_MAX_OMAMORI) {
+			have = Config.AMOUNT_MAX_OMAMORI;
+			Share.Instance.param._getStoneOver = true;
+		}
+	}
+
 	void GachaLoad()
 	{
 		GameObject cameraObject = GameObject.Find("Camera");

@@ -67,6 +67,7 @@ public class MenuHome_home : BasePage
 
 		// Both markers start hidden; MissionDataListCreate and CheckInformationNew decide whether
 		// to show them.
+		_scroll.attachComponent(grid, scrollbar);
 		_missionCleared.SetActive(false);
 		_infoNew.SetActive(false); 
 
@@ -300,9 +301,9 @@ public class MenuHome_home : BasePage
 			cnt++;
 		}       
 
-		for (int i = 0;i < Share.get().param.friendsList.Count; i++) 
+		for (int i = 0;i < Share.get().param.RequestFriendsList.Count; i++) 
 		{
-			if(((Friend)Share.get().param.friendsList[i]).status == 1)
+			if(((Friend)Share.get().param.RequestFriendsList[i]).status == 1)
 			{
 				friendCnt++;
 			}
@@ -407,11 +408,11 @@ public class MenuHome_home : BasePage
 				// value asks the server for the gift.
 				if(infData.itemType == 0)
 				{
-					NetUtility.sendInfoConfirmation(gameObject, "InfoResponse", infData.itemType);
+					NetUtility.sendInfoConfirmation(gameObject, "InfoResponse", infData.infoId);
 				}
 				else
 				{
-					NetUtility.sendGetGift(gameObject, "InfoResponse", infData.itemType);
+					NetUtility.sendGetGift(gameObject, "InfoResponse", infData.infoId);
 				}
 				break;
 			case 2: // friend
@@ -458,7 +459,7 @@ public class MenuHome_home : BasePage
 						if(type == 6)
 						{
 							if(j1.GetField("monsters") != null){
-								foreach(JSONObject m in j1.list){
+								foreach(JSONObject m in j1.GetField("monsters").list){
 									Utility.addMonster(m);
 								}
 							}else{
@@ -496,11 +497,11 @@ public class MenuHome_home : BasePage
 					}
 				}
 
-				// This removes the claimed or confirmed entry by itemId so it is not offered
+				// This removes the claimed or confirmed entry by infoId so it is not offered
 				// again.
 				for (int i = 0; i < Share.get().param.informationsList.Count; i++) 
 				{
-					if(infData.itemId == Share.get().param.informationsList[i].itemId)
+					if(infData.infoId == Share.get().param.informationsList[i].infoId)
 					{
 						Share.get().param.informationsList.RemoveAt(i);
 					}
@@ -563,6 +564,99 @@ public class MenuHome_home : BasePage
 
 		if(flag){
 			_dialog.close("");
+			setBoxCollider(true);
+		}
+	}
+
+	// ホーム情報のレスポンス
+	private void responseUserHome()
+	{
+		RaldanoNetwork nw = Share.get().network;
+		JSONObject js = (nw.getStatus() == 1) ? new JSONObject(nw.textUTF8()) : null;
+		int status = (js == null) ? -1 : NetUtility.getStatus(js);
+		switch( status ) {
+		case 0:
+			break;
+		case 2:
+		case 3:
+		case 22:
+		case 25:
+		case 99:
+			_dialog.close("");
+			Share.get().alertDialog(status);
+			return;
+		default:
+			// 通信エラー: OKで再送
+			_msg = Msg.NetError;
+			_dialog.close("");
+			_dialog.open(Share.get().dataTableManager.GetString("NET_title"), Share.get().dataTableManager.GetString("NET_error"), gameObject, "dialogButton", BaseDialog.Label.ok, BaseDialog.Pivot.Center);
+			Utility.se (SoundControl_menu.SOUND_LIST_SE.NO_011);
+			return;
+		}
+
+		Param param = Share.get().param;
+		Param.SvUser user = param.user;
+		user.name				= NetUtility.getFieldStrDec(js, "name");
+		user.rank				= NetUtility.getFieldInt(js, "level");
+		user.exp				= NetUtility.getFieldInt(js, "exp");
+		user.gold				= NetUtility.getFieldInt(js, "gold");
+		user.crystal			= NetUtility.getFieldInt(js, "crystal");
+		user.friendPoint		= NetUtility.getFieldInt(js, "point");
+		user.pvpPoint			= NetUtility.getFieldInt(js, "pvp_point");
+		user.pvpTicket			= NetUtility.getFieldInt(js, "pvp_ticket");
+		user.feverKey			= NetUtility.getFieldInt(js, "fever");
+		user.box				= NetUtility.getFieldInt(js, "box");
+		user.upgradeStone1		= NetUtility.getFieldInt(js, "enchant_01");
+		user.upgradeStone2		= NetUtility.getFieldInt(js, "enchant_02");
+		user.upgradeStone3		= NetUtility.getFieldInt(js, "enchant_03");
+		user.evolutionStone1	= NetUtility.getFieldInt(js, "evolution_01");
+		user.evolutionStone2	= NetUtility.getFieldInt(js, "evolution_02");
+		user.evolutionStone3	= NetUtility.getFieldInt(js, "evolution_03");
+		user.racePoint			= NetUtility.getFieldInt(js, "rp");
+		user.racePointNow		= user.racePoint;
+		user.update_d			= NetUtility.GetFieldLong(js, "update_d");
+		user.racePointMax		= Utility.getUserTableRacePointMax(user.rank);
+		int pre					= (user.rank != 1) ? Utility.getUserTableNextExp(user.rank - 1) : 0;
+		user.nextNeedExp		= Utility.getUserTableNextExp(user.rank) - pre;
+		user.nowExp				= user.exp - pre;
+		user.newDailyReward		= NetUtility.getFieldInt(js, "new_daily_reward");
+		user.dailyRewardId		= NetUtility.getFieldInt(js, "daily_reward_id");
+		user.dailyRewardType	= NetUtility.getFieldInt(js, "daily_reward_type");
+
+		JSONObject list;
+		param.monstersList.Clear();
+		foreach(JSONObject m in js.GetField("monsters").list)	Utility.addMonster(m);
+		MissionDataListCreate(js.GetField("missions"));
+		FriendDataListCreate(js.GetField("friends"));
+		param.informationsList.Clear();
+		foreach(JSONObject m in js.GetField("informations").list)	Utility.addInformation(m);
+		param.guerrillaList.Clear();
+		if((list = js.GetField("guerrilla")) != null){
+			foreach(JSONObject m in list.list)	Utility.addGuerrilla(m);
+		}
+		Utility.addRaceClear(js.GetField("races"));
+
+		// イベントバナー（上: events, 下: banners）
+		string[] banner = { "EventsHeld", "events", "BottomBanner", "banners" };
+		for(int i = 0; i < banner.Length; i += 2){
+			System.Collections.Generic.List<EventData> events = new System.Collections.Generic.List<EventData>();
+			if((list = js.GetField(banner[i + 1])) != null){
+				foreach(JSONObject m in list.list)	events.Add(Utility.ExchangeJsonToEventData(m));
+			}
+			transform.FindChild(banner[i]).GetComponent<EventsHeld>().SetEventData(events);
+		}
+
+		ButtonCreate();
+		CheckInformationNew();
+		CheckSpeedHack();
+		Utility.tab().headerParam();
+
+		_dialog.close("");
+		fo.collider.enabled	= false;
+		_initConnect		= false;
+		if(user.newDailyReward == 1){
+			diaLogin.open(gameObject, "EventCloseLoginBonus");
+		} else {
 			setBoxCollider(true);
 		}
 	}
@@ -652,8 +746,7 @@ public class MenuHome_home : BasePage
 			}
 		}
 
-		// Pending requests are counted from RequestFriendsList, while ButtonCreate counts
-		// friendsList.
+		// Pending requests are counted from RequestFriendsList, as in ButtonCreate.
 		for (int i = 0;i < Share.get().param.RequestFriendsList.Count; i++) 
 		{
 			if(((Friend)Share.get().param.RequestFriendsList[i]).status == 1)

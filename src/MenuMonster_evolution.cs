@@ -449,7 +449,7 @@ public class MenuMonster_evolution : BasePage
 	{
 		// モンスター詳細ダイアログ
 		_dialogMonster.open(string.Empty, string.Empty, gameObject, "ButtonDialogMonster");
-		Utility.monsterDialogParam(_dialogMonster, _targetMonsterId, REBIRTH_TYPE.NEW_EVOLUTION);
+		Utility.monsterDialogParam(_dialogMonster, _targetMonsterId, Utility.findMonsterCard(_targetMonsterIndex).level);
 		SetCollider(false);
 	}
 	
@@ -457,7 +457,7 @@ public class MenuMonster_evolution : BasePage
 	{
 		// モンスター詳細ダイアログ
 		_dialogMonster.open(string.Empty, string.Empty, gameObject, "ButtonDialogMonster");
-		Utility.monsterDialogParam(_dialogMonster, _evolutionMonsterId, REBIRTH_TYPE.GET);
+		Utility.monsterDialogParam(_dialogMonster, _evolutionMonsterId, 1);
 		SetCollider(false);
 	}
 	
@@ -555,7 +555,7 @@ public class MenuMonster_evolution : BasePage
 					MoveCenterFromLeft(_evolutionMenu, _mainMenu, "MoveOutEvolution");
 					SetEvolutionPage(EVOLUTION_PAGE.MAIN);
 					// ソートボタン
-					_monster.setSortButton(true, gameObject, "sortButton");
+					_monster.setSortButton(true, _mainMenu, "sortButton");
 
 					break;
 

@@ -90,6 +90,7 @@ public class MenuMonster_upgrade : BasePage
 		Utility.tab().headerMoveUp();
 
 		_upgradeMenu.SetActive(false);
+		_mainMenu.SetActive(true);
 		if (!_isMainCreate) {
 			_mainMonsterCardList.NewCreate(3);
 			_isMainCreate = true;

@@ -149,6 +149,42 @@ public class MenuMonster_zukan : BasePage {
 		}
 	}
 
+	// 図鑑受信: pictorial[] {monster_id, pictorial} をテーブル順のカードにする
+	private void responsePictorial() {
+		RaldanoNetwork net = Share.get().network;
+		if(net.getStatus() == RaldanoNetwork.REQUEST_STATE_SUCCESS) {
+			JSONObject json = new JSONObject(net.textUTF8());
+			if(NetUtility.getStatus(json) == NetUtility.STATUS_OK) {
+				MONSTER_DATA[] table = Share.get().dataTableManager.monsterTable;
+				JSONObject list = json.GetField("pictorial");
+				_arrayList.Clear();
+				for(int i = 0; i < table.Length - 1; i++) {
+					MonsterCard card = new MonsterCard();
+					card.clear();
+					card.id = table[i+1].MonsterID;
+					card.pictorial = -1;		// 未発見
+					if(list != null && list.list != null) {
+						foreach(JSONObject jo in list.list) {
+							if(NetUtility.getFieldInt(jo, "monster_id") == card.id) {
+								card.pictorial = NetUtility.getFieldInt(jo, "pictorial");
+							}
+						}
+					}
+					_arrayList.Add(card);
+				}
+				_zukan.setUp(_arrayList, table.Length - 1, true);
+				_dialog.close(string.Empty);
+				setBoxCollider(true);
+				return;
+			}
+		}
+		// 通信エラー
+		_dialog.close(string.Empty);
+		_msg = Msg.NetError;
+		_dialog.open(Share.get().dataTableManager.GetString("NET_title"), Share.get().dataTableManager.GetString("NET_error"), gameObject, "dialogButton", BaseDialog.Label.ok, BaseDialog.Pivot.Center);
+		Utility.se(SoundControl_menu.SOUND_LIST_SE.NO_011);
+	}
+
 	//----------
 	private void setBoxCollider(bool flag) {
 		RaldanoNGUIUtility.setBoxColliderInChildren(gameObject, flag);

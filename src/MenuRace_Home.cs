@@ -53,6 +53,44 @@ public class MenuRace_Home : MonoBehaviour {
         }
     }
 
+    // バナー受信
+    public void ResponseBanner() {
+        RaldanoNetwork net = Share.get().network;
+        if (net.getStatus() == RaldanoNetwork.NETWORK_SUCCESS) {
+            JSONObject response = new JSONObject(net.textUTF8());
+            int status = NetUtility.getStatus(response);
+            switch (status) {
+            case NetUtility.STATUS_OK:
+                // イベント一覧を更新
+                Share.get().param.eventsList.Clear();
+                JSONObject events = response.GetField("events");
+                if (events != null) {
+                    foreach (JSONObject jo in events.list) {
+                        if (jo.ToString() == "null") continue;
+                        Share.get().param.eventsList.Add(Utility.ExchangeJsonToEventData(jo));
+                    }
+                }
+                this.gameObject.GetComponent<EventsHeld>().SetEventData(Share.get().param.eventsList);
+                break;
+            case 2:
+            case 3:
+            case 22:
+            case 25:
+            case 99:
+                Share.get().alertDialog(status);
+                return;
+            }
+        }
+        dialogButton();
+    }
+
+    // 通信ダイアログを閉じて入力を戻す
+    void dialogButton() {
+        _dialog.close(string.Empty);
+        RaldanoNGUIUtility.setBoxColliderInChildren(this.gameObject, true);
+        RaldanoNGUIUtility.setBoxColliderInChildren(Utility.tab().footer(), true);
+    }
+
     // Feverボタン
     public void ButtonFever() {
         Utility.race().SetActiveHomeMenu(false);

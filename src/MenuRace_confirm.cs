@@ -135,6 +135,77 @@ public class MenuRace_confirm : BasePage {
         }
     }
 
+    private void responseRaceStart() {
+        RaldanoNetwork net = Share.get().network;
+        bool error = false;
+        if (net.getStatus() == RaldanoNetwork.NETWORK_SUCCESS) {
+            JSONObject response = new JSONObject(net.textUTF8());
+            int status = NetUtility.getStatus(response);
+            switch (status) {
+            case NetUtility.STATUS_OK:
+                // 相手のデッキ
+                MonsterCard[] enemy = Share.get().param.mainGame.enemyDeck;
+                for (int i = 0; i < enemy.Length; i++) {
+                    enemy[i].clear();
+                }
+                JSONObject monsters = response.GetField("monsters");
+                if (monsters != null) {
+                    int k = 0;
+                    foreach (JSONObject jo in monsters.list) {
+                        if (jo.ToString() == "null" || k >= enemy.Length) continue;
+                        Utility.setMonsterData(enemy[k], NetUtility.getFieldInt(jo, "monster_id"), NetUtility.getFieldInt(jo, "exp"));
+                        k++;
+                    }
+                }
+                // カプセルの中身
+                MonsterCard[] capsule = Share.get().param.mainGame.capsuleItem;
+                JSONObject capsules = response.GetField("capsules");
+                for (int i = 0; i < capsule.Length; i++) {
+                    capsule[i].clear();
+                    if (capsules != null && i < capsules.list.Count) {
+                        Utility.setMonsterData(capsule[i], NetUtility.getFieldInt(capsules.list[i], "monster_id"), NetUtility.getFieldInt(capsules.list[i], "exp"));
+                    }
+                }
+                // RP
+                Share.get().param.user.racePoint = NetUtility.getFieldInt(response, "rp");
+                Share.get().param.user.racePointNow = Share.get().param.user.racePoint;
+                Share.get().param.user.update_d = NetUtility.GetFieldLong(response, "update_d");
+                Utility.tab().headerParam();
+                Share.get().param.mainGame.isPVP = false;
+                Share.get().param.mainGame.clearMainGameParam();
+                _dialog.close(string.Empty);
+                // オペレーター画面へ
+                _race.pageMgr().moveLeft(MenuRace.Page.start, MenuRace.Page.confirm);
+                break;
+            case 13:
+                _dialog.close(string.Empty);
+                _msg = Msg.RacePoint_NG;
+                _dialog.open(string.Empty, Share.get().dataTableManager.GetString("RACE_02010_rp_ng"), this.gameObject, "dialogButton", BaseDialog.Label.ok, BaseDialog.Pivot.Center);
+                Utility.se(SoundControl_menu.SOUND_LIST_SE.NO_011);
+                break;
+            case 2:
+            case 3:
+            case 22:
+            case 25:
+            case 99:
+                Share.get().alertDialog(status);
+                return;
+            default:
+                error = true;
+                break;
+            }
+        }
+        else {
+            error = true;
+        }
+        if (error) {
+            _dialog.close(string.Empty);
+            _msg = Msg.NetError;
+            _dialog.open(Share.get().dataTableManager.GetString("NET_title"), Share.get().dataTableManager.GetString("NET_error"), this.gameObject, "dialogButton", BaseDialog.Label.ok, BaseDialog.Pivot.Center);
+            Utility.se(SoundControl_menu.SOUND_LIST_SE.NO_011);
+        }
+    }
+
     private void setBoxCollider(bool flag) {
         RaldanoNGUIUtility.setBoxColliderInChildren(this.gameObject, flag);
         _race.setButtonCollider(flag);

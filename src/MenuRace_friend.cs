@@ -441,6 +441,64 @@ public class MenuRace_friend : BasePage
         NetUtility.sendRaceSupportList(gameObject, "responseRaceSupportList");
         setBoxCollider(false);
     }
+    private void responseRaceSupportList()
+    {
+        RaldanoNetwork net = Share.get().network;
+        bool error = false;
+        if (net.getStatus() == RaldanoNetwork.NETWORK_SUCCESS)
+        {
+            JSONObject response = new JSONObject(net.textUTF8());
+            int status = NetUtility.getStatus(response);
+            switch (status)
+            {
+            case NetUtility.STATUS_OK:
+                // 助っ人一覧 (status 2:フレンド、それ以外:挑戦者)
+                _list.Clear();
+                JSONObject supporters = response.GetField("supporters");
+                if (supporters != null)
+                {
+                    foreach (JSONObject jo in supporters.list)
+                    {
+                        if (jo.ToString() == "null") continue;
+                        Friend data = new Friend();
+                        data.clear();
+                        data.userId = NetUtility.getFieldInt(jo, "user_id");
+                        data.name = NetUtility.getFieldStrDec(jo, "name");
+                        data.status = NetUtility.getFieldInt(jo, "status");
+                        data.level = NetUtility.getFieldInt(jo, "level");
+                        data.monsterId = NetUtility.getFieldInt(jo, "monster_id");
+                        data.exp = NetUtility.getFieldInt(jo, "exp");
+                        data.point = NetUtility.getFieldInt(jo, "point");
+                        _list.Add(data);
+                    }
+                }
+                makeList();
+                _dialog.close(string.Empty);
+                setBoxCollider(true);
+                break;
+            case 2:
+            case 3:
+            case 22:
+            case 25:
+            case 99:
+                Share.get().alertDialog(status);
+                return;
+            default:
+                error = true;
+                break;
+            }
+        }
+        else
+        {
+            error = true;
+        }
+        if (error)
+        {
+            _msg = Msg.NetError;
+            _dialog.open(Share.get().dataTableManager.GetString("NET_title"), Share.get().dataTableManager.GetString("NET_error"), gameObject, "dialogButton", BaseDialog.Label.ok, BaseDialog.Pivot.Center);
+            Utility.se(SoundControl_menu.SOUND_LIST_SE.NO_011);
+        }
+    }
     /// <summary>
     /// cellIndex must be within the current list. It throws before makeList has run.
     /// </summary>

@@ -691,7 +691,7 @@ public class MenuRace_map : BasePage
 				case 13:
 					_dialog.close();
 					_msg = Msg.NetError;
-					_dialog.open("", Share.get().dataTableManager.GetString("SHOP_04005_point_ng_point"), gameObject, "responsePvp", BaseDialog.Label.ok, BaseDialog.Pivot.Center);
+					_dialog.open("", Share.get().dataTableManager.GetString("SHOP_04005_point_ng_point"), gameObject, "pvpDialog", BaseDialog.Label.ok, BaseDialog.Pivot.Center);
 					break;
 				default:
 					isError = true;
@@ -703,11 +703,77 @@ public class MenuRace_map : BasePage
 		if( isError ){
 			_dialog.close();
 			_msg = Msg.NetError;
-			_dialog.open(Share.get().dataTableManager.GetString("NET_title"), Share.get().dataTableManager.GetString("NET_error"), gameObject, "responsePvp", BaseDialog.Label.ok, BaseDialog.Pivot.Center);
+			_dialog.open(Share.get().dataTableManager.GetString("NET_title"), Share.get().dataTableManager.GetString("NET_error"), gameObject, "pvpDialog", BaseDialog.Label.ok, BaseDialog.Pivot.Center);
 			Utility.se(SoundControl_menu.SOUND_LIST_SE.NO_011);
 		}
 	}
 	
+	// フリー対戦開始の受信 (MenuRace_rank_pvp.ResponsePvpRaceStartと同じ内容)
+	void pvpResponse()
+	{
+		RaldanoNetwork net = Share.get().network;
+		bool isError = false;
+		if( net.getStatus() == RaldanoNetwork.NETWORK_SUCCESS ){
+			JSONObject response = new JSONObject(net.textUTF8());
+			int status = NetUtility.getStatus(response);
+			switch( status ){
+				case NetUtility.STATUS_OK:{
+					MonsterCard[] card = Share.get().param.mainGame.enemyDeck;
+					for( int i=0; i<card.Length; i++ ) card[i].clear();
+					JSONObject j = response.GetField("monsters");
+					if( j != null ){
+						int k = 0;
+						foreach( JSONObject n in j.list ){
+							if( n.ToString() == "null" || k >= card.Length ) continue;
+							Utility.setMonsterData(card[k], NetUtility.getFieldInt(n, "monster_id"), NetUtility.getFieldInt(n, "exp"));
+							k++;
+						}
+					}
+					if( (j = response.GetField("enemy")) != null ){
+						PvpEnemy enemy = Share.get().param.mainGame.pvpEnemy;
+						enemy.userId = NetUtility.getFieldInt(j, "battle_user_id");
+						enemy.name = NetUtility.getFieldStrDec(j, "name");
+						enemy.level = NetUtility.getFieldInt(j, "level");
+						enemy.ranking = NetUtility.getFieldInt(j, "battle_user_rank");
+						enemy.pvpPoint = NetUtility.getFieldInt(j, "battle_user_pvp_point");
+					}
+					Share.get().param.user.pvpTicket = NetUtility.getFieldInt(response, "pvp_ticket");
+					Share.get().param.mainGame.dummyUserMatch = NetUtility.getFieldInt(response, "is_dummy") == 1;
+					Share.get().param.mainGame.isPVP = true;
+					Share.get().param.mainGame.clearMainGameParam();
+					Utility.tab().headerParam();
+					_dialog.close();
+					// 対戦前ページへ
+					Utility.race().pageMgr().moveLeft(MenuRace.Page.pvp);
+					RaldanoNGUIUtility.setBoxColliderInChildren(gameObject, true);
+				}break;
+				case 2:
+				case 3:
+				case 22:
+				case 25:
+				case 99:
+					Share.get().alertDialog(status);
+					return;
+				case 13:
+					_dialog.close();
+					_msg = Msg.NetError;
+					_dialog.open("", Share.get().dataTableManager.GetString("RACE_02000_pvp_ng_ticket"), gameObject, "pvpDialog", BaseDialog.Label.ok, BaseDialog.Pivot.Center);
+					break;
+				default:
+					isError = true;
+					break;
+			}
+		}else{
+			isError = true;
+		}
+		if( isError ){
+			_dialog.close();
+			_msg = Msg.NetError;
+			_dialog.open(Share.get().dataTableManager.GetString("NET_title"), Share.get().dataTableManager.GetString("NET_error"), gameObject, "pvpDialog", BaseDialog.Label.ok, BaseDialog.Pivot.Center);
+			Utility.se(SoundControl_menu.SOUND_LIST_SE.NO_011);
+		}
+	}
+
 	/// <summary>
 	/// Colliders on this page and the footer always change together with _focus.
 	/// </summary>

@@ -518,7 +518,7 @@ public class MenuRace_result : BasePage
 				
 				if( target != null )
 				{
-					target.SendMessage(fn, _dialogFriend.cancel());
+					target.SendMessage(fn, _dialogInduce.cancel());
 				}
 			}
 			else if( _dialogMonster != null && _dialogMonster.gameObject.activeSelf )
@@ -526,12 +526,12 @@ public class MenuRace_result : BasePage
 				androidBackKey = true;
 				Invoke("AndroidBackKeyInit", 0.5f);
 				
-				string fn = _dialog.cancel().GetComponent<UIButtonMessage>().functionName;
-				GameObject target = _dialog.cancel().GetComponent<UIButtonMessage>().target;
+				string fn = _dialogMonster.cancel().GetComponent<UIButtonMessage>().functionName;
+				GameObject target = _dialogMonster.cancel().GetComponent<UIButtonMessage>().target;
 				
 				if( target != null )
 				{
-					target.SendMessage(fn, _dialog.cancel());
+					target.SendMessage(fn, _dialogMonster.cancel());
 				}
 			}
 		}
@@ -662,7 +662,7 @@ public class MenuRace_result : BasePage
 				this.nextScene();
 				this._dialog.close(string.Empty);
 				// If another dialog is still open, input stays blocked.
-				this.setBoxCollider(Utility.dialogOver() ? false : true);
+				this.setBoxCollider(Utility.dialogOver().isOpen() ? false : true);
 			}
 			break;
 			
@@ -749,7 +749,7 @@ public class MenuRace_result : BasePage
 			else
 			{
 				this._dialogFriend.close("nextScene");
-				this.setBoxCollider(Utility.dialogOver() ? false : true);
+				this.setBoxCollider(Utility.dialogOver().isOpen() ? false : true);
 			}
 			break;
 			
@@ -769,7 +769,7 @@ public class MenuRace_result : BasePage
 				{
 					this._dialogFriend.close(string.Empty);
 					this.nextScene();
-					this.setBoxCollider(Utility.dialogOver() ? false : true);
+					this.setBoxCollider(Utility.dialogOver().isOpen() ? false : true);
 				}
 			}
 			break;
@@ -783,7 +783,7 @@ public class MenuRace_result : BasePage
 	{
 		int receipt = this._dialogInduce.GetInduce();
 		this._dialogInduce.close();
-		this.setBoxCollider(Utility.dialogOver() ? false : true);
+		this.setBoxCollider(Utility.dialogOver().isOpen() ? false : true);
 		
 		Utility.tab().changeTab(TabController.page_monster);
 		if(receipt == DialogInduce.Induce.MONSTER_SCOUT)
@@ -800,7 +800,7 @@ public class MenuRace_result : BasePage
 	{
 		this.nextScene();
 		this._dialogInduce.close();
-		this.setBoxCollider(Utility.dialogOver() ? false : true);
+		this.setBoxCollider(Utility.dialogOver().isOpen() ? false : true);
 	}
 
 	private void connectFriendRequest()

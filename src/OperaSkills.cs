@@ -292,9 +292,9 @@ public class OperaSkills : MonoBehaviour
         for (int i = 0; i < childCount; i++)
         {
             Transform child = pusher_set.transform.GetChild(i);
-            // Each child is matched against the eight p_set prefabs by name. The last match wins,
+            // Each child is matched against the nine p_set prefabs by name. The last match wins,
             // and if nothing matches, p_set stays null and the Substring below throws.
-            for (int j = 0; j < 8; j++)
+            for (int j = 0; j < 9; j++)
             {
                 if (child.name == this.scObjCtl.GetUseObject(GameEnum.eUsePrefab.p_set00 + j).name)
                 {

@@ -109,6 +109,12 @@ public class Share : RaldanoBaseShare
 	/// </summary>
 	public void alertDialog(int status)
 	{
+		alertDialog(status, null);
+	}
+
+	/// <summary>dialog: the scene's own dialog where there is no tab menu (title).</summary>
+	public void alertDialog(int status, Dialog dialog)
+	{
 		string msg;
 		switch (status)
 		{
@@ -119,7 +125,7 @@ public class Share : RaldanoBaseShare
 			default:	msg = "NET_error";			break;
 		}
 		_alertStatus = status;
-		_alertDialog = Utility.dialog();
+		_alertDialog = dialog != null ? dialog : Utility.dialog();
 		if (_alertDialog == null)
 		{
 			_alertDialog = GameObject.Find("Dialog/Dialog_base").GetComponent<Dialog>();

@@ -1637,8 +1637,8 @@ public class Skills : MonoBehaviour
         }
 
         // The card's coins are split evenly with integer division among the other living cards.
-        // For example, 90 coins across 3 cards gives 30 each, and the rest is lost.
-        int coinPerNum = coinNum / count;
+        // For example, 90 coins across 3 cards gives 30 each, and the rest is lost; with no other card, none.
+        int coinPerNum = count == 0 ? 0 : coinNum / count;
 
         for (int j = 0; j < scCGS.PlayerCardNum; j++)
         {

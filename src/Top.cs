@@ -7,7 +7,7 @@ using MelveLor;
 /// tables, signs in to the GToken account (kept account by itself, else DialogGToken), logs in to
 /// the game server, resends a kept purchase, then goes to Opening (tutorial not begun) or Menu.
 /// Login answer: user_id, password (a new account), the user fields as the race result spells them,
-/// monsters[], team / pvp_team {"1":"s,s,s,s",...}, races[], guerrilla[], config[].
+/// tutorial, monsters[], team / pvp_team {"1":"s,s,s,s",...}, races[], guerrilla[], config[].
 /// </summary>
 public class Top : MonoBehaviour
 {
@@ -112,7 +112,7 @@ public class Top : MonoBehaviour
 		int status = NetUtility.getStatus(json);
 		if (status != NetUtility.STATUS_OK) {
 			GetDialog().close(string.Empty);
-			Share.get().alertDialog(status);
+			Share.get().alertDialog(status, GetDialog());
 			return;
 		}
 		setUserData(json);
@@ -140,6 +140,8 @@ public class Top : MonoBehaviour
 			save.passwordLength = Mathf.Min(pw.Length, save.password.Length);
 			System.Array.Copy(pw, save.password, save.passwordLength);
 		}
+
+		save.tutorialFlg = NetUtility.getFieldInt(json, "tutorial");
 
 		Param.SvUser user = param.user;
 		user.name            = NetUtility.getFieldStrDec(json, "name");

@@ -30,7 +30,7 @@ public static class Program
 
 public class User
 {
-	public int Id, Level = 1, Exp, Gold, Crystal, FriendPoint, PvpPoint, PvpTicket, FeverKey, Box, Rp, Title = 1, Wins, Loses, Grown, PvpRuns;
+	public int Id, Level = 1, Tutorial, Exp, Gold, Crystal, FriendPoint, PvpPoint, PvpTicket, FeverKey, Box, Rp, Title = 1, Wins, Loses, Grown, PvpRuns;
 	public long RpTime, LoginTime;
 	public string Password, Name;
 	public int[] Stones = new int[6];				// enchant_01..03, evolution_01..03
@@ -67,7 +67,7 @@ public partial class Server
 	public int[] Versions;
 	/// <summary>A client whose code_ver is lower is told to update (status 99).</summary>
 	public int MinCodeVer;
-	/// <summary>Answer a version change with 33 (every table) instead of 12 (the changed groups).</summary>
+	/// <summary>Answer every version change with 33 (every table), not only a fresh client's (versions 0).</summary>
 	public bool FullTables;
 	public readonly Dictionary<int, User> Users = new();
 	readonly Dictionary<string, Func<Request, JsonObject>> _routes;
@@ -248,11 +248,15 @@ public partial class Server
 			return a;
 		}
 		int[] have = { q.Int("ver_monster"), q.Int("ver_race"), q.Int("ver_kernel") };
-		bool changed = Enumerable.Range(0, 3).Any(g => have[g] != Versions[g]);
+		bool changed = Enumerable.Range(0, 3).Any(g => have[g] != Versions[g]), full = changed && (FullTables || have.All(v => v == 0));
 		for (int g = 0; g < 3; g++)
-			if (have[g] != Versions[g] || (changed && FullTables))
+			if (have[g] != Versions[g] || full)
 				foreach (string t in Groups[g]) a[t] = Master[t].DeepClone();
-		a["status"] = !changed ? OK : FullTables ? 33 : 12;
+		// texts in the client's language where the server has them
+		if (a["ui_text_master"] is JsonArray texts && Master["ui_text_lang"]?[q.Str("lang")] is JsonObject tr)
+			foreach (JsonNode row in texts)
+				if (tr[Uri.UnescapeDataString((string)row["indexs"])] is JsonNode t) row["description"] = E((string)t);
+		a["status"] = !changed ? OK : full ? 33 : 12;
 		return a;
 	}
 
@@ -275,7 +279,7 @@ public partial class Server
 		return a;
 	}
 
-	User NewUser(int id, string pw)
+	public User NewUser(int id, string pw)
 	{
 		JsonNode s = Master["start"];
 		var u = new User
@@ -309,7 +313,7 @@ public partial class Server
 			["status"] = OK, ["name"] = E(u.Name), ["level"] = u.Level, ["exp"] = u.Exp,
 			["gold"] = u.Gold, ["crystal"] = u.Crystal, ["point"] = u.FriendPoint, ["pvp_point"] = u.PvpPoint, ["pvp_ticket"] = u.PvpTicket,
 			["fever"] = u.FeverKey, ["box"] = u.Box, ["rp"] = u.Rp, ["update_d"] = u.RpTime, ["cost"] = LevelInt(u.Level, "cost"),
-			["max_friend"] = LevelInt(u.Level, "friend_max"), ["title"] = u.Title, ["wins"] = u.Wins, ["loses"] = u.Loses,
+			["max_friend"] = LevelInt(u.Level, "friend_max"), ["title"] = u.Title, ["wins"] = u.Wins, ["loses"] = u.Loses, ["tutorial"] = u.Tutorial,
 		};
 		for (int i = 0; i < 6; i++) a[StoneNames[i]] = u.Stones[i];
 		a["monsters"] = new JsonArray(u.Monsters.Select(MonsterJson).ToArray());

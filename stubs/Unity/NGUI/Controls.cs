@@ -49,7 +49,9 @@ public class UIButtonScale : MonoBehaviour { }
 
 public class UIInput : MonoBehaviour
 {
-	public string text = "";
+	public UILabel label;	// shows what is typed, as NGUI's input does
+	[SerializeField] string mText = "";
+	public string text { get { return mText; } set { mText = value ?? ""; if (label != null) label.text = mText; } }
 }
 
 public class UICheckbox : MonoBehaviour

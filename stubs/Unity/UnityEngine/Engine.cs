@@ -14,6 +14,7 @@ namespace UnityEngine
 		public static TextWriter Out = Console.Out;
 		public static bool QuitRequested;
 		public static GameObject Pointed;	// what the finger is over
+		public static Vector3 Finger;	// where it is on the screen (Input.mousePosition)
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static readonly List<(Object o, float at)> destroyQueue = new List<(Object, float)>();
@@ -85,7 +86,7 @@ namespace UnityEngine
 		{
 			foreach (var g in objects.ToArray()) if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
 			objects.Clear(); behaviours.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear(); loads.Clear(); scenes.Clear();
-			Resources.cache.Clear(); loadedLevel = LastScene = -1; Pointed = null; Time.Reset(); Input.Clear(); GUI.clicked.Clear(); PlayerPrefs.Reload(); QuitRequested = false;
+			Resources.cache.Clear(); loadedLevel = LastScene = -1; Pointed = null; Finger = Vector3.zero; Time.Reset(); Input.Clear(); GUI.clicked.Clear(); PlayerPrefs.Reload(); QuitRequested = false;
 		}
 
 		// ---- lookups ----

@@ -59,7 +59,7 @@ namespace UnityEngine
 				if (t.IsAssignableFrom(typeof(GameObject))) r.Add(g);
 				foreach (var c in g.comps) if (t.IsInstanceOfType(c) && !c.destroyed) r.Add(c);
 			}
-			return r.ToArray();
+			var a = (Object[])Array.CreateInstance(t, r.Count); r.CopyTo(a); return a;	// typed as asked, as Unity's is
 		}
 		public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 	}

@@ -145,7 +145,7 @@ namespace UnityEngine
 		public static bool GetButtonDown(string n) => n == "Fire1" && GetMouseButtonDown(0);
 		public static bool GetButtonUp(string n) => n == "Fire1" && GetMouseButtonUp(0);
 		public static float GetAxis(string n) => 0;
-		public static Vector3 mousePosition => Vector3.zero;
+		public static Vector3 mousePosition => Engine.Finger;
 		public static bool anyKeyDown => pressed.Values.Any(f => f == Time.frameCount);
 		public static bool anyKey => anyKeyDown;
 		public static int touchCount => 0;
@@ -185,7 +185,7 @@ namespace UnityEngine
 			if (o != null) cache[(path, t)] = o;
 			return o;
 		}
-		public static Object Load(string path) => Blank(path, typeof(GameObject));
+		public static Object Load(string path) => Blank(path, path != null && path.StartsWith("Materials/") ? typeof(Material) : typeof(GameObject));	// the asset's own type: materials by their folder
 		public static Object Load(string path, Type t) => Blank(path, t);
 		public static T Load<T>(string path) where T : Object => Blank(path, typeof(T)) as T;
 		public static Object[] LoadAll(string path) => new Object[0];
@@ -233,16 +233,18 @@ namespace UnityEngine
 	}
 
 	public static class AndroidJNIHelper { public static bool debug { get; set; } }
+	// Java calls are kept in SdkPump.calls ("Java.method args"); where an object is asked for, the device has one.
 	public class AndroidJavaObject : IDisposable
 	{
 		public AndroidJavaObject(string className, params object[] args) { }
-		public void Call(string m, params object[] args) { }
-		public T Call<T>(string m, params object[] args) => default;
-		public void CallStatic(string m, params object[] args) { }
-		public T CallStatic<T>(string m, params object[] args) => default;
+		static T Ret<T>(string m, object[] args) { global::SdkPump.Call("Java." + m, args); return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(m) : default; }
+		public void Call(string m, params object[] args) => Ret<object>(m, args);
+		public T Call<T>(string m, params object[] args) => Ret<T>(m, args);
+		public void CallStatic(string m, params object[] args) => Ret<object>(m, args);
+		public T CallStatic<T>(string m, params object[] args) => Ret<T>(m, args);
 		public T Get<T>(string f) => default;
 		public void Set<T>(string f, T v) { }
-		public T GetStatic<T>(string f) => default;
+		public T GetStatic<T>(string f) => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(f) : default;
 		public void SetStatic<T>(string f, T v) { }
 		public void Dispose() { }
 	}

@@ -1,0 +1,13 @@
+// Scene Opening: the story lines and the skip button.
+using UnityEngine;
+
+public static partial class Host
+{
+	static partial void BuildOpening()
+	{
+		const string ui = "UI Root (2D)/Camera/Anchor/UIPanel/";
+		var op = Add<Opening>(ui + "Opening");
+		Add<UILabel>(ui + "LabelWords");
+		Button(ui + "BtnSkip", op.gameObject, "EventSkip");
+	}
+}

@@ -1,0 +1,29 @@
+// The phone's services as their scenes hold them: the ads / analytics object of the start and the record menu.
+// Both are made afresh (not found by path), as a scene makes its copy beside the one an earlier scene kept.
+using System.Linq;
+using UnityEngine;
+
+public static partial class Host
+{
+	/// Top: the ad handler and the analytics on one object, kept across loads (NoahHandler's Awake).
+	static void PlatformTop() { var g = new GameObject("SDK"); g.AddComponent<NoahHandler>(); g.AddComponent<ToastControl>(); }
+
+	/// The record menu, one copy kept across loads (DontDestroyREC): its camera and a button for each recController method.
+	static void PlatformRec()
+	{
+		var g = new GameObject("REC");
+		GameObject Kid(string name) { var k = new GameObject(name); k.transform.parent = g.transform; return k; }
+		g.AddComponent<DontDestroyREC>();
+		var rec = g.AddComponent<recController>();
+		rec.recNguiCamera = Kid("Camera").AddComponent<Camera>();
+		rec.recNguiCamera.gameObject.AddComponent<CaptureFrame>();
+		string[] names = { "RecordMenu", "Start", "AllView", "View", "Pause", "Resume", "Back", "Stop" };	// REC_INDEX_TYPE order
+		rec.btnObj = names.Select(n =>
+		{
+			var b = Kid(n + "Button").AddComponent<UIButtonMessage>(); b.target = g; b.functionName = n + "Button";
+			return b.gameObject.AddComponent<UIButton>();
+		}).ToArray();
+		rec.menuRec = rec.btnObj[0].gameObject;
+		rec.menuRec.AddComponent<recDrag>();
+	}
+}

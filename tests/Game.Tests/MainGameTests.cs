@@ -1,0 +1,287 @@
+// Scene MainGame: solo and PvP races, pause, give up, continue and the crystal purchase, driven through the host's commands.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MainGameTests
+{
+	const string Pocket = "CoinPusher/Collider/Point", Chucker0 = "CoinPusher/chacker_set/chacker_0_on", So = "ScriptObject";
+	const string Ui = "UIRoot(2D)/UICamera/UIAnchor/UIPanel_02_num/";
+
+	static GameState Gs => GameObject.Find(So).GetComponent<GameState>();
+	static Param.MainGame Mg => Share.get().param.mainGame;
+	// a coin on the field (not the one waiting in the shooter); coins carry their colour in the name: coin_0..6
+	static string Coin => Enumerable.Range(0, 7).Select(k => "CoinPusher/coinAll/coin_" + k)
+		.FirstOrDefault(c => Engine.Lookup(c) is GameObject g && !Gs.scCreCoin.DragCoinObj.Contains(g));
+
+	/// A logged-in user in Menu, then param as the Menu leaves it before a race (decks of monster ids, mode 0 = easy), then MainGame.
+	static Play Race(bool pvp = false, int[] deck = null, int[] enemy = null)
+	{
+		var p = new Play();
+		p.ToMenu();
+		var g = Mg;
+		g.clear();
+		deck ??= new[] { 1, 3, 5, 8, 9 };
+		enemy ??= new[] { 2, 4, 6, 7, 2 };
+		for (int i = 0; i < 5; i++) { Utility.setMonsterData(g.deck[i], deck[i], 0); Utility.setMonsterData(g.enemyDeck[i], enemy[i], 0); }
+		g.raceId = 1; g.isPVP = pvp; g.selectIndexP = 0; g.selectIndexE = 0;
+		if (pvp) { g.deck[4].clear(); g.enemyDeck[4].clear(); g.titleId = 1; }	// PvP: four cards each, no helper
+		Share.get().save.gameMode = 0;
+		p.Do("load MainGame", "wait 5");	// the start banner and the dash
+		return p;
+	}
+
+	static void Shoot(Play p, int n)
+	{
+		p.Do("point " + Ui.Replace("UIAnchor/UIPanel_02_num/", "") + "CoinShotHitArea1");
+		for (int i = 0; i < n; i++) p.Do("key Mouse0", "frames 6");
+	}
+	static void Collect(Play p, int n) { for (int i = 0; i < n && Coin != null; i++) p.Do($"hit {Pocket} {Coin}"); }
+	static bool Shown(Play p, string path) => GameObject.Find(path).activeInHierarchy;
+	/// Plays on (shots, coins into the pocket) until DONE; operator skills may block coins or skills for a while.
+	static void PlayUntil(Play p, System.Func<bool> done)
+	{
+		for (int i = 0; i < 40 && !done(); i++) { Shoot(p, 2); Collect(p, 4); p.Do("wait 1"); }
+		Assert.True(done());
+	}
+	static bool SkillReady(Play p) => Shown(p, Ui + "PLAYER/P_CARDS/p_skill_btn0/SkillOn") && !Gs.scOpeSkill.cutInFlag && !Gs.scOpeSkill.isSkillBan;
+	static bool Over() => Gs.GamePhase != GameState.GAME_PHASE.PUSHER_GAME;
+	static void WaitForTheEnemy(Play p)
+	{
+		for (int i = 0; i < 300 && !Over(); i++) p.Do("wait 1");
+		Assert.Equal(GameState.GAME_PHASE.GAME_OVER_RACE, Gs.GamePhase);
+	}
+
+	[Fact]
+	public void SoloRace_ShootCollectSkillChuckerAndClear()
+	{
+		using var p = Race();
+		Assert.Equal(GameState.GAME_PHASE.PUSHER_GAME, Gs.GamePhase);
+		int start = Gs.scRGS.PlayerDistance;
+		Shoot(p, 8);
+		Assert.Equal(8, Gs.scCPC.total_coin_in);
+		Collect(p, 10);
+		p.Do("wait 1");
+		Assert.Equal(10, Mg.coin);
+		Assert.True(Gs.scRGS.PlayerDistance > start);
+		// the gauge fills with the coins (30 for the first card's skill): the skill fires and its button goes off
+		PlayUntil(p, () => SkillReady(p));
+		p.Do($"send {So} SkillButton0", "frames 2");
+		Assert.Equal(1, Mg.monsterSkill);
+		Assert.False(Shown(p, Ui + "PLAYER/P_CARDS/p_skill_btn0/SkillOn"));
+		// a coin into the chucker spins the roulette, which queues its prize
+		var chucker = GameObject.Find(Chucker0).GetComponent<Chucker>();
+		p.Do($"hit {Chucker0} {Coin}", "wait 5");
+		for (int i = 0; i < 10 && chucker.RouletteState != Chucker.ROULETTE_ANIM.WAIT; i++) p.Do("wait 1");	// an operator skill may hold it
+		Assert.Equal(1, Mg.chucker);
+		Assert.Equal(Chucker.ROULETTE_ANIM.WAIT, chucker.RouletteState);
+		PlayUntil(p, Over);
+		Assert.Equal(GameState.GAME_PHASE.GAME_CLEAR, Gs.GamePhase);
+		Assert.True(Gs.scRGS.PlayerDistance >= Gs.scRGS.TotalRaceDistance);
+		// the goal, the victory panel, the last items pushed off (up to ~15 s), then its next button
+		for (int i = 0; i < 30 && !Shown(p, Ui + "MES/RACE_VICTORY/next_btn"); i++) p.Do("wait 1");
+		Assert.True(Shown(p, Ui + "MES/RACE_VICTORY/next_btn"));
+		Assert.Contains("[scene] Menu", p.Do($"send {So} GameClear", "wait 3"));
+		Assert.True(Share.get().param.resultPage);
+		Assert.Equal(1, Mg.result);
+		Assert.True(Mg.coin > 30);
+	}
+
+	[Fact]
+	public void SoloRace_EnemyReachesGoal_GameOver()
+	{
+		using var p = Race();
+		WaitForTheEnemy(p);
+		Assert.True(Gs.scRGS.EnemyDistance >= Gs.scRGS.TotalRaceDistance);
+		p.Do("wait 6");	// the goal panel, then the game-over dialog
+		Assert.True(Shown(p, Ui + "MES/RACE_OVER"));
+		Assert.DoesNotContain("[scene] Menu", p.Do($"send {So} GameOver", "wait 4"));
+		Assert.Contains("[scene] Menu", p.Do("wait 2"));
+		Assert.Equal(0, Mg.result);
+		Assert.True(Share.get().param.resultPage);
+	}
+
+	[Fact]
+	public void PvpRace_PausesAtEachQuarterForASwap_ThenFinishes()
+	{
+		int[] odds = (int[])Share.get().dataTableManager.pvpTable?[1]?.ChuckerLot?.Clone();
+		using var p = Race(pvp: true, deck: new[] { 1, 3, 5, 8, 0 }, enemy: new[] { 9, 8, 5, 3, 0 });
+		odds ??= (int[])Share.get().dataTableManager.pvpTable[1].ChuckerLot.Clone();
+		int swaps = 0;
+		for (int i = 0; i < 200 && Gs.GamePhase == GameState.GAME_PHASE.PUSHER_GAME; i++)
+		{
+			p.Do($"hit {Pocket} {Coin}", "frames 6");
+			if (!Gs.scRGS.isPause) continue;
+			// the race stands still with the swap window open until a card is picked
+			Assert.Equal(0f, Time.timeScale);
+			Assert.Contains("Select a monster", p.Do("show " + Ui + "PLAYER/PvP_CARDS/Window_PlayerChange"));
+			swaps++;
+			p.Do($"tap {Ui}PLAYER/PvP_CARDS/P_CARD{swaps}/p_card{swaps}_texture");
+			Assert.Equal(swaps, Gs.scCGS.SelectPlayerCard);
+			Assert.False(Gs.scRGS.isPause);
+			Assert.True(GameObject.Find(Ui.Replace("UIAnchor/UIPanel_02_num/", "") + "CoinShotHitArea1").collider.enabled);
+		}
+		Assert.Equal(3, swaps);
+		Assert.Equal(GameState.GAME_PHASE.GAME_CLEAR, Gs.GamePhase);
+		// the race zeroes its own copy of the PvP odds, not the table's
+		Assert.Equal(odds, Share.get().dataTableManager.pvpTable[1].ChuckerLot);
+		Assert.Contains(odds, o => o > 0);
+	}
+
+	[Fact]
+	public void PauseAndGiveUp()
+	{
+		using var p = Race();
+		p.Do($"send {So} PauseButton");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Contains("PAUSE", p.Do("show " + Ui + "DIALOG/DialogMonsterGet"));
+		p.Do($"send {So} ButtonQuit");
+		Assert.Contains("QUIT", p.Do("show " + Ui + "DIALOG/Dialog_GiveUp"));
+		Assert.Contains("[scene] Menu", p.Do($"send {So} GameOver", "wait 6"));
+		Assert.Equal(0, Mg.result);
+	}
+
+	/// A lost race with the continue dialog open.
+	static Play Lost()
+	{
+		var p = Race();
+		WaitForTheEnemy(p);
+		p.Do("wait 6", $"send {So} ContinueWindowOpen");
+		return p;
+	}
+
+	[Fact]
+	public void ContinueAfterLoss_TheServerTakesACrystal_AndPlayResumes()
+	{
+		using var p = Lost();
+		int crystals = p.User.Crystal;
+		Assert.Contains(crystals + "[000000]", p.Do("show " + Ui + "DIALOG/Dialog_Continue"));
+		p.Do($"send {So} GameContineuButton", "wait 1");
+		Assert.Equal(crystals - 1, p.User.Crystal);
+		Assert.Equal(crystals - 1, Share.get().param.user.crystal);
+		Assert.False(Shown(p, Ui + "DIALOG/Dialog_Continue"));
+		Assert.True(Gs.scCreCoin.isShotOK);
+		Assert.True(Gs.scRGS.EnemyDistance < Gs.scRGS.TotalRaceDistance);
+		p.Do("wait 2");
+		Assert.Equal(GameState.GAME_PHASE.PUSHER_GAME, Gs.GamePhase);
+	}
+
+	[Fact]
+	public void ContinueWithoutCrystals_OpensThePurchase_WhichEndsUnpaid()
+	{
+		using var p = Lost();
+		Share.get().param.user.crystal = 0;
+		p.User.Crystal = 0;
+		p.Do($"send {So} GameContineuButton");
+		Assert.Contains("Crystals are required", p.Do("show " + Ui + "DIALOG/Dialog_BuyCrystal"));
+		p.Do($"send {So} CrystalBuyInit", "wait 2");
+		Assert.Contains("Cancel the purchase", p.Do("show " + Ui + "DIALOG/Dialog_BuyCrystal"));
+		p.Do("wait 3");
+		Assert.False(Shown(p, Ui + "DIALOG/Dialog_BuyCrystal"));
+		Assert.Equal(0, p.User.Crystal);
+		Assert.Equal(0, Share.get().param.user.crystal);
+		Assert.Equal(0, Share.get().save.skuDataLength);
+		// the server never had a receipt, so a continue is still refused
+		Share.get().param.user.crystal = 1;
+		p.Do($"send {So} GameContineuButton", "wait 1");
+		Assert.Equal(0, Share.get().param.user.crystal);
+		Assert.True(Shown(p, Ui + "DIALOG/Dialog_BuyCrystal"));
+	}
+
+	[Fact]
+	public void Purchase_WhenTheStoreAnswersPaid_TheServerGrantsTheCrystals()
+	{
+		using var p = Lost();
+		Share.get().param.user.crystal = 0;
+		p.User.Crystal = 0;
+		p.Do($"send {So} GameContineuButton");
+		IStore_android.testAnswerPaid = true;
+		try { p.Do($"send {So} CrystalBuyInit", "wait 3"); }
+		finally { IStore_android.testAnswerPaid = false; }
+		Assert.Equal(1, p.User.Crystal);
+		Assert.Equal(1, Share.get().param.user.crystal);
+		Assert.Equal(0, Share.get().save.skuDataLength);
+		p.Do("wait 3", $"send {So} GameContineuButton", "wait 1");
+		Assert.Equal(0, p.User.Crystal);
+		Assert.True(Gs.scCreCoin.isShotOK);
+	}
+
+	// player element × enemy element → RACE_JUDGE, shown as the start banner; monsters 1 NONE, 8 FIRE, 5 WATER, 7 LIGHT
+	[Theory]
+	[InlineData(1, 8, GameEnum.RACE_JUDGE.CARD_LOSE, "BAD")]
+	[InlineData(1, 1, GameEnum.RACE_JUDGE.CARD_DRAW, "EVEN")]
+	[InlineData(8, 1, GameEnum.RACE_JUDGE.CARD_WIN, "GOOD")]
+	[InlineData(5, 7, GameEnum.RACE_JUDGE.CARD_BIG_WIN, "GREAT")]
+	[InlineData(7, 5, GameEnum.RACE_JUDGE.CARD_BIG_LOSE, "WORST")]
+	public void ElementMatchUp_SetsTheJudgeBannerAndCoinColour(int player, int enemy, GameEnum.RACE_JUDGE judge, string banner)
+	{
+		var p = new Play();
+		using (p)
+		{
+			p.ToMenu();
+			var g = Mg;
+			g.clear();
+			for (int i = 0; i < 5; i++) { Utility.setMonsterData(g.deck[i], player, 0); Utility.setMonsterData(g.enemyDeck[i], enemy, 0); }
+			g.raceId = 1;
+			p.Do("load MainGame", "wait 5");
+			Assert.Equal((int)judge, Gs.scCGS.CardGameResult);
+			Assert.True(Shown(p, Ui + "MES/START_EVENT/" + banner));
+			Assert.Equal(new[] { 0, 1, 2, 3, 0 }[(int)judge], Gs.scCPC.CoinMaterialIndex);
+		}
+	}
+
+	// a coin moves the player speed × coin bonus × element bonus / 10000 (at least 1)
+	[Fact]
+	public void DistanceRule_OneCoin()
+	{
+		using var p = Race();
+		var card = Gs.scCGS.PlayerCards[Gs.scCGS.SelectPlayerCard];
+		int before = Gs.scRGS.PlayerDistance, colour = Gs.scCPC.CoinMaterialIndex;
+		Collect(p, 1);
+		p.Do("wait 1");
+		int step = System.Math.Max(1, (int)(card.Speed * PusherData.gCoinBonus[colour] * Gs.scRGS.ElementBonus_p / 10000f));
+		Assert.Equal(before + step, Gs.scRGS.PlayerDistance);
+	}
+
+	// the roulette draws from the race's lot table: only prizes with a weight come out, and the table stays the master's
+	[Fact]
+	public void ChuckerLot_DrawsWeightedPrizes()
+	{
+		using var p = Race();
+		int[] master = Share.get().dataTableManager.raceDetailTable[0][1].ChuckerLot;
+		int[] before = (int[])master.Clone();
+		var cpc = Gs.scCPC;
+		Assert.Equal(before.Sum(), cpc.ChuckerLotRandomMax);
+		for (int i = 0; i < 3; i++)
+		{
+			p.Do($"hit {Chucker0} {Coin}", "wait 5");
+			Assert.True(before[(int)GameObject.Find(Chucker0).GetComponent<Chucker>().ChuckerElement] > 0);
+		}
+		Assert.Equal(3, Mg.chucker);
+		Assert.NotSame(master, cpc.ChuckerLotTable);
+		Assert.Equal(before, Share.get().dataTableManager.raceDetailTable[0][1].ChuckerLot);
+	}
+
+	// PvP start with the worst match-up: the auto-shots' speed effect before the first coin lands takes the coin colour
+	[Fact]
+	public void PvpStart_WorstMatchUp_Runs()
+	{
+		using var p = Race(pvp: true, deck: new[] { 7, 7, 7, 7, 0 }, enemy: new[] { 5, 5, 5, 5, 0 });
+		Assert.Equal((int)GameEnum.RACE_JUDGE.CARD_BIG_LOSE, Gs.scCGS.CardGameResult);
+		string log = p.Do("wait 5");
+		Assert.DoesNotContain("IndexOutOfRange", log);
+		Assert.True(Gs.scCPC.total_coin_in > 0);
+		Assert.Equal(GameState.GAME_PHASE.PUSHER_GAME, Gs.GamePhase);
+	}
+
+	// the heal skill shares the card's coins among the other living cards: with none, nothing is shared
+	[Fact]
+	public void HealSkill_WithOneLivingCard()
+	{
+		using var p = Race(deck: new[] { 3, 0, 0, 0, 0 });
+		PlayUntil(p, () => SkillReady(p));
+		string log = p.Do($"send {So} SkillButton0", "wait 1");
+		Assert.DoesNotContain("DivideByZero", log);
+		Assert.Equal(1, Mg.monsterSkill);
+	}
+}
