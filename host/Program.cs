@@ -206,7 +206,7 @@ public static partial class Host
 	static Vector3 OnScreen(GameObject g)
 	{
 		Camera c = null;
-		for (var t = g.transform; t != null && c == null; t = t.parent) c = t.GetComponent<Camera>();
+		for (var t = g.transform; t != null && c == null; t = t.parent) c = t.gameObject.GetComponents<Camera>().FirstOrDefault();
 		c ??= Camera.allCameras.FirstOrDefault();
 		var p = c != null ? c.WorldToScreenPoint(g.transform.position) : g.transform.position;
 		return new Vector3(p.x, p.y, 0);

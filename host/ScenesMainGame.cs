@@ -21,5 +21,6 @@ public static partial class Host
 		Add<LineRenderScript>("LineRender");
 		Add<DebugInfo>("DebugInfo");
 		PlatformRec();
+		TutorialMainPrefabs();
 	}
 }

@@ -25,7 +25,8 @@ public static partial class Host
 			Common.PATH_dialog_gacha, Common.PATH_dialog_help, Common.PATH_dialog_helpscr, Common.PATH_dialog_helpPic, Common.PATH_dialog_clearbonus,
 			Common.PATH_dialog_rankup, Common.PATH_dialog_rankup_special, Common.PATH_dialog_rankup_reward, Common.PATH_dialog_Induce }) DialogPrefab(d);
 		InPrefab<UIPanel>(Common.PATH_dialog_helpscr, "panel"); InPrefab<UIDraggablePanel>(Common.PATH_dialog_helpscr, "panel");
-		BuildMenuHome(); BuildMenuRace(); BuildMenuMonster(); BuildMenuGacha(); BuildMenuFriend();
+		TutorialMenuPrefab();
+		BuildMenuHome(); BuildMenuRace(); BuildMenuRank(); BuildMenuMonster(); BuildMenuGacha(); BuildMenuFriend();
 	}
 	/// A NumberFont with N digit sprites (one character each).
 	static void Digits(string path, int n)
@@ -58,6 +59,7 @@ public static partial class Host
 	}
 	static partial void BuildMenuHome();
 	static partial void BuildMenuRace();
+	static partial void BuildMenuRank();
 	static partial void BuildMenuMonster();
 	static partial void BuildMenuGacha();
 	static partial void BuildMenuFriend();

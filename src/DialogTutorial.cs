@@ -1920,6 +1920,19 @@ public class DialogTutorial : MonoBehaviour {
         }
     }
 
+    //通信リトライ：ステップを再送する
+    private void dialogButton(GameObject obj)
+    {
+        Utility.dialog().close(string.Empty);
+        SetSubStep(SUB_STEP.CONDITION1);
+    }
+
+    //セッションエラー：アプリ終了
+    private void AppQuitButton(GameObject obj)
+    {
+        Application.Quit();
+    }
+
     private void ButtonEventStep0(GameObject buttonObject)
     {
         //ボタンのコライダーを無効化する

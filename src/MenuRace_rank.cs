@@ -258,6 +258,10 @@ public class MenuRace_rank : BasePage {
                     // The previous state is kept so the map's PvP area is rebuilt only when
                     // pvp_status actually changed.
                     Share.get().param.pvpData.PvpRankingState = NetUtility.getFieldInt(response, "pvp_status");
+                    // 順位・ポイント・PvPチーム
+                    Share.get().param.pvpData.UpdateRanking_Player(PvpData.RANKING_DATA_TYPE.RANK, NetUtility.getFieldInt(response, "rank").ToString());
+                    Share.get().param.user.pvpPoint = NetUtility.getFieldInt(response, "pvp_point");
+                    Share.get().param.pvpData.PvpSelectTeamIndex = NetUtility.getFieldInt(response, "team_no");
                     //お祭り状態に変更がある場合はPvpMapのPvP地状態を変える
                     if (inPvPRankingState != Share.get().param.pvpData.PvpRankingState)
                     {

@@ -276,6 +276,18 @@ public class MenuRace_rank_fever : BasePage
 		}
 	}
 
+	/// <summary>
+	/// Closes the network error dialog and gives input back.
+	/// </summary>
+	public void ButtonResponseDefault(GameObject obj)
+	{
+		RaldanoNGUIUtility.setBoxColliderInChildren(base.gameObject, true);
+		RaldanoNGUIUtility.setBoxColliderInChildren(Utility.tab().footer(), true);
+		Utility.race().setButtonCollider(true);
+
+		this._dialog.close(string.Empty);
+	}
+
 	// 서버 피버에 입장하기 전에 피버스테이지에 대한 정보를 서버로부터 불러온다.
 	public void ResponseGetFeverStage()
 	{

@@ -271,7 +271,7 @@ public class MenuRace_rank_pvp : BasePage {
 			if(Share.get().param.user.pvpTicket <= 0){
 				setBoxCollider(false);
 				_dialog.open("WARNING", 
-							Share.get().dataTableManager.GetString("FEVER_KEY_NOTENOUGH"),  
+							Share.get().dataTableManager.GetString("RACE_02000_pvp_ng_ticket"),  
 							this.gameObject, 
 						 "notEnoughButton", 
 						 BaseDialog.Label.ok, 

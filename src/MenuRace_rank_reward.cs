@@ -460,9 +460,11 @@ public class MenuRace_rank_reward : BasePage {
 				break;
 			case 12:
 				/* already get reward */
+				_dialog.open(string.Empty, Share.get().dataTableManager.GetString("RANK_REWARD_ALREADY"), base.gameObject, "dialogButton", BaseDialog.Label.ok, BaseDialog.Pivot.Center);
 				break;
 			case 18:
 				/* Task player Rank fault */
+				_dialog.open(string.Empty, Share.get().dataTableManager.GetString("RANK_REWARD_NOT_ALLOWED"), base.gameObject, "dialogButton", BaseDialog.Label.ok, BaseDialog.Pivot.Center);
 				break;
 			case 3:
 				/* param error */
@@ -488,9 +490,11 @@ public class MenuRace_rank_reward : BasePage {
 				break;
 			case 12:
 				/* already get reward */
+				_dialog.open(string.Empty, Share.get().dataTableManager.GetString("RANK_REWARD_ALREADY"), base.gameObject, "dialogButton", BaseDialog.Label.ok, BaseDialog.Pivot.Center);
 				break;
 			case 18:
 				/* Task player Point fault */
+				_dialog.open(string.Empty, Share.get().dataTableManager.GetString("RANK_REWARD_NOT_ALLOWED"), base.gameObject, "dialogButton", BaseDialog.Label.ok, BaseDialog.Pivot.Center);
 				break;
 			case 3:
 				/* param error */
@@ -503,5 +507,11 @@ public class MenuRace_rank_reward : BasePage {
 
 	public void ButtonRewardPoint()
 	{
+	}
+
+	// 通知ダイアログを閉じる
+	void dialogButton(GameObject obj)
+	{
+		_dialog.close(string.Empty);
 	}
 }

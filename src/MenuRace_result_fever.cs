@@ -24,8 +24,8 @@ public class MenuRace_result_fever : BasePage
 		// 種類ごとの獲得数
 		int[] count = new int[(int)FeverEnum.CAPSULE_TYPE.MAX];
 		foreach (CapsulePusherController.CAPSULE_INFO info in pusher.GetCapsuleList()) {
-			if (0 <= info._index && info._index < count.Length) {
-				count[info._index]++;
+			if (0 <= info._type && info._type < count.Length) {
+				count[info._type]++;
 			}
 		}
 		for (int i = 0; i < count.Length; i++) {

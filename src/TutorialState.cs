@@ -972,10 +972,10 @@ public class TutorialState : MonoBehaviour {
 				SetCloseTutorialMenu(tempIndex);
 				int skillNo = _cardGameState.PlayerCards[1].SkillID;
 				int tempValue = _skills.gSkillDataTables[skillNo].argument1;
-				// The skill's argument1 is forced to 100 just before the skill is used. The
-				// previous value is saved in tempValue but is not written back here.
+				// The skill's argument1 is forced to 100 just for this use, then put back from tempValue.
 				_skills.gSkillDataTables[skillNo].argument1 = 100; // 衝撃防止でHPを0にする
 				_mainGameButton.UseSkillButton(1);
+				_skills.gSkillDataTables[skillNo].argument1 = tempValue;
 				TutorialResum();
 				SetTutorialState(_tutorialGamePhase + 1);
 				SetSubStep( SUB_STEP.INIT );

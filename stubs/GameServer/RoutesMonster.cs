@@ -130,7 +130,8 @@ public partial class Server
 		foreach (var (k, v) in json)
 		{
 			if (!int.TryParse(k, out int n) || n < 1 || n > teams.Length) return new JsonObject { ["status"] = PARAM };
-			var ids = ((string)v).Split(',').Select(s => long.TryParse(s, out long l) ? l : -1).ToArray();
+			// an empty slot is 0, or -1 where the client's deck was never filled (Param.TeamDeck.clear)
+			var ids = ((string)v).Split(',').Select(s => long.TryParse(s, out long l) ? Math.Max(l, 0) : -1).ToArray();
 			if (ids.Length != 4 || ids.Any(s => s != 0 && u.Monsters.All(m => m.Serial != s)) || ids.Where(s => s != 0).Distinct().Count() != ids.Count(s => s != 0))
 				return new JsonObject { ["status"] = PARAM };
 			if (ids.Where(s => s != 0).Sum(s => MonInt(u.Monsters.First(m => m.Serial == s).Id, "cost")) > LevelInt(u.Level, "cost"))

@@ -16,8 +16,9 @@ public partial class Server
 		_routes["UserBanner"] = Session((u, q) => new JsonObject { ["events"] = new JsonArray(Master["area_master"].AsArray()
 			.Where(a => (int)a["area_id"] >= 500 && (int)a["week"] == 0).Select(a => (JsonNode)new JsonObject { ["link_type"] = 0, ["title"] = a["area_name"]?.DeepClone(),
 				["banner_url"] = a["race_group_icon"]?.DeepClone(), ["description"] = "", ["link_url"] = "", ["start_d"] = Now, ["end_d"] = Now + 86400 }).ToArray()) });
-		// free match open when a PvP race admits the user's level (PvpState PVP=1, CLOSE=3)
-		_routes["GetPvpState"] = Session((u, q) => new JsonObject { ["pvp_status"] = Master["pvp_master"].AsArray().Any(p => (int)p["min_level"] <= u.Level) ? 1 : 3 });
+		// the event running (PvpEvent) when a PvP race admits the user's level, else CLOSE=3; the user's rank, points and PvP team
+		_routes["GetPvpState"] = Session((u, q) => new JsonObject { ["pvp_status"] = Master["pvp_master"].AsArray().Any(p => (int)p["min_level"] <= u.Level) ? PvpEvent : 3,
+			["rank"] = PvpRank(u), ["pvp_point"] = u.PvpPoint, ["team_no"] = RankedOf(u).TeamNo });
 		// all RP back for 1 crystal
 		_routes["ShopCure"] = Session((u, q) =>
 		{
@@ -62,7 +63,7 @@ public partial class Server
 		u.Rp -= (int)row["rp"];
 		int[] enemy = Enumerable.Range(1, 5).Select(i => (int)info["monster_id" + i]).ToArray();
 		var r = new Racing(race, mode, q.Int("supporter_id"), Enumerable.Range(0, 10).Select(_ => enemy[_rnd.Next(enemy.Length)]).ToArray());
-		_racing[u.Id] = r;
+		_racing[u.Id] = r; _fighting.Remove(u.Id);
 		if (!u.Races.ContainsKey(race)) u.Races[race] = new[] { 0, 1, 0 };
 		else u.Races[race][1] = 1;
 		return new JsonObject
@@ -79,6 +80,7 @@ public partial class Server
 	// gold and exp by the race info, level-ups by the level table, helper points, drops, capsules kept, new stars and their prizes
 	JsonObject RaceResult(User u, Request q)
 	{
+		if (_fighting.ContainsKey(u.Id)) return PvpResult(u, q);
 		if (!_racing.Remove(u.Id, out var r)) return new JsonObject { ["status"] = RC.ERROR };
 		if (q.Int("result") != 1) return new JsonObject();
 		var row = RaceRow(r.Race); var info = RaceInfo(r.Race, r.Mode);
@@ -127,7 +129,7 @@ public partial class Server
 		if (u.PvpTicket < 1) return new JsonObject { ["status"] = RC.NOT_ENOUGH };
 		var o = Users.Values.Where(x => x.Id != u.Id && x.Monsters.Count > 0).OrderBy(x => Math.Abs(x.PvpPoint - u.PvpPoint)).FirstOrDefault();
 		if (o == null) return new JsonObject { ["status"] = RC.ERROR };
-		u.PvpTicket--; u.PvpRuns++;
+		u.PvpTicket--; u.PvpRuns++; _fighting[u.Id] = o.Id;
 		var team = o.PvpTeams[0].Select(s => o.Monsters.FirstOrDefault(m => m.Serial == s)).Where(m => m != null);
 		int rank = Users.Values.Count(x => x.PvpPoint > o.PvpPoint) + 1;
 		return new JsonObject

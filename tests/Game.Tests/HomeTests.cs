@@ -2,8 +2,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class HomeTests
+public class HomeTests : System.IDisposable
 {
+	public void Dispose() { System.IO.Directory.CreateDirectory("/tmp/b_home2_logs"); if (Last != null) System.IO.File.WriteAllText("/tmp/b_home2_logs/" + System.DateTime.Now.Ticks + ".txt", Last.Out.ToString()); }//DBG
 	public static Play Last;
 	static int Num(string path) => Engine.Lookup("MENU_TAB/Header/" + path).GetComponent<NumberFont>().Value;
 	static bool Active(string path) => Engine.Lookup(path)?.activeInHierarchy == true;
@@ -29,7 +30,10 @@ public class HomeTests
 		p.ToMenu();
 		var sw = System.Diagnostics.Stopwatch.StartNew();
 		while (Engine.Lookup("MENU_HOME/HOME/info/grid/cell_00000000") == null && sw.Elapsed.TotalSeconds < 20) { p.Do("frames 1"); System.Threading.Thread.Sleep(1); }
+		p.Out.WriteLine("[DBG] tohome " + sw.Elapsed + " cell=" + (Engine.Lookup("MENU_HOME/HOME/info/grid/cell_00000000") != null));
 		Do(p, "wait 1");
+		var h = Engine.Lookup("MENU_HOME/HOME").GetComponent<MenuHome_home>();
+		p.Out.WriteLine("[DBG] init=" + typeof(MenuHome_home).GetField("_initConnect", System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Instance).GetValue(h) + " net=" + Share.get().network.IsNetworkStart() + " frame=" + Time.frameCount);
 	}
 
 	static Play LoggedIn(out GameServer.User u)
@@ -62,7 +66,7 @@ public class HomeTests
 		Assert.Equal(4000, u.Gold);
 	}
 
-	[Fact(Skip = "flaky: passes most runs, cause not found yet (see report)")]
+	[Fact]
 	public void GiftsFromNewsListAndPostBox()
 	{
 		using var p = LoggedIn(out var u);
@@ -85,7 +89,7 @@ public class HomeTests
 		Assert.DoesNotContain(u.Infos, i => i.Type != 0);
 	}
 
-	[Fact(Skip = "flaky: passes most runs, cause not found yet (see report)")]
+	[Fact]
 	public void StonesPast999AndFullBoxAreRefused()
 	{
 		using var p = LoggedIn(out var u);
@@ -114,7 +118,7 @@ public class HomeTests
 		Assert.Equal(2, u.Infos.Count);
 	}
 
-	[Fact(Skip = "flaky: passes most runs, cause not found yet (see report)")]
+	[Fact]
 	public void BgmSwitchIsKeptAfterRestart()
 	{
 		string data;

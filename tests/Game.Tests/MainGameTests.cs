@@ -60,6 +60,10 @@ public class MainGameTests
 		int start = Gs.scRGS.PlayerDistance;
 		Shoot(p, 8);
 		Assert.Equal(8, Gs.scCPC.total_coin_in);
+		// the auto-shot button: the shooter fires by itself until it is pressed again
+		Assert.Contains("btnAutoOn", p.Do($"send {So} EventAutoShot", "wait 2", "show " + Ui + "btnAuto"));
+		Assert.True(Gs.scCPC.total_coin_in > 8);
+		Assert.Contains("btnAutoOff", p.Do($"send {So} EventAutoShot", "show " + Ui + "btnAuto"));
 		Collect(p, 10);
 		p.Do("wait 1");
 		Assert.Equal(10, Mg.coin);

@@ -1,4 +1,5 @@
-// Monster tab jobs through the start: box and sort, dex, power-up (and its exp and price rule), evolution.
+// Monster tab jobs through the start: box and sort, dex, power-up (and its exp and price rule), evolution,
+// sell (and its price rule), team order (and the cost limit). Cards are dragged with `point` and `tap`.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -107,17 +108,86 @@ public class MonsterTests
 		Assert.Equal(2, Utility.findMonsterCard(fp.Serial).id);
 		Assert.Equal((gold - 1000, stones - 1), (Share.get().param.user.gold, Share.get().param.user.evolutionStone1));
 	}
-}
-public class MonsterScratch
-{
-	const string M = "UI Root (2D)/Camera/Anchor/MENU_MONSTER/";
+
+	static long Serial(Play p, int monsterId, int nth = 0) => p.User.Monsters.Where(m => m.Id == monsterId).ElementAt(nth).Serial;
+	/// The path of the draggable card under ROOT that holds SERIAL.
+	static string Held(string root, long serial) => Engine.Path(Engine.Lookup(root).GetComponentsInChildren<TestDrag>().First(d => d.tagZ == serial).gameObject);
+	/// Drags the card holding SERIAL (under FROM) onto the drop place TO.
+	static string Drag(Play p, string from, long serial, string to) => p.Do("point " + to + "/_drop", "tap " + Held(from, serial), "wait 1");
+
+	const string S = M + "SELL/", O = M + "ORDER/", W = O + "Common/win";
+
 	[Fact]
-	public void Scratch()
+	public void SellTwoCardsButNoTeamMember()
 	{
-		var p = new Play();
+		using var p = Monster("btn02_sell");
+		Drag(p, S + "UserDrag", Serial(p, 9), S + "Card_sell/DropRoot0");
+		Drag(p, S + "UserDrag", Serial(p, 10), S + "Card_sell/DropRoot1");
+		Drag(p, S + "UserDrag", Serial(p, 1), S + "Card_sell/DropRoot2");	// in team 1: refused
+		Assert.Empty(Engine.Lookup(S + "Card_sell/DropRoot2").GetComponentsInChildren<TestDrag>());
+		Assert.Equal("100", Digits(p, S + "num_gold_sell"));	// 50 x level 1, twice
+		int gold = p.User.Gold;
+		p.Do("tap " + S + "btn_sell", "wait 1", "tap Anchor/Dialog/Dialog_base/btn_left", "wait 2");
+		Assert.Contains("Sold.", p.Do("show Anchor/Dialog/Dialog_base"));
+		Assert.Equal(gold + 100, p.User.Gold);
+		Assert.Equal(gold + 100, Share.get().param.user.gold);
+		Assert.Equal(4, p.User.Monsters.Count);
+		Assert.Equal(4, Utility.monsterCardCount());
+	}
+
+	[Fact]
+	public void SellPriceIsSaleGoldTimesLevel()
+	{
+		using var p = new Play(setup: s => s.Master["start"]["monsters"].AsArray().Add(2));
 		p.ToMenu();
-		var o = p.Do("send UI Root (2D)/Camera/Anchor/MENU_TAB monsterButton", "wait 1", "tap " + M + "TOP/btn02_sell", "wait 2", "tree " + M + "SELL", "show " + M + "SELL");
-		System.IO.File.WriteAllText("/tmp/b_monster2/scratch.txt", o);
-		p.Dispose();
+		p.User.Monsters.First(m => m.Id == 2).Exp = 120;	// level 3
+		p.Do("load Top", "wait 3", "send UI Root (2D)/Camera/Anchor/MENU_TAB monsterButton", "wait 1", "tap " + M + "TOP/btn02_sell", "wait 2");
+		Drag(p, S + "UserDrag", Serial(p, 2), S + "Card_sell/DropRoot0");
+		Drag(p, S + "UserDrag", Serial(p, 9), S + "Card_sell/DropRoot1");
+		Assert.Equal("950", Digits(p, S + "num_gold_sell"));	// 300 x 3 + 50 x 1
+		int gold = p.User.Gold;
+		p.Do("tap " + S + "btn_sell", "wait 1", "tap Anchor/Dialog/Dialog_base/btn_left", "wait 2");
+		Assert.Equal(gold + 950, p.User.Gold);
+	}
+
+	[Fact]
+	public void TeamOrderPlaceSwapLeaveAndTheRaceShowsIt()
+	{
+		using var p = Monster("btn05_order");
+		long s9 = Serial(p, 9), s10 = Serial(p, 10);
+		p.Do("tap " + W + "0/yaji_r", "wait 1");	// team 2
+		Drag(p, O + "UserDrag", s9, W + "1/DropRoot0");
+		Drag(p, O + "UserDrag", s10, W + "1/DropRoot1");
+		Drag(p, W + "1/DropRoot1", s10, W + "1/DropRoot0");	// onto a taken slot: the two swap
+		Assert.Equal("2", Digits(p, W + "1/num_cost/num_cost_nume"));
+		p.Do("tap " + M + "btn_back", "wait 2");
+		Assert.Equal(new long[] { s10, s9, 0, 0 }, p.User.Teams[1]);
+		Assert.Equal(1, Share.get().save.team);
+		const string R = "UI Root (2D)/Camera/Anchor/MENU_RACE/";
+		p.Do("tap UI Root (2D)/Camera/Anchor/MENU_TAB/Footer/btn_race", "wait 1", $"tap {R}HOME/Button_Story", "wait 1", $"tap {R}MAP/map01/1/01", "wait 1", $"tap {R}RACE/race/grid/cell_00000000", "wait 1");
+		Assert.True(Engine.Lookup(R + "Common/win1").activeInHierarchy);
+		Assert.Equal(new[] { s10, s9 }, new[] { 0, 1 }.Select(i => Engine.Lookup(R + "Common/win1/DropRoot" + i).GetComponentInChildren<TestDrag>().tagZ));
+	}
+
+	[Fact]
+	public void TeamCostUpToTheLimitIsKeptAndOverItRefused()
+	{
+		using var p = new Play(setup: s => { foreach (var id in new[] { 7, 7, 7 }) s.Master["start"]["monsters"].AsArray().Add(id); });
+		p.ToMenu();
+		p.Do("send UI Root (2D)/Camera/Anchor/MENU_TAB monsterButton", "wait 1", "tap " + M + "TOP/btn05_order", "wait 2", "tap " + W + "0/yaji_r", "wait 1");
+		long[] team = { Serial(p, 7, 0), Serial(p, 7, 1), Serial(p, 9), Serial(p, 10) };
+		for (int i = 0; i < 4; i++) Drag(p, O + "UserDrag", team[i], W + "1/DropRoot" + i);
+		Assert.Equal("16", Digits(p, W + "1/num_cost/num_cost_nume"));
+		// 7 + 7 + 7 + 1 = 22 > 20 (level 1): refused with its message, nothing sent
+		Drag(p, O + "UserDrag", Serial(p, 7, 2), W + "1/DropRoot2");
+		p.Do("tap " + O + "btn_supp", "wait 1");
+		Assert.Contains("text: TEAM B\\nExceeded the Deck cost.", p.Do("show Anchor/Dialog/Dialog_base/text"));
+		Assert.Equal(new long[4], p.User.Teams[1]);
+		// 7 + 7 + 3 + 3 = 20: kept
+		p.Do("tap Anchor/Dialog/Dialog_base/btn_left", "wait 1");
+		Drag(p, O + "UserDrag", Serial(p, 1), W + "1/DropRoot2");
+		Drag(p, O + "UserDrag", Serial(p, 3), W + "1/DropRoot3");
+		p.Do("tap " + O + "btn_supp", "wait 2");
+		Assert.Equal(new[] { team[0], team[1], Serial(p, 1), Serial(p, 3) }, p.User.Teams[1]);
 	}
 }
