@@ -8,6 +8,7 @@ public static partial class Host
 
 	static partial void BuildMenu()
 	{
+		Engine.Absent("TUTORIAL_MENU");	// cloned by the tutorial while it runs
 		Add<Camera>("Camera");
 		Add<Camera>("UI Root (2D)/Camera");
 		Add<UISprite>(MenuUI + "Dialog/FadeOut"); Add<BoxCollider>(MenuUI + "Dialog/FadeOut"); Add<FadeOut>(MenuUI + "Dialog/FadeOut");

@@ -6,6 +6,8 @@ public static partial class Host
 	static partial void BuildMenuHome()
 	{
 		string m = MenuUI + "MENU_HOME/", p = m + "HOME/";
+		// the post box's monster pages, cloned as the gifts need them
+		for (int i = 0; i < 10; i++) Engine.Absent("page_" + i);
 		Add<MenuHome_home>(p.TrimEnd('/'));
 		Add<Scroll>(p + "info");
 		Engine.Place(p + "info/sprite_new");
@@ -16,17 +18,24 @@ public static partial class Host
 		Engine.Place(p + "mission/sprite_cleared");
 		Add<EventsHeld>(p + "EventsHeld");
 		Add<EventsHeld>(p + "BottomBanner");
-		Add<MenuHome_mission>(m + "MISSION");
+		var ms = Add<MenuHome_mission>(m + "MISSION").gameObject;
+		Button(m + "MISSION/btn_all", ms, "ButtonAll");
+		// a mission row (prefab btn_mission): its RECEIVE button holds the mission id in Hidden
+		InPrefab<UIButtonMessage>("prefab/btn_mission", "c01/btn_clear00"); InPrefab<UILabel>("prefab/btn_mission", "c01/btn_clear00/Hidden");
 		var o = Add<MenuHome_option>(m + "OPTION");
 		o._menuCoupon = Engine.Place(m + "OPTION/menu_coupon");
-		Add<UIInput>(m + "OPTION/menu_coupon");
-		Add<UILabel>(m + "OPTION/menu_coupon/input_coupon/label_coupon");
+		Add<UIInput>(m + "OPTION/menu_coupon").label = Add<UILabel>(m + "OPTION/menu_coupon/input_coupon/label_coupon");
 		o.langPopupList = Engine.Place(m + "OPTION/grid/language/popup");
 		foreach (var n in new[] { "bgm", "se", "rec" }) { Add<UISprite>(m + "OPTION/grid/" + n + "/btn_on/Background"); Add<UISprite>(m + "OPTION/grid/" + n + "/btn_off/Background"); }
 		Engine.Place(m + "OPTION/grid/coupon");
-		Add<MenuHome_help>(m + "HELP");
-		foreach (var n in new[] { "contents", "currency", "kihon" }) Engine.Place(m + "HELP/Category_" + n + "/list/grid");
-		Engine.Place(m + "HELP/Category");
+		var help = Add<MenuHome_help>(m + "HELP").gameObject;
+		// the categories and some of their help buttons (the id is the name's last two digits)
+		foreach (var (n, ids) in new[] { ("contents", new[] { "01", "07" }), ("currency", new[] { "14" }), ("kihon", new[] { "19" }) })
+		{
+			Button(m + "HELP/Category/btn_" + n, help, "ButtonCategory");
+			Engine.Place(m + "HELP/Category_" + n + "/list/grid");
+			foreach (var id in ids) Button(m + "HELP/Category_" + n + "/list/grid/btn_help" + id, help, "ButtonHelp");
+		}
 		Add<MenuHome>(m.TrimEnd('/'));
 		// the login-bonus card (prefab Dialog_LB): 30 stamps
 		const string lb = "prefab/Dialog_LB";

@@ -32,6 +32,11 @@ public static partial class Host
 		Button(m + "Button_RankingList", main.gameObject, "ButtonRankingList");
 		Button(m + "Button_Reward", main.gameObject, "ButtonReward");
 		Button(m + "Button_Schedule", main.gameObject, "ButtonEventSchedule");
+		// the schedule popup (a prefab the hub clones): the downloaded image and a close button
+		const string sp = "prefab/RankingSchedule";
+		var sc = ((GameObject)Resources.Load(sp)).GetComponent<MenuRace_rank_eventschedule>();
+		sc._textureSchedule = InPrefab<UITexture>(sp, "Texture_Schedule");
+		var close = InPrefab<UIButtonMessage>(sp, "btn_close"); close.target = sc.gameObject; close.functionName = "ButtonClose";
 
 		// PvP team: a team editor (Order) as the race's, its team cells in Team (not "Common": MenuRace binds that name)
 		string p = k + "Race_Pvp/";

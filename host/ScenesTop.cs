@@ -6,6 +6,7 @@ public static partial class Host
 	static partial void BuildTop()
 	{
 		const string ui = "UI Root (2D)/Camera/Anchor/UIPanel/";
+		Engine.Absent("MENU_TAB");	// the menu's tab bar: Dialog looks for it (Utility.dialogBg)
 		Add<Top>(ui + "TOP/top");
 		PlatformTop();
 		Engine.Place(ui + "TOP/top/eff_kira").SetActive(false);

@@ -627,6 +627,7 @@ public class MenuHome_home : BasePage
 		param.monstersList.Clear();
 		foreach(JSONObject m in js.GetField("monsters").list)	Utility.addMonster(m);
 		MissionDataListCreate(js.GetField("missions"));
+		Utility.home().MissionCliate();
 		FriendDataListCreate(js.GetField("friends"));
 		param.informationsList.Clear();
 		foreach(JSONObject m in js.GetField("informations").list)	Utility.addInformation(m);

@@ -13,6 +13,19 @@ public partial class Server
 	partial void AddTutorialRoutes()
 	{
 		_routes["Tutorial"] = Session(Tutorial);
+		// during the tutorial the helpers are those not yet asked to be friends: the race's result then asks for a friend
+		var helpers = _routes["RaceSupportList"];
+		_routes["RaceSupportList"] = q =>
+		{
+			var a = helpers(q);
+			if (Users.TryGetValue(q.Int("user_id"), out var u) && u.Tutorial != TUTORIAL_END && a["supporters"] is JsonArray s
+				&& s.Where(n => !u.Friends.ContainsKey((int)n["user_id"])).ToList() is { Count: > 0 } l)
+			{
+				s.Clear();
+				foreach (var n in l) s.Add(n);
+			}
+			return a;
+		};
 	}
 
 	// a step not yet done moves the user on (a repeated one answers the same totals); the answer holds the user's totals

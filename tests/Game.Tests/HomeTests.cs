@@ -1,45 +1,38 @@
 using System.Linq;
+using UnionAssets.FLE;
 using UnityEngine;
 using Xunit;
 
-public class HomeTests : System.IDisposable
+public class HomeTests
 {
-	public void Dispose() { System.IO.Directory.CreateDirectory("/tmp/b_home2_logs"); if (Last != null) System.IO.File.WriteAllText("/tmp/b_home2_logs/" + System.DateTime.Now.Ticks + ".txt", Last.Out.ToString()); }//DBG
-	public static Play Last;
+	const string D = "/UI Root (2D)/Camera/Anchor/Dialog/", Ok = "tap " + D + "Dialog_base/btn_left", Bonus = "tap " + D + "Dialog_LB/menu_attendance/btn_left";
 	static int Num(string path) => Engine.Lookup("MENU_TAB/Header/" + path).GetComponent<NumberFont>().Value;
 	static bool Active(string path) => Engine.Lookup(path)?.activeInHierarchy == true;
+	static string Text(string path) => Engine.Lookup(path).GetComponent<UILabel>().text;
 	// the home page reloaded (footer home tab): the header shows the server's values again
 	const string Home = "tap MENU_TAB/Footer/btn_home";
+	// the post box (DialogHomeInfo): its gift tab, the first entry's claim
+	const string Info = D + "DialogHomeInfo", Present = "send " + Info + " EventChangeTab " + Info + "/TabBtn/btn_Present", First = "send " + Info + " EventInfoOpen " + Info + "/panel/grid/Info_00";
 
-	/// Runs the commands, each followed by frames until the network is idle (answers come in real time), then 1 s of tweens.
+	/// Runs the commands, each followed by frames until the network is idle, then 1 s of tweens.
 	static string Do(Play p, params string[] lines)
 	{
 		var log = "";
 		foreach (var l in lines)
 		{
 			log += p.Do(l);
-			var sw = System.Diagnostics.Stopwatch.StartNew();
-			while (Share.get().network.IsNetworkStart() && sw.Elapsed.TotalSeconds < 20) { p.Do("frames 1"); System.Threading.Thread.Sleep(1); }
+			for (int n = 0; n < 300 && Share.get().network.IsNetworkStart(); n++) p.Do("frames 1");
 		}
 		return log + p.Do("wait 1");
 	}
 
 	/// Scene Menu with the first home answer read (the news rows made).
-	static void ToHome(Play p)
-	{
-		p.ToMenu();
-		var sw = System.Diagnostics.Stopwatch.StartNew();
-		while (Engine.Lookup("MENU_HOME/HOME/info/grid/cell_00000000") == null && sw.Elapsed.TotalSeconds < 20) { p.Do("frames 1"); System.Threading.Thread.Sleep(1); }
-		p.Out.WriteLine("[DBG] tohome " + sw.Elapsed + " cell=" + (Engine.Lookup("MENU_HOME/HOME/info/grid/cell_00000000") != null));
-		Do(p, "wait 1");
-		var h = Engine.Lookup("MENU_HOME/HOME").GetComponent<MenuHome_home>();
-		p.Out.WriteLine("[DBG] init=" + typeof(MenuHome_home).GetField("_initConnect", System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Instance).GetValue(h) + " net=" + Share.get().network.IsNetworkStart() + " frame=" + Time.frameCount);
-	}
-
 	static Play LoggedIn(out GameServer.User u)
 	{
-		var p = new Play(); Last = p;
-		ToHome(p);
+		var p = new Play();
+		p.ToMenu();
+		Do(p, "wait 1");
+		Assert.NotNull(Engine.Lookup("MENU_HOME/HOME/info/grid/cell_00000000"));
 		u = p.User;
 		return p;
 	}
@@ -59,10 +52,10 @@ public class HomeTests : System.IDisposable
 		Assert.Contains("You have received 1 Friend request.", show);
 		Assert.Contains("Spring Cup", Do(p, "show MENU_HOME/HOME/EventsHeld"));
 		// the login bonus card opens on the first home of a day (bonus day 1 gives 1000 gold), not again the same day
-		Assert.True(Active("/UI Root (2D)/Camera/Anchor/Dialog/Dialog_LB"));
+		Assert.True(Active(D + "Dialog_LB"));
 		Assert.Equal(3000 + 1000, u.Gold);
-		Do(p, "tap /UI Root (2D)/Camera/Anchor/Dialog/Dialog_LB/menu_attendance/btn_left", "wait 1", Home, "wait 1");
-		Assert.False(Active("/UI Root (2D)/Camera/Anchor/Dialog/Dialog_LB"));
+		Do(p, Bonus, "wait 1", Home, "wait 1");
+		Assert.False(Active(D + "Dialog_LB"));
 		Assert.Equal(4000, u.Gold);
 	}
 
@@ -70,20 +63,20 @@ public class HomeTests : System.IDisposable
 	public void GiftsFromNewsListAndPostBox()
 	{
 		using var p = LoggedIn(out var u);
-		Do(p, "tap /UI Root (2D)/Camera/Anchor/Dialog/Dialog_LB/menu_attendance/btn_left", "wait 1");
+		Do(p, Bonus, "wait 1");
 		// news list: the crystal gift (row 1)
-		Do(p, "tap MENU_HOME/HOME/info/grid/cell_00000001", "tap /UI Root (2D)/Camera/Anchor/Dialog/Dialog_base/btn_left", "wait 1", Home, "wait 1");
+		Do(p, "tap MENU_HOME/HOME/info/grid/cell_00000001", Ok, "wait 1", Home, "wait 1");
 		Assert.Equal(50 + 10, Num("num_cry"));
 		Assert.DoesNotContain("A welcome gift of crystals", Do(p, "show MENU_HOME/HOME/info/grid"));
 		// post box: the monster gift alone, then every gift at once
 		int monsters = u.Monsters.Count;
-		Do(p, "send MENU_HOME/HOME EventOpenInfo", "wait 1", "send /UI Root (2D)/Camera/Anchor/Dialog/DialogHomeInfo EventChangeTab /UI Root (2D)/Camera/Anchor/Dialog/DialogHomeInfo/TabBtn/btn_Present",
-			"send /UI Root (2D)/Camera/Anchor/Dialog/DialogHomeInfo EventInfoOpen /UI Root (2D)/Camera/Anchor/Dialog/DialogHomeInfo/panel/grid/Info_00", "tap /UI Root (2D)/Camera/Anchor/Dialog/Dialog_base/btn_left", "wait 1");
+		Do(p, "send MENU_HOME/HOME EventOpenInfo", "wait 1", Present,
+			First, Ok, "wait 1");
 		Assert.Equal(monsters + 1, u.Monsters.Count);
 		Assert.Equal(monsters + 1, Share.get().param.monstersList.Count);
 		lock (p.Server) { u.Infos.Add(new GameServer.Info { Id = 901, Type = 1, Num = 700, Message = "Gold" }); u.Infos.Add(new GameServer.Info { Id = 902, Type = 5, Num = 2, Message = "Tickets" }); }
 		Do(p, "send MENU_HOME/HOME EventCloseInfo", Home, "wait 1", "send MENU_HOME/HOME EventOpenInfo", "wait 1",
-			"send /UI Root (2D)/Camera/Anchor/Dialog/DialogHomeInfo EventChangeTab /UI Root (2D)/Camera/Anchor/Dialog/DialogHomeInfo/TabBtn/btn_Present", "send /UI Root (2D)/Camera/Anchor/Dialog/DialogHomeInfo ReceiveAllItem", "wait 1");
+			Present, "send " + Info + " ReceiveAllItem", "wait 1");
 		Assert.Equal(4000 + 700, Num("num_gold"));
 		Assert.Equal(3 + 2, Num("num_vs"));
 		Assert.DoesNotContain(u.Infos, i => i.Type != 0);
@@ -101,21 +94,21 @@ public class HomeTests : System.IDisposable
 			u.Infos.Add(new GameServer.Info { Id = 912, Type = 6, ItemId = 2, Num = 1, Message = "Monster" });
 			u.Box = u.Monsters.Count;
 		}
-		Do(p, "tap /UI Root (2D)/Camera/Anchor/Dialog/Dialog_LB/menu_attendance/btn_left", "wait 1", Home, "wait 1");
+		Do(p, Bonus, "wait 1", Home, "wait 1");
 		// post box: refused before asking, with its message
-		Do(p, "send MENU_HOME/HOME EventOpenInfo", "wait 1", "send /UI Root (2D)/Camera/Anchor/Dialog/DialogHomeInfo EventChangeTab /UI Root (2D)/Camera/Anchor/Dialog/DialogHomeInfo/TabBtn/btn_Present");
-		Do(p, "send /UI Root (2D)/Camera/Anchor/Dialog/DialogHomeInfo EventInfoOpen /UI Root (2D)/Camera/Anchor/Dialog/DialogHomeInfo/panel/grid/Info_00", "tap /UI Root (2D)/Camera/Anchor/Dialog/Dialog_base/btn_left", "wait 1");
-		Assert.Equal(Share.get().dataTableManager.GetString("POST_SINGLE_WARNING_STONE"), Engine.Lookup("/UI Root (2D)/Camera/Anchor/Dialog/Dialog_base/text").GetComponent<UILabel>().text);
-		Do(p, "tap /UI Root (2D)/Camera/Anchor/Dialog/Dialog_base/btn_left", "send MENU_HOME/HOME EventCloseInfo", "wait 1");
-		// news list: the server refuses (23) with the error dialog, for the stones and for the full box
+		Do(p, "send MENU_HOME/HOME EventOpenInfo", "wait 1", Present);
+		Do(p, First, Ok, "wait 1");
+		Assert.Equal(Share.get().dataTableManager.GetString("POST_SINGLE_WARNING_STONE"), Text(D + "Dialog_base/text"));
+		Do(p, Ok, "send MENU_HOME/HOME EventCloseInfo", "wait 1");
+		// news list: the server refuses (23) with the error dialog, for the stones and for the full box; both stay in the list
 		foreach (var row in new[] { "cell_00000000", "cell_00000001" })
 		{
-			Do(p, "tap MENU_HOME/HOME/info/grid/" + row, "tap /UI Root (2D)/Camera/Anchor/Dialog/Dialog_base/btn_left", "wait 1");
-			Assert.Equal(Share.get().dataTableManager.GetString("NET_error"), Engine.Lookup("/UI Root (2D)/Camera/Anchor/Dialog/Dialog_base/text").GetComponent<UILabel>().text);
-			Do(p, "tap /UI Root (2D)/Camera/Anchor/Dialog/Dialog_base/btn_left", "wait 1");
+			Do(p, "tap MENU_HOME/HOME/info/grid/" + row, Ok);
+			Assert.Equal(Share.get().dataTableManager.GetString("NET_error"), Text(D + "Dialog_base/text"));
 		}
 		Assert.Equal(995, u.Stones[0]);
 		Assert.Equal(2, u.Infos.Count);
+		Assert.Equal(2, Share.get().param.informationsList.Count);
 	}
 
 	[Fact]
@@ -131,7 +124,8 @@ public class HomeTests : System.IDisposable
 		}
 		using (var p = new Play(data: data))
 		{
-			ToHome(p);
+			p.ToMenu();
+			Do(p, "wait 1");
 			Assert.False(Share.get().save.bgmFlg);
 			Do(p, "send MENU_HOME/HOME ButtonMove MENU_HOME/HOME/btn_option", "wait 1", "send MENU_HOME/OPTION BgmOn", "send MENU_HOME/OPTION backButton", "wait 1");
 			Assert.True(Share.get().save.bgmFlg);
@@ -142,7 +136,7 @@ public class HomeTests : System.IDisposable
 	public void TabsChangeAndRpRefills()
 	{
 		using var p = LoggedIn(out var u);
-		Do(p, "tap /UI Root (2D)/Camera/Anchor/Dialog/Dialog_LB/menu_attendance/btn_left", "wait 1");
+		Do(p, Bonus, "wait 1");
 		foreach (var (tab, root) in new[] { ("btn_race", "MENU_RACE"), ("btn_monster", "MENU_MONSTER"), ("btn_gacha", "MENU_GACHA"), ("btn_friend", "MENU_FRIEND"), ("btn_home", "MENU_HOME") })
 		{
 			Do(p, "tap MENU_TAB/Footer/" + tab, "wait 1");
@@ -157,5 +151,91 @@ public class HomeTests : System.IDisposable
 		Do(p, "wait 1");
 		Assert.Equal(max, user.racePointNow);
 		Assert.Equal(max, Num("num_rp/num_rp_nume"));
+	}
+
+	[Fact]
+	public void MissionsClaimOneThenAll()
+	{
+		using var p = LoggedIn(out var u);
+		lock (p.Server) { u.Grown = 1; u.PvpRuns = 1; }
+		Do(p, Bonus, Home);
+		// the news row of the cleared missions leads to the list: missions 2, 3 and 4 (friend points, crystals, a ticket) first
+		Assert.Contains("You have completed 3 missions.", Do(p, "show MENU_HOME/HOME/info/grid/cell_00000003"));
+		Do(p, "tap MENU_HOME/HOME/info/grid/cell_00000003", Ok);
+		Assert.True(Active("MENU_HOME/MISSION"));
+		const string rows = "MENU_HOME/MISSION/LIST/list/grid/";
+		Do(p, "tap " + rows + "1/c01/btn_clear00", Ok);
+		Assert.Equal(200 + 100, u.FriendPoint);
+		Assert.Equal(300, Share.get().param.user.friendPoint);
+		Assert.True(Active(rows + "1/c02") && !Active(rows + "1/c01"));
+		Do(p, "tap MENU_HOME/MISSION/btn_all", Ok);
+		Assert.Equal("crystal 5\npvp_ticket 1\n", Text(D + "Dialog_base/text"));
+		Assert.Equal((50 + 5, 3 + 1), (Num("num_cry"), Num("num_vs")));
+		Assert.Equal((55, 4), (u.Crystal, u.PvpTicket));
+		Assert.Equal(new[] { 2, 3, 4 }, u.MissionsTaken.OrderBy(i => i));
+		Assert.True(Active(rows + "3/c02") && Active(rows + "4/c00"));
+	}
+
+	[Fact]
+	public void CouponKnownGivesItsItemUnknownAndUsedAreRefused()
+	{
+		using var p = LoggedIn(out var u);
+		Do(p, Bonus, "send MENU_HOME/HOME ButtonMove MENU_HOME/HOME/btn_option");
+		string Coupon(string code)
+		{
+			Do(p, "send MENU_HOME/OPTION ButtonCouponRegister", "type MENU_HOME/OPTION/menu_coupon " + code, "send MENU_HOME/OPTION ButtonCouponRegisterOk");
+			var t = Text(D + "Dialog_base/text");
+			Do(p, Ok);
+			return t;
+		}
+		Assert.Equal("You received 100 CRYSTAL.", Coupon("WELCOME100"));
+		Assert.Equal(50 + 100, u.Crystal);
+		Assert.False(Active("MENU_HOME/OPTION/menu_coupon"));
+		Assert.Equal("This coupon does not exist.", Coupon("NOPE"));
+		Assert.Equal("This coupon was already used.", Coupon("welcome100"));
+		Assert.Equal(150, u.Crystal);
+		Assert.True(Active("MENU_HOME/OPTION/menu_coupon"));
+	}
+
+	[Fact]
+	public void HelpOpensShortLongAndPictureHelp()
+	{
+		using var p = LoggedIn(out _);
+		var help = Share.get().dataTableManager.helpTable;
+		const string h = "MENU_HOME/HELP/";
+		Do(p, Bonus, "send MENU_HOME/HOME ButtonMove MENU_HOME/HOME/btn_help", "tap " + h + "Category/btn_contents");
+		foreach (var (id, dialog) in new[] { (1, "Dialog_help"), (7, "Dialog_help_scr") })
+		{
+			Do(p, $"tap {h}Category_contents/list/grid/btn_help{id:00}");
+			Assert.True(Active(D + dialog), dialog);
+			Assert.Equal(help.First(x => x.HelpID == id).HelpDetail, Text(D + dialog + "/text"));
+			Do(p, $"tap {D}{dialog}/btn_left");
+			Assert.False(Active(D + dialog));
+		}
+		Assert.True(help.First(x => x.HelpID == 7).HelpDetail.Length >= 200);
+		Do(p, "send " + h.TrimEnd('/') + " backButton", "tap " + h + "Category/btn_kihon", "tap " + h + "Category_kihon/list/grid/btn_help19");
+		Assert.True(Active(D + "Dialog_help_pic"));
+		Assert.Equal("Screen", Text(D + "Dialog_help_pic/text_title"));
+	}
+
+	[Fact]
+	public void BackKeyOnHomeClosesTheTopDialogThenAsksToQuit()
+	{
+		AndroidDialog.answer = AndroidDialogResult.NO;
+		using var p = LoggedIn(out _);
+		SdkPump.calls.Clear();
+		Do(p, "key Escape");
+		Assert.False(Active(D + "Dialog_LB"));
+		Do(p, "tap MENU_HOME/HOME/info/grid/cell_00000000", "key Escape");
+		Assert.False(Active(D + "Dialog_base"));
+		Assert.DoesNotContain(SdkPump.calls, c => c.StartsWith("AndroidDialog"));
+		// nothing open: the quit dialog; NO stays on home, and the back key asks again
+		foreach (int n in new[] { 1, 2 })
+		{
+			Do(p, "key Escape");
+			Assert.Equal(n, SdkPump.calls.Count(c => c == "AndroidDialog.Create GAME QUIT,GAME QUIT"));
+			Assert.False(Engine.QuitRequested);
+			Assert.True(Active("MENU_HOME/HOME"));
+		}
 	}
 }

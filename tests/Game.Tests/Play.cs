@@ -20,7 +20,7 @@ public sealed class Play : IDisposable
 	/// <summary>SETUP changes the server before the game starts.</summary>
 	public Play(bool withServer = true, string data = null, Action<GameServer.Server> setup = null)
 	{
-		Data = data ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		Data = data ?? Path.Combine(Root, Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Data);
 		Environment.SetEnvironmentVariable("GAME_DATA", Data);
 		Environment.SetEnvironmentVariable("GAME_SERVER", null);
@@ -78,4 +78,8 @@ public sealed class Play : IDisposable
 	}
 
 	public void Dispose() => Server?.Stop();
+
+	// Every data folder of this run, removed when the run ends.
+	static readonly string Root = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+	static Play() => AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { Directory.Delete(Root, true); } catch (IOException) { } };
 }

@@ -32,6 +32,10 @@ namespace UnityEngine
 		internal static int loadedLevel = -1;
 		public static int LastScene = -1;	// the scene loaded last, additive or not
 		public static void AddScene(string name, Action build) => scenes.Add((name, build));
+		// names the loaded scenes do not hold: a lookup gives null for them, not a placeholder, unless the object exists
+		static readonly HashSet<string> absent = new HashSet<string>();
+		/// Called by a scene builder: NAMES are not in this scene (the code tests their presence).
+		public static void Absent(params string[] names) => absent.UnionWith(names);
 		public static int SceneCount => scenes.Count;
 		public static int SceneIndex(string name) => scenes.FindIndex(s => s.name == name);
 		public static string SceneName(int i) => i >= 0 && i < scenes.Count ? scenes[i].name : "";
@@ -46,7 +50,10 @@ namespace UnityEngine
 			{
 				var (i, additive, op) = loads[0]; loads.RemoveAt(0);
 				if (!additive)
+				{
 					foreach (var g in objects.ToArray()) if (!g.destroyed && g.transform.parent == null && !g.keep) DestroyNow(g);
+					absent.Clear();
+				}
 				bool first = loadedLevel < 0;
 				if (!additive || first) loadedLevel = i;
 				LastScene = i;
@@ -69,13 +76,13 @@ namespace UnityEngine
 			var l = deferred.ToArray(); deferred.Clear();
 			foreach (var b in l) if (!b.destroyed && b.go.activeInHierarchy) Activate(b);
 		}
-		/// Finds or makes the scene object at a path (made objects count as scene objects).
+		/// Finds or makes the scene object at a path (made objects count as scene objects; roots kept from earlier scenes are not used).
 		public static GameObject Place(string path)
 		{
 			Transform t = null;
 			foreach (var part in path.Split('/'))
 			{
-				var next = t == null ? objects.FirstOrDefault(g => !g.destroyed && !g.asset && g.transform.parent == null && g.name == part)?.transform : Child(t, part);
+				var next = t == null ? objects.FirstOrDefault(g => !g.destroyed && !g.asset && !g.keep && g.transform.parent == null && g.name == part)?.transform : Child(t, part);
 				if (next == null) { var g = new GameObject(part) { placeholder = true }; if (t != null) g.transform.SetParent(t, false); next = g.transform; }
 				t = next;
 			}
@@ -85,7 +92,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (var g in objects.ToArray()) if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
-			objects.Clear(); behaviours.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear(); loads.Clear(); scenes.Clear();
+			objects.Clear(); behaviours.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear(); loads.Clear(); scenes.Clear(); absent.Clear();
 			Resources.cache.Clear(); loadedLevel = LastScene = -1; Pointed = null; Finger = Vector3.zero; Time.Reset(); Input.Clear(); GUI.clicked.Clear(); PlayerPrefs.Reload(); QuitRequested = false;
 		}
 
@@ -107,7 +114,7 @@ namespace UnityEngine
 				var n = Child(t, parts[i]);
 				if (n == null)
 				{
-					if (!make || path.Split('/').Any(p => p.StartsWith("__"))) return null;
+					if (!make || parts.Any(p => p.StartsWith("__")) || parts.Skip(i).Any(absent.Contains)) return null;
 					for (; i < parts.Length; i++) { var g = new GameObject(parts[i]) { placeholder = true }; g.transform.SetParent(t, false); t = g.transform; }
 					return t;
 				}
@@ -137,8 +144,10 @@ namespace UnityEngine
 			var g = Lookup(name);
 			if (g != null || name.Split('/').Any(p => p.StartsWith("__"))) return g;
 			var parts = name.Trim('/').Split('/');
-			var top = Lookup(parts[0]) ?? Place(parts[0]);
-			return parts.Length == 1 ? top : FindPath(top.transform, string.Join("/", parts.Skip(1)), true).gameObject;
+			var top = Lookup(parts[0]);
+			if (top == null && absent.Contains(parts[0])) return null;
+			top ??= Place(parts[0]);
+			return parts.Length == 1 ? top : FindPath(top.transform, string.Join("/", parts.Skip(1)), true)?.gameObject;
 		}
 		public static Type TypeByName(string name)
 		{

@@ -37,8 +37,8 @@ namespace UnityEngine
 	public class WWW : IDisposable
 	{
 		static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
-		static readonly List<Task> pending = new List<Task>();
-		volatile bool done;
+		static readonly List<(WWW w, Task t)> pending = new List<(WWW, Task)>();
+		bool done;	// set by the frame loop only: an answer never shows within the frame that asked
 		byte[] body = new byte[0];
 		string err;
 		AssetBundle bundle;
@@ -68,10 +68,10 @@ namespace UnityEngine
 			this.url = url;
 			var server = Environment.GetEnvironmentVariable("GAME_SERVER");
 			Uri u;
-			if (string.IsNullOrEmpty(server) || !Uri.TryCreate(url, UriKind.Absolute, out u)) { err = "Could not resolve host: offline"; done = true; return; }
+			if (string.IsNullOrEmpty(server) || !Uri.TryCreate(url, UriKind.Absolute, out u)) { err = "Could not resolve host: offline"; lock (pending) pending.Add((this, Task.CompletedTask)); return; }
 			var target = "http://" + server + u.PathAndQuery;
 			var req = new HttpRequestMessage(content == null ? HttpMethod.Get : HttpMethod.Post, target) { Content = content };
-			lock (pending) pending.Add(Send(req));
+			lock (pending) pending.Add((this, Send(req)));
 		}
 		async Task Send(HttpRequestMessage req)
 		{
@@ -84,13 +84,13 @@ namespace UnityEngine
 				if (!r.IsSuccessStatusCode) err = (int)r.StatusCode + " " + r.ReasonPhrase;
 			}
 			catch (Exception e) { err = e.Message; }
-			done = true;
 		}
-		/// Waits until every request sent so far is answered (the frame loop calls it, so an answer takes a frame).
+		/// Waits until every request sent so far is answered and marks them done (the frame loop calls it, so an answer takes a frame).
 		public static void WaitPending()
 		{
-			Task[] t; lock (pending) { t = pending.ToArray(); pending.Clear(); }
-			try { Task.WaitAll(t, TimeSpan.FromSeconds(60)); } catch { }
+			(WWW w, Task t)[] l; lock (pending) { l = pending.ToArray(); pending.Clear(); }
+			try { Task.WaitAll(l.Select(x => x.t).ToArray(), TimeSpan.FromSeconds(60)); } catch { }
+			foreach (var x in l) if (x.t.IsCompleted) x.w.done = true; else lock (pending) pending.Add(x);
 		}
 		public static WWW LoadFromCacheOrDownload(string url, int version) => new WWW(url);
 		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) => LoadFromCacheOrDownload(url, version);
