@@ -5,6 +5,7 @@ public static partial class Host
 {
 	static partial void BuildFeverGame()
 	{
+		Engine.Absent("MENU_TAB");	// no tab bar in this scene
 		// overlay first: FeverGameState's Awake draws the time and the capsule queue on it
 		const string ui = "UI Root (2D)/Camera/Anchor/FEVER/", st = ui + "FEVER_MENU/", rs = ui + "FEVER_RESULT/";
 		Add<Camera>("UI Root (2D)/Camera");

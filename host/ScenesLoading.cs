@@ -5,6 +5,7 @@ public static partial class Host
 {
 	static partial void BuildLoading()
 	{
+		Engine.Absent("MENU_TAB");	// no tab bar in this scene
 		const string root = "UIRoot(Loading)", ui = root + "/Camera/Anchor/UIPanel/";
 		Add<Animation>(root);
 		Add<SampleLoading>(ui + "Loading");

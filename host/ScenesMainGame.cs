@@ -5,6 +5,7 @@ public static partial class Host
 {
 	static partial void BuildMainGame()
 	{
+		Engine.Absent("MENU_TAB");	// no tab bar in this scene
 		const string so = "ScriptObject";
 		Add<RaceGameState>(so); Add<CoinPusherController>(so); Add<Push>(so); Add<CreateCoin>(so); Add<Wall>(so);
 		Add<SoundControl>(so); Add<ObjectController>(so); Add<CardGameState>(so); Add<Skills>(so); Add<OperaSkills>(so);

@@ -5,6 +5,7 @@ public static partial class Host
 {
 	static partial void BuildOpening()
 	{
+		Engine.Absent("MENU_TAB");	// no tab bar in this scene
 		const string ui = "UI Root (2D)/Camera/Anchor/UIPanel/";
 		var op = Add<Opening>(ui + "Opening");
 		Add<UILabel>(ui + "LabelWords");

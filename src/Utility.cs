@@ -21,7 +21,8 @@ public class Utility
 	/** タブメニュー. */
 	public static MenuTab tab()
 	{
-		return RaldanoHelper.find("MENU_TAB").GetComponent<MenuTab>();
+		GameObject obj = RaldanoHelper.find("MENU_TAB");
+		return obj == null ? null : obj.GetComponent<MenuTab>();
 	}
 	/** ホームメニュー. */
 	public static MenuHome home()
