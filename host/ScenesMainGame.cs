@@ -21,6 +21,7 @@ public static partial class Host
 		}
 		Add<LineRenderScript>("LineRender");
 		Add<DebugInfo>("DebugInfo");
+		PlatformMainGame();
 		PlatformRec();
 		TutorialMainPrefabs();
 	}

@@ -13,6 +13,7 @@ public static partial class Host
 		Add<Camera>("UI Root (2D)/Camera");
 		Add<UISprite>(MenuUI + "Dialog/FadeOut"); Add<BoxCollider>(MenuUI + "Dialog/FadeOut"); Add<FadeOut>(MenuUI + "Dialog/FadeOut");
 		Add<MenuTab>(MenuUI + "MENU_TAB");
+		PlatformMenu();
 		// header: CellTab_header binds these children by name (num_rp_rest and num_exp_rest come from prefabs)
 		string h = MenuUI + "MENU_TAB/Header/";
 		foreach (var n in new[] { "num_cry", "num_gold", "num_rank", "num_vs", "num_rp/num_rp_nume", "num_rp/num_rp_deno" }) Digits(h + n, 7);

@@ -1,5 +1,6 @@
 // Scene Menu, Monster tab: MENU_MONSTER with its pages (top, upgrade, evolution, sell, box, dex, team order),
-// the card grids and drop slots the pages bind by name, and the buttons the scene wires.
+// the card grids and drop slots the pages bind by name, the buttons the scene wires, and the power-up and evolution
+// shows' prefabs MONSTER_COMPOSITION and MONSTER_EVOLUTION.
 using UnityEngine;
 
 public static partial class Host
@@ -56,6 +57,37 @@ public static partial class Host
 		Engine.Place(m + "btn_sort/_btn_sort");
 		Engine.Place(m + "Title/title_name");
 		root.AddComponent<MenuMonster>();
+
+		// the power-up show: Controller, the target card 00 and ten material cards, the rank labels, the level gained,
+		// and the fade a tap ends the show on
+		const string K = "prefab/MONSTER_COMPOSITION";
+		ShowCards(K, "composition/card/", 10, "ball00", "ball01");
+		for (int i = 0; i < 3; i++) InPrefab<Transform>(K, "UIAnchor/rank/rank0" + i);
+		InPrefab<NumberFont>(K, "UIAnchor/num_level"); InPrefab<UISprite>(K, "UIAnchor/num_level/0"); InPrefab<UISprite>(K, "UIAnchor/num_level/1");
+		ShowFade(K, "UIAnchor/KyoukaFadeOut", InPrefab<MenuMonster_kyouka_move>(K, "Controller").gameObject);
+		// the evolution show: Controller, the card 00 and five material places, the fade
+		const string E = "prefab/MONSTER_EVOLUTION";
+		ShowCards(E, "evolution/card/", 5);
+		ShowFade(E, "UIAnchor/SinkaFadeOut", InPrefab<MenuMonster_sinka_move>(E, "Controller").gameObject);
+	}
+
+	/// A show's cards at AT in PREFAB: 00 (animated, its card texture) and N material cards (card, glow, EXTRA).
+	static void ShowCards(string prefab, string at, int n, params string[] extra)
+	{
+		InPrefab<Animation>(prefab, at + "00"); InPrefab<UITexture>(prefab, at + "00/card");
+		for (int i = 1; i <= n; i++)
+		{
+			string c = at + i.ToString("00") + "/";
+			InPrefab<UITexture>(prefab, c + "card"); InPrefab<Transform>(prefab, c + "eff_card_glow");
+			foreach (var x in extra) InPrefab<Transform>(prefab, c + x);
+		}
+	}
+
+	/// A show's fade at PATH in PREFAB: tapped once the show allows it, it sends StartFadeOut to CONTROLLER.
+	static void ShowFade(string prefab, string path, GameObject controller)
+	{
+		InPrefab<UISprite>(prefab, path); InPrefab<BoxCollider>(prefab, path); InPrefab<FadeOut>(prefab, path);
+		var b = InPrefab<UIButtonMessage>(prefab, path); b.target = controller; b.functionName = "StartFadeOut";
 	}
 
 	/// A Zukan card grid: CardList with its template page (card, drop, slot) and the page arrows and counter.

@@ -75,7 +75,8 @@ public static partial class Host
 			Button(s + "btn_open", null, "openButton");
 		}
 		Add<MenuRace_result_pvp>(r + "RESULT_pvp");
-		Add<MenuRace_pvp>(r + "MENU_PVP"); P(r + "MENU_PVP/", "Common_player/win0", "Range", "Common_rival/Card");
+		var pvp = Add<MenuRace_pvp>(r + "MENU_PVP"); P(r + "MENU_PVP/", "Common_player/win0", "Range", "Common_rival/Card");
+		Button(r + "MENU_PVP/btn_start", pvp.gameObject, "RaceStart");
 		Add<MenuRace_rank>(r + "RACE_RANKING");
 
 		// operator talk and card pick (Deck), the ranked one (Deck_pvp)

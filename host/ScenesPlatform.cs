@@ -1,5 +1,6 @@
-// The phone's services as their scenes hold them: the ads / analytics object of the start and the record menu.
-// Both are made afresh (not found by path), as a scene makes its copy beside the one an earlier scene kept.
+// The phone's services as their scenes hold them: the ads / analytics object of the start and the record menu;
+// the small UI and effect helpers and the developers' debug pieces of Menu and MainGame.
+// The first two are made afresh (not found by path), as a scene makes its copy beside the one an earlier scene kept.
 using System.Linq;
 using UnityEngine;
 
@@ -25,5 +26,19 @@ public static partial class Host
 		}).ToArray();
 		rec.menuRec = rec.btnObj[0].gameObject;
 		rec.menuRec.AddComponent<recDrag>();
+	}
+
+	/// Menu: the footer's base, stretched to the screen's width (FullSizeScript knows it by name).
+	static void PlatformMenu() { Add<UISprite>(MenuUI + "MENU_TAB/Footer/Foot_base"); Add<FullSizeScript>(MenuUI + "MENU_TAB/Footer/Foot_base"); }
+
+	/// MainGame: a glow plane facing the camera, switched on after 2.5 s and off 2 s later; the developers' screen capture
+	/// and file upload beside DebugInfo; the physics tuner (its Rigidbody and collider are the scene's).
+	static void PlatformMainGame()
+	{
+		var glow = Engine.Place("EFF_glow"); Engine.Place("EFF_glow/plane"); glow.SetActive(false);
+		glow.AddComponent<GlowPlaneOrient>(); glow.AddComponent<DelayedDeactivation>();
+		Add<TheGreatActivator>("EFF_activator").targets = new[] { glow };
+		Add<RaldanoCapture>("DebugInfo"); Add<RaldanoFileUpload>("DebugInfo");
+		Add<PhysicCheckScript>("PhysicCheck");
 	}
 }

@@ -80,6 +80,21 @@ public class MonsterTests
 		Assert.Equal(4, Utility.monsterCardCount());
 		Assert.Equal(6, Utility.findMonsterCard(fp.Serial).level);
 		Assert.Equal(600, Share.get().param.getExp);
+		EndShow(p, "MONSTER_COMPOSITION/UIAnchor/KyoukaFadeOut", Info + "button_upgrade");
+		Assert.Equal("6 / 20", Label(p, Info + "label_value_level"));
+	}
+
+	/// Ends the power-up or evolution show with a tap on its fade once it allows one: the show is gone,
+	/// the page uncovered and taking input (BUTTON's collider on).
+	static void EndShow(Play p, string fade, string button)
+	{
+		string show = fade.Split('/')[0];
+		p.Do("wait 2", "tap " + fade, "wait 1");	// too early: ignored
+		Assert.NotNull(Engine.Lookup(show));
+		p.Do("wait 2", "tap " + fade, "wait 2");
+		Assert.Null(Engine.Lookup(show));
+		Assert.False(Engine.Lookup("UI Root (2D)/Camera/Anchor/Dialog/FadeOut").GetComponent<UISprite>().enabled);
+		Assert.True(Engine.Lookup(button).GetComponent<BoxCollider>().enabled);
 	}
 
 	[Fact]
@@ -99,6 +114,7 @@ public class MonsterTests
 		// one gold stone (8000 exp) takes Flame Pup to its max level 20
 		p.Do("tap " + Card(p, U + "main_menu/window_monster", 1), "wait 1", "tap " + Info + "tab_upgrade_stone/arrow_upgrade_stone3/button_gold_right", "tap " + Info + "button_upgrade", "wait 2");
 		Assert.Equal(20, Utility.findMonsterCard(fp.Serial).level);
+		EndShow(p, "MONSTER_COMPOSITION/UIAnchor/KyoukaFadeOut", M + "btn_back");
 		p.Do("tap " + M + "btn_back", "wait 1", "tap " + M + "btn_back", "wait 1", "tap " + M + "TOP/btn01_sinka", "wait 2");
 		int gold = p.User.Gold, stones = p.User.Stones[3];
 		p.Do("tap " + Card(p, M + "EVOLUTION/main_menu/window_monster", 1), "wait 1", "tap " + M + "EVOLUTION/evolution_menu/button_evolution", "wait 2");
@@ -107,6 +123,7 @@ public class MonsterTests
 		Assert.Equal((gold - 1000, stones - 1), (p.User.Gold, p.User.Stones[3]));
 		Assert.Equal(2, Utility.findMonsterCard(fp.Serial).id);
 		Assert.Equal((gold - 1000, stones - 1), (Share.get().param.user.gold, Share.get().param.user.evolutionStone1));
+		EndShow(p, "MONSTER_EVOLUTION/UIAnchor/SinkaFadeOut", M + "EVOLUTION/main_menu/window_monster/page_yaji_r");
 	}
 
 	static long Serial(Play p, int monsterId, int nth = 0) => p.User.Monsters.Where(m => m.Id == monsterId).ElementAt(nth).Serial;

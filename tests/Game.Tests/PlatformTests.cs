@@ -49,8 +49,10 @@ public class PlatformTests
 	{
 		using var p = MainGame();
 		SdkPump.calls.Clear();
-		p.Do("send REC StartButton"); Assert.True(Kamcord.IsRecording());
-		p.Do("send REC PauseButton"); Assert.True(Kamcord.IsPaused());
+		Kamcord.framesCaptured = 0;
+		p.Do("send REC StartButton", "frames 4"); Assert.True(Kamcord.IsRecording());
+		p.Do("send REC PauseButton", "frames 4"); Assert.True(Kamcord.IsPaused());
+		Assert.Equal(5, Kamcord.framesCaptured);	// the REC camera's frames, none while paused
 		p.Do("send REC ResumeButton"); Assert.True(Kamcord.IsRecording());
 		p.Do("send REC StopButton"); Assert.False(Kamcord.IsRecording() || Kamcord.IsPaused());
 		Assert.Equal(new[] { "Kamcord.StartRecording", "Kamcord.Pause", "Kamcord.Resume", "Kamcord.StopRecording" },

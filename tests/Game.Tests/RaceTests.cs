@@ -1,4 +1,5 @@
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 public class RaceTests
@@ -12,11 +13,14 @@ public class RaceTests
 		return p.Do("tap UI Root (2D)/Camera/Anchor/MENU_TAB/Footer/btn_race", "wait 1", $"tap {R}HOME/Button_Story", "wait 1", $"tap {R}MAP/map01/1/01", "wait 1");
 	}
 
-	/// On to the operator page: team, helper Mira (a friend), confirm.
-	static string ToOperator(Play p)
+	/// On to the operator page: team, the helper (Mira, a friend; Oskar is not), confirm.
+	static string ToOperator(Play p, string helper = "Mira") => ToRaceList(p) + Confirm(p, helper);
+
+	/// From the race list: the first race, team, helper, confirm.
+	static string Confirm(Play p, string helper)
 	{
-		string log = ToRaceList(p) + p.Do($"tap {R}RACE/race/grid/cell_00000000", "wait 1", $"tap {R}ORDER/btn_supp", "wait 1", $"show {R}FRIEND");
-		string l = log.Split('\n').First(x => x.TrimEnd().EndsWith("friend_name: Mira"));
+		string log = p.Do($"tap {R}RACE/race/grid/cell_00000000", "wait 1", $"tap {R}ORDER/btn_supp", "wait 1", $"show {R}FRIEND");
+		string l = log.Split('\n').First(x => x.TrimEnd().EndsWith("friend_name: " + helper));
 		return log + p.Do("tap " + l.Substring(6, l.IndexOf("/friend_name:") - 6), "wait 1", $"tap {R}CONFIRM/btn_ok", "wait 1");
 	}
 
@@ -39,7 +43,7 @@ public class RaceTests
 	public void ClearShowsGoldExpAndStars()
 	{
 		using var p = new Play();
-		ToOperator(p);
+		ToOperator(p, "Oskar");
 		p.Do("wait 14", $"tap {R}Deck/CommonP/Card/Change_00", $"tap {R}Deck/TextSignU/btnCommon", "wait 5");
 		int gold = p.User.Gold;
 		p.User.Exp = 80;	// +40: level 2 needs 100
@@ -56,7 +60,15 @@ public class RaceTests
 		p.Do("wait 3", $"tap {D}Dialog_clearbonus/btn_left", "wait 3");
 		Assert.Equal(2, p.User.Level);
 		Assert.Equal(2, Share.get().param.user.rank);
-		Assert.True(Utility.dialogRankUpReward().gameObject.activeSelf || Utility.dialogRankUpSpecial().gameObject.activeSelf);
+		Assert.True(Utility.dialogRankUpReward().gameObject.activeSelf);
+		// then the new limits; back on the page, the helper (not a friend) is offered a friend request
+		log = p.Do($"tap {D}Dialog_rankup_reward", "wait 2", $"tap {D}Dialog_rankup/btn_left", "wait 2", $"tap {R}RESULT_normal/btn_open", "wait 1", $"show {D}Dialog_friend");
+		Assert.Contains("friend_name: Oskar\\n(NOT YOUR FRIEND)", log);
+		log = p.Do($"tap {D}Dialog_friend/btn_left", "wait 2", $"show {D}Dialog_base");
+		Assert.Contains("You have sent a Friend request", log);
+		Assert.Equal(1, p.Server.Users[1004].Friends[p.User.Id]);
+		p.Do($"tap {D}Dialog_base/btn_left", "wait 2");
+		Assert.Equal(MenuRace.Page.race, Utility.race().pageMgr().getPage());
 	}
 
 	[Fact]
@@ -88,15 +100,28 @@ public class RaceTests
 		Assert.Contains("Restored all", log);
 		Assert.Equal(crystal - 1, p.User.Crystal);
 		Assert.Equal(20, p.User.Rp);
-		// full: refused with its message; no crystals: its message
-		p.Do($"tap {D}Dialog_base/btn_left", "wait 1");
-		Assert.Equal(17, Status("ShopCure", p.User));
+		// the server finds RP full, then no crystals: their messages, nothing taken
+		Assert.Contains("100% Race Points", Refill(p));
 		p.User.Rp = 0; p.User.Crystal = 0;
-		Assert.Equal(13, Status("ShopCure", p.User));
+		Assert.Contains("Not enough Crystals", Refill(p));
+		// no crystals known: its message, and OK opens the shop
+		Share.get().param.user.crystal = 0;
+		log = p.Do($"tap {D}Dialog_base/btn_left", $"tap {R}RACE/race/grid/cell_00000000", $"show {D}Dialog_base", $"tap {D}Dialog_base/btn_left", "wait 1");
+		Assert.Contains("Not enough Race Points", log);
+		Assert.True(Engine.Lookup("MENU_SHOP").activeSelf);
+		Assert.False(Engine.Lookup("MENU_RACE").activeSelf);
+		Assert.Equal(0, p.User.Rp);
+	}
+
+	/// Closes the dialog; the game counting 2 RP, taps the first race and asks for a refill; returns the answer's dialog.
+	static string Refill(Play p)
+	{
+		Share.get().param.user.racePointNow = 2;
+		return p.Do($"tap {D}Dialog_base/btn_left", $"tap {R}RACE/race/grid/cell_00000000", $"tap {D}Dialog_base/btn_left", "wait 1", $"show {D}Dialog_base");
 	}
 
 	[Fact]
-	public void FreePvpWithATicketOpensThePvpPage()
+	public void FreePvpWithATicketOpensThePvpPageThenTheRace()
 	{
 		using var p = new Play();
 		p.ToMenu();
@@ -106,25 +131,74 @@ public class RaceTests
 		Assert.True(Share.get().param.mainGame.isPVP);
 		Assert.Equal(8, Utility.race().pageMgr().getPage());
 		Assert.Equal("Oskar", Share.get().param.mainGame.pvpEnemy.name);	// the nearest in PvP points
-	}
-
-	/// The server's status for ROUTE asked by user U.
-	static int Status(string route, GameServer.User u)
-	{
-		using var h = new System.Net.Http.HttpClient();
-		var form = new System.Net.Http.FormUrlEncodedContent(new System.Collections.Generic.Dictionary<string, string> { ["user_id"] = u.Id.ToString(), ["password"] = u.Password });
-		var a = System.Text.Json.Nodes.JsonNode.Parse(h.PostAsync("http://" + System.Environment.GetEnvironmentVariable("GAME_SERVER") + "/" + route, form).Result.Content.ReadAsStringAsync().Result);
-		return (int)a["status"];
+		// the race with the team on screen, no helper
+		Assert.Contains("[scene] MainGame", p.Do($"tap {R}MENU_PVP/btn_start", "wait 3"));
+		var g = Share.get().param.mainGame;
+		Assert.True(g.isPVP);
+		Assert.Equal(p.User.Monsters.First(m => m.Serial == p.User.Teams[0][0]).Id, g.deck[0].id);
+		Assert.True(g.deck[4].id <= 0);
 	}
 
 	[Fact]
-	public void StarsFollowTheRaceTimes()
+	public void FreePvpWithoutATicketBuysOneForACrystal()
 	{
-		var s = new GameServer.Server();
-		var row = s.Master["race_master"][0];
-		Assert.Equal(3, GameServer.Server.Stars(row, 90));
-		Assert.Equal(2, GameServer.Server.Stars(row, 91));
-		Assert.Equal(1, GameServer.Server.Stars(row, 180));
-		Assert.Equal(0, GameServer.Server.Stars(row, 181));
+		using var p = new Play();
+		p.ToMenu();
+		p.User.PvpTicket = 0; Share.get().param.user.pvpTicket = 0;
+		int crystal = p.User.Crystal;
+		string log = p.Do("tap UI Root (2D)/Camera/Anchor/MENU_TAB/Footer/btn_race", "wait 1", $"tap {R}HOME/Button_Event", "wait 1", $"tap {R}MAP/map00/vs", $"show {D}Dialog_base");
+		Assert.Contains("VSチケットがありません", log);
+		p.Do($"tap {D}Dialog_base/btn_left", "wait 2");
+		Assert.Equal(crystal - 1, p.User.Crystal);
+		Assert.Equal(0, p.User.PvpTicket);	// bought and used
+		Assert.Equal(1, p.User.PvpRuns);
+		Assert.Equal(8, Utility.race().pageMgr().getPage());
+	}
+
+	[Fact]
+	public void OnlyNewStarsGivePrizesAndASpecialLevelOpensItsDialogFirst()
+	{
+		using var p = new Play();
+		ToOperator(p);
+		p.Do("wait 14", $"tap {R}Deck/CommonP/Card/Change_00", $"tap {R}Deck/TextSignU/btnCommon", "wait 5");
+		p.User.Races[1] = new[] { 1, 1, 2 }; Share.get().param.raceClearState[1] = 2 + 3;	// two stars already
+		int crystal = p.User.Crystal;
+		p.User.Exp = 980;	// +40: level 5 (1000), past 2 to 4
+		Share.get().param.mainGame.clearTime = 90;
+		p.Do("send ScriptObject GameClear", "wait 8", $"tap {R}Deck/SkipCollider", "wait 6");
+		// the third star only: its monster, no crystal again
+		string log = p.Do("wait 3", $"show {D}Dialog_clearbonus");
+		Assert.Contains("Dialog_clearbonus/00/monster/text: Tide Drake", log);
+		Assert.DoesNotContain("Dialog_clearbonus/01/", log);
+		Assert.Contains("star2: RACE_star_on", log);
+		Assert.Equal(3 + 3, Share.get().param.raceClearState[1]);
+		Assert.Equal(crystal, p.User.Crystal);
+		Assert.Contains(p.User.Monsters, m => m.Id == 4);
+		// level 5 is special: its dialog, then the reward, then the new limits
+		p.Do($"tap {D}Dialog_clearbonus/btn_left", "wait 3");
+		Assert.Equal(5, p.User.Level);
+		Assert.True(Utility.dialogRankUpSpecial().gameObject.activeSelf);
+		p.Do($"tap {D}Dialog_rankup_special/btn_left", "wait 2", $"tap {D}Dialog_rankup_reward", "wait 2");
+		int N(string n) => Engine.Lookup(D + "Dialog_rankup/" + n).GetComponent<NumberFont>().Value;
+		Assert.Equal((1, 5, 20, 22), (N("num_rank0"), N("num_rank1"), N("num_rp0"), N("num_rp1")));
+		Assert.Equal(22, p.User.Rp);	// RP filled to the new maximum
+	}
+
+	[Fact]
+	public void ARaceAboveTheMaximumRpOrRefusedByTheServerTakesNothing()
+	{
+		using var p = new Play();
+		ToRaceList(p);
+		var u = Share.get().param.user;
+		u.racePointNow = 0; u.racePointMax = 4;	// race 1 takes 5
+		Assert.Contains("Insufficient Max RP", p.Do($"tap {R}RACE/race/grid/cell_00000000", $"show {D}Dialog_base"));
+		// the game counts enough RP, the server does not: the start is refused with its message
+		u.racePointNow = u.racePointMax = 20;
+		p.User.Rp = 3; p.User.RpTime = GameServer.Server.Now;
+		p.Do($"tap {D}Dialog_base/btn_left");
+		string log = Confirm(p, "Mira") + p.Do($"show {D}Dialog_base");
+		Assert.Contains("text: Not enough Race Points.", log);
+		Assert.Equal(3, p.User.Rp);
+		Assert.Equal(MenuRace.Page.confirm, Utility.race().pageMgr().getPage());
 	}
 }

@@ -41,9 +41,9 @@ public class StartTests
 		p.Do("wait 2");
 		Assert.Equal(19, Directory.GetFiles(p.Data, "*.csv").Length);
 		Assert.Equal(new[] { 1, 1, 1 }, Share.get().save.versionCheck.Take(3));
-		Assert.Equal(10, Share.get().save.DataTableNum[(int)DataTableManager.DATA_TYPE.MONSTER]);
+		Assert.Equal(p.Server.Master["monster_master"].AsArray().Count, Share.get().save.DataTableNum[(int)DataTableManager.DATA_TYPE.MONSTER]);
 		Assert.Equal("Aqua Newt", Tables.monsterTable[3].MonsterName);
-		Assert.Equal(3, Share.get().save.DataTableNum[(int)DataTableManager.DATA_TYPE.EVOL]);
+		Assert.Equal(p.Server.Master["monster_evol_master"].AsArray().Count, Share.get().save.DataTableNum[(int)DataTableManager.DATA_TYPE.EVOL]);
 		// the three evolution stone rates of a race, each its own
 		var lot = Tables.raceDetailTable[1][1].ChuckerLot;
 		Assert.Equal(new[] { 10, 5, 2 }, lot.Skip(lot.Length - 3));

@@ -18,16 +18,22 @@ public class TutorialTests
 		return r == null || !r.activeInHierarchy ? null : r.GetComponentsInChildren<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == "button_next" && g.activeInHierarchy);
 	}
 
+	static GameObject pointed;
+
 	/// In the race: shots, and coins into the pocket (as MainGameTests plays); at the end the victory's next button.
 	static void Race(Play p)
 	{
 		if (Engine.Lookup("MES/RACE_VICTORY/next_btn") is GameObject n && n.activeInHierarchy) { p.Do("send ScriptObject GameClear"); return; }
+		if (pointed && pointed == Gs.scTuto._dropTempObject) Console.WriteLine("PUSH " + Engine.Path(pointed) + " " + p.Do("hit CoinPusher/Collider/Point " + Engine.Path(pointed)) + " fever " + Gs.scCPC.total_fever_out + " phase " + Gs.GamePhase);	// the item a panel pointed at, pushed in
+		var cc = Gs.scCreCoin.fontCardCoin;	// the chosen card out of coins: the next one with coins tapped
+		if (Gs.scCGS.SelectPlayerCard is int s && s >= 0 && cc[s].Value == 0 && Enumerable.Range(0, 5).FirstOrDefault(i => cc[i]?.Value > 0, -1) is int k && k >= 0)
+			p.Do("tap " + Engine.Path(Gs.scCGS.objCard_p[k]));
 		p.Do("point UIRoot(2D)/UICamera/CoinShotHitArea1");
 		for (int i = 0; i < 2; i++) p.Do("key Mouse0", "frames 6");
 		for (int i = 0; i < 4; i++)
 		{
 			var c = Enumerable.Range(0, 7).Select(k => "CoinPusher/coinAll/coin_" + k).FirstOrDefault(x => Engine.Lookup(x) is GameObject g && !Gs.scCreCoin.DragCoinObj.Contains(g));
-			if (c != null) p.Do("hit CoinPusher/Collider/Point " + c);
+			if (c != null) p.Do((i == 0 && Save.tutorialFlg == 16 ? "hit CoinPusher/chacker_set/chacker_0_on " : "hit CoinPusher/Collider/Point ") + c);
 		}
 	}
 
@@ -40,11 +46,11 @@ public class TutorialTests
 		{
 			bool main = Engine.LastScene == 5;
 			var b = Shown(main ? "TUTORIAL_MAIN" : "TUTORIAL_MENU");
-			if (b != null) log += b.transform.parent.name + " " + p.Do("tap " + Engine.Path(b));
+			if (b != null) { pointed = main ? Gs.scTuto._dropTempObject : null; log += b.transform.parent.name + " " + p.Do("tap " + Engine.Path(b)); }
 			else if (main) Race(p);
 			log += p.Do("wait 1");
 		}
-		Assert.True(Save.tutorialFlg == until, log.Substring(Math.Max(0, log.Length - 1500)));
+		Assert.True(Save.tutorialFlg == until, log.Substring(Math.Max(0, log.Length - 30000)));
 		return log;
 	}
 

@@ -94,6 +94,7 @@ namespace UnityEngine
 			foreach (var g in objects.ToArray()) if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
 			objects.Clear(); behaviours.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear(); loads.Clear(); scenes.Clear(); absent.Clear();
 			Resources.cache.Clear(); loadedLevel = LastScene = -1; Pointed = null; Finger = Vector3.zero; Time.Reset(); Input.Clear(); GUI.clicked.Clear(); PlayerPrefs.Reload(); QuitRequested = false;
+			global::SdkPump._queue.Clear(); UnionAssets.FLE.AndroidDialog.answer = UnionAssets.FLE.AndroidDialogResult.NO;	// SDK answers of an earlier start
 		}
 
 		// ---- lookups ----
@@ -433,6 +434,7 @@ namespace UnityEngine
 			RunInvokes();
 			RunCoroutines(false);
 			Each("LateUpdate");
+			foreach (var c in Camera.allCameras) Send(c.gameObject, "OnPreRender", null, false, false);	// each camera renders
 			Each("OnGUI");
 			GUI.clicked.Clear();
 			RunCoroutines(true);

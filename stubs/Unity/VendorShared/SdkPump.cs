@@ -7,7 +7,7 @@ using UnityEngine;
 public class SdkPump : MonoBehaviour
 {
 	public static List<string> calls = new List<string>();
-	static List<Action> _queue = new List<Action>();
+	internal static List<Action> _queue = new List<Action>();
 	static SdkPump _pump;
 
 	public static void Call(string name, params object[] args)
