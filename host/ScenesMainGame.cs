@@ -18,6 +18,7 @@ public static partial class Host
 		{
 			Add<Chucker>("CoinPusher/chacker_set/chacker_" + i + "_on").ChuckerNum = i;
 			Add<BoxCollider>("CoinPusher/chacker_set/chacker_" + i + "_on").isTrigger = true;
+			Engine.Place("CoinPusher/chacker_set/chacker_" + i + "/EFF_chaker");	// the roulette's stop effect, found among the panel's children
 		}
 		Add<LineRenderScript>("LineRender");
 		Add<DebugInfo>("DebugInfo");

@@ -1,6 +1,7 @@
 // Issue 12: the tutorial from a new account (menu steps, the race tutorial in MainGame, the result), its skip, its retry, and the flags.
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -19,38 +20,42 @@ public class TutorialTests
 	}
 
 	static GameObject pointed;
+	static int shots;
 
-	/// In the race: shots, and coins into the pocket (as MainGameTests plays); at the end the victory's next button.
+	/// In the race, while it plays: the item a panel pointed at, a key item and the player's coins into the pocket (one into the
+	/// chucker in chapter 6), a shot every other second, the next card when the chosen one is out of coins;
+	/// at the end the victory's next button.
 	static void Race(Play p)
 	{
-		if (Engine.Lookup("MES/RACE_VICTORY/next_btn") is GameObject n && n.activeInHierarchy) { p.Do("send ScriptObject GameClear"); return; }
-		if (pointed && pointed == Gs.scTuto._dropTempObject) Console.WriteLine("PUSH " + Engine.Path(pointed) + " " + p.Do("hit CoinPusher/Collider/Point " + Engine.Path(pointed)) + " fever " + Gs.scCPC.total_fever_out + " phase " + Gs.GamePhase);	// the item a panel pointed at, pushed in
-		var cc = Gs.scCreCoin.fontCardCoin;	// the chosen card out of coins: the next one with coins tapped
+		if (Gs.GamePhase == GameState.GAME_PHASE.GAME_CLEAR && Engine.Lookup("MES/RACE_VICTORY/next_btn") is GameObject n && n.activeInHierarchy) { p.Do("send ScriptObject GameClear"); return; }
+		foreach (var d in new[] { pointed, Engine.Lookup("CoinPusher/coinAll/tresure") }) if (d) p.Do("hit CoinPusher/Collider/Point " + Engine.Path(d));
+		var cc = Gs.scCreCoin.fontCardCoin;
 		if (Gs.scCGS.SelectPlayerCard is int s && s >= 0 && cc[s].Value == 0 && Enumerable.Range(0, 5).FirstOrDefault(i => cc[i]?.Value > 0, -1) is int k && k >= 0)
 			p.Do("tap " + Engine.Path(Gs.scCGS.objCard_p[k]));
 		p.Do("point UIRoot(2D)/UICamera/CoinShotHitArea1");
-		for (int i = 0; i < 2; i++) p.Do("key Mouse0", "frames 6");
-		for (int i = 0; i < 4; i++)
+		if (++shots % 2 == 0) p.Do("key Mouse0", "frames 6");	// each shot costs the card a coin
+		for (int i = 0; i < 4 && Gs.GamePhase is GameState.GAME_PHASE.TUTORIAL or GameState.GAME_PHASE.PUSHER_GAME; i++)
 		{
-			var c = Enumerable.Range(0, 7).Select(k => "CoinPusher/coinAll/coin_" + k).FirstOrDefault(x => Engine.Lookup(x) is GameObject g && !Gs.scCreCoin.DragCoinObj.Contains(g));
+			var c = Enumerable.Range(0, 5).Select(k => "CoinPusher/coinAll/coin_" + k).FirstOrDefault(x => Engine.Lookup(x) is GameObject g && !Gs.scCreCoin.DragCoinObj.Contains(g));
 			if (c != null) p.Do((i == 0 && Save.tutorialFlg == 16 ? "hit CoinPusher/chacker_set/chacker_0_on " : "hit CoinPusher/Collider/Point ") + c);
 		}
 	}
 
-	/// Follows the tutorial as a user: taps each panel's next button as it shows (menu or race) and plays the races,
-	/// a second at a time, until the flag is UNTIL; returns the panels tapped.
-	static string Follow(Play p, int until, int seconds = 200)
+	/// Follows the tutorial as a user: taps each panel's next button as it shows (menu or race) and plays the races
+	/// (or SKIPs them), a second at a time, until the flag is UNTIL; returns the panels tapped.
+	static string Follow(Play p, int until, int seconds = 200, bool skip = false)
 	{
 		string log = "";
 		for (int k = 0; k < seconds && Save.tutorialFlg != until; k++)
 		{
 			bool main = Engine.LastScene == 5;
+			if (main && skip && Gs.isTutorial) { log += p.Do("tap TUTORIAL_MAIN/button_skip", "tap TUTORIAL_MAIN/menu_skip/btn_ok", "wait 1"); continue; }
 			var b = Shown(main ? "TUTORIAL_MAIN" : "TUTORIAL_MENU");
 			if (b != null) { pointed = main ? Gs.scTuto._dropTempObject : null; log += b.transform.parent.name + " " + p.Do("tap " + Engine.Path(b)); }
 			else if (main) Race(p);
 			log += p.Do("wait 1");
 		}
-		Assert.True(Save.tutorialFlg == until, log.Substring(Math.Max(0, log.Length - 30000)));
+		Assert.True(Save.tutorialFlg == until, $"flag {Save.tutorialFlg}, scene {Engine.LastScene} {(Engine.LastScene == 5 ? Gs.GamePhase : null)}, panels: " + string.Join(" ", Regex.Matches(log, @"step\d+_\d+ ").TakeLast(30)));
 		return log;
 	}
 
@@ -63,7 +68,7 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void NewAccountIsLedThroughHomeRaceAndResultToThePowerUp_AndARestartResumes()
+	public void NewAccountIsLedThroughEveryStepToTheEnd_AndARestartResumes()
 	{
 		using var p = new Play();
 		p.Do("wait 2", $"tap {UI}Privacy/Agree", $"tap {UI}Privacy/Agree", "wait 0.5", $"tap {G}Register/tab_register_Sprite",
@@ -72,21 +77,48 @@ public class TutorialTests
 		for (int i = 0; i < 4; i++) p.Do($"tap {UI}BtnSkip", "wait 0.5");
 		p.Do("wait 2");
 		Assert.True(Shown("TUTORIAL_MENU") != null);
+		Assert.Contains("Welcome, new breeder!", p.Do("show " + T));
 		var user = p.Server.Users[Save.userID];
-		int enchant = user.Stones[0];
+		var golem = user.Monsters.Single(m => m.Id == 9);	// the first card of the monster lists
+		int enchant = user.Stones[0], evolution = user.Stones[3], crystal = user.Crystal;
 		// home (team), race list, helper, card pick, the race with its tutorial, the result's steps
 		string log = Follow(p, 7);
 		foreach (var s in new[] { "step0_5", "step1_11", "step2_0", "step2_15", "step7_0", "step7_5" }) Assert.Contains(s, log);
 		Assert.Contains("[scene] MainGame", log);
 		Assert.Equal(7, user.Tutorial);	// the result's step 6 kept: power-up comes next
-		Assert.Equal(enchant + 3, user.Stones[0]);
-		Assert.Equal(enchant + 3, Share.get().param.user.upgradeStone1);
+		Assert.InRange(user.Stones[0], enchant + 3, enchant + 4);	// the step's 3 (and the race may drop one)
+		Assert.Equal(user.Stones[0], Share.get().param.user.upgradeStone1);
+		enchant = user.Stones[0];
 		Assert.Equal(1, Share.get().param.mainGame.result);
 		// the next start resumes at the power-up
 		p.Restart();
 		p.Do("wait 3");
 		Assert.Equal(7, Save.tutorialFlg);
 		Assert.EndsWith("step3_0", Shown("TUTORIAL_MENU").transform.parent.name);
+		// power-up: two bronze stones take the first card to its max level
+		log = Follow(p, 9);
+		Assert.Contains("step3_6", log);
+		Assert.Equal((9, 5, enchant - 2), (user.Tutorial, Utility.findMonsterCard(golem.Serial).level, user.Stones[0]));
+		// the second race (chapter 4: the operator's skill), its result gives evolution stones
+		log = Follow(p, 13, 400);
+		foreach (var s in new[] { "step1_4", "step4_4", "step4_6", "step7_5" }) Assert.Contains(s, log);
+		Assert.Equal(13, user.Tutorial);
+		Assert.True(user.Stones[3] >= evolution + 3);
+		evolution = user.Stones[3];
+		// evolution of the same card
+		log = Follow(p, 15);
+		Assert.Contains("step5_5", log);
+		Assert.Equal((15, 11, evolution - 1), (user.Tutorial, golem.Id, user.Stones[3]));
+		Assert.Equal(11, Utility.findMonsterCard(golem.Serial).id);
+		// the third race (chapter 6: roulette, coin doubler, fever), crystals, then the end
+		crystal = user.Crystal;
+		log = Follow(p, 18, 600);
+		foreach (var s in new[] { "step1_5", "step6_0", "step6_7", "step6_9", "step6_11" }) Assert.Contains(s, log);
+		Assert.InRange(user.Crystal, crystal + 5, crystal + 6);	// the step's 5 (and one for a first star)
+		Assert.Contains("step7_5", Follow(p, 100));
+		Assert.Equal(100, user.Tutorial);
+		p.Do("wait 1", $"tap {T}menu_step8/step8_0/button_next", "wait 1");
+		Assert.Null(Engine.Lookup("TUTORIAL_MENU"));
 	}
 
 	[Theory]
@@ -134,16 +166,13 @@ public class TutorialTests
 	[Fact]
 	public void EachPhaseSetsItsNextFlag()
 	{
-		// home: the team step's report (2) → 3, the race list next
-		using (var p = At(1)) { Follow(p, 3); Assert.Equal(3, p.User.Tutorial); }
-		// (the first race and its result, 4 → 5 → 6 → 7: the new account's test; the race chapters 4 and 6 wait on MainGame parts)
-		// the end: 100 kept, the home tab again
-		using (var p = At(19))
+		// one user from home to the end, the races skipped: each phase's flag here and the step the server keeps
+		using var p = At(1);
+		var u = p.User;
+		foreach (var (flag, kept) in new[] { (3, 3), (4, 3), (6, 7), (7, 7), (8, 9), (9, 9), (10, 9), (12, 13), (13, 13), (14, 15), (15, 15), (16, 15), (18, 19), (100, 100) })
 		{
-			Follow(p, 100);
-			Assert.Equal(100, p.User.Tutorial);
-			p.Do("wait 1", $"tap {T}menu_step8/step8_0/button_next", "wait 1");
-			Assert.Null(Engine.Lookup("TUTORIAL_MENU"));
+			Follow(p, flag, skip: true);
+			Assert.Equal(kept, u.Tutorial);
 		}
 	}
 }
