@@ -113,6 +113,8 @@ public static partial class Host
 			case "tap":
 			{
 				if ((g = Find(rest)) == null) break;
+				// the game locks input by switching colliders off: NGUI's raycast then misses the object
+				if (g.GetComponents<Collider>().Any(c => !c.enabled)) { output.WriteLine("[host] collider off: " + rest); break; }
 				// pressed on PATH; where `point` names another object, the finger moves there while held (a drag)
 				var to = Engine.Pointed; bool drag = to != null && to != g;
 				Vector3 from = Engine.Finger = OnScreen(g);
@@ -232,7 +234,9 @@ public static partial class Host
 		if (!g.activeInHierarchy) return;
 		foreach (var c in g.GetComponents<Component>())
 		{
-			if (Is(c, "UILabel")) output.WriteLine($"label {Engine.Path(g)}: {Get(c, "text")?.ToString().Replace("\n", "\\n")}");
+			if ((c as Behaviour)?.enabled == false) continue;	// a disabled widget is not drawn
+			if (Is(c, "NumberFont")) output.WriteLine($"number {Engine.Path(g)}: {Get(c, "Value")}");
+			else if (Is(c, "UILabel")) output.WriteLine($"label {Engine.Path(g)}: {Get(c, "text")?.ToString().Replace("\n", "\\n")}");
 			else if (Is(c, "UISprite")) output.WriteLine($"sprite {Engine.Path(g)}: {Get(c, "spriteName")}");
 		}
 		foreach (Transform k in g.transform) Show(k.gameObject);

@@ -20,6 +20,9 @@ public static partial class Host
 			Add<BoxCollider>("CoinPusher/chacker_set/chacker_" + i + "_on").isTrigger = true;
 			Engine.Place("CoinPusher/chacker_set/chacker_" + i + "/EFF_chaker");	// the roulette's stop effect, found among the panel's children
 		}
+		// the scrolling tips over the race (hidden in PvP and at the goal; a continue shows them again)
+		const string tip = "UIRoot(2D)/UICamera/UIAnchor/UIPanel_02_num/TIP";
+		Add<UILabel>(tip + "/label_tip"); Add<TweenPosition>(tip + "/label_tip"); Add<RaceTip>(tip);
 		Add<LineRenderScript>("LineRender");
 		Add<DebugInfo>("DebugInfo");
 		PlatformMainGame();

@@ -44,14 +44,14 @@ public static partial class Host
 		Add<CardList>(o + "UserDrag/CardList");
 		// the card and its drop places are plain objects: the team code looks for TestDrag on every object under them
 		string cp = o + "UserDrag/CardList/CardPage/";
-		Add<CardPage>(cp.TrimEnd('/')); Strict(cp + "DropRoot", typeof(TestDropRoot)); Strict(cp + "_drop", typeof(TestDrop));
+		Add<CardPage>(cp.TrimEnd('/')); Strict(cp + "DropRoot", typeof(TestDropRoot)); Strict(cp + "_drop", typeof(BoxCollider), typeof(TestDrop));
 		Strict(cp + "_card", typeof(TestDrag), typeof(UITexture), typeof(UIButtonMessage)); Strict(cp + "_card/Card_info", typeof(CardInfo));
 		Strict(cp + "_card/Card_info/num_lv", typeof(NumberFont)); Strict(cp + "_card/Card_info/num_other", typeof(NumberFont)); Strict(cp + "_card/Card_info/race_mark", typeof(UISprite));
 		Add<Cell_userdrag>(o + "UserDrag/win0");
 		P(o + "UserDrag/win0/", "page_yaji_l", "page_yaji_r", "num_page", "num_page_deno", "num_page_nume", "mons_base");
 		string c = r + "Common/win0/";
 		Add<CellRace_order>(c.TrimEnd('/'));
-		for (int i = 0; i < 5; i++) { Strict(c + "DropRoot" + i, typeof(TestDropRoot)); Strict(c + $"DropRoot{i}/_drop", typeof(TestDrop)); }
+		for (int i = 0; i < 5; i++) { Strict(c + "DropRoot" + i, typeof(TestDropRoot)); Strict(c + $"DropRoot{i}/_drop", typeof(BoxCollider), typeof(TestDrop)); }
 		P(c, "yaji_l", "yaji_r", "team", "num_cost", "num_cost/num_cost_nume", "num_cost/num_cost_deno");
 
 		// helper list and confirm

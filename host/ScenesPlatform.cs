@@ -16,7 +16,7 @@ public static partial class Host
 		GameObject Kid(string name) { var k = new GameObject(name); k.transform.parent = g.transform; return k; }
 		g.AddComponent<DontDestroyREC>();
 		var rec = g.AddComponent<recController>();
-		rec.recNguiCamera = Kid("Camera").AddComponent<Camera>();
+		rec.recNguiCamera = Kid("RecCamera").AddComponent<Camera>();	// a name of its own: the scenes' code finds its "Camera" by name
 		rec.recNguiCamera.gameObject.AddComponent<CaptureFrame>();
 		string[] names = { "RecordMenu", "Start", "AllView", "View", "Pause", "Resume", "Back", "Stop" };	// REC_INDEX_TYPE order
 		rec.btnObj = names.Select(n =>

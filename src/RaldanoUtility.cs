@@ -24,7 +24,7 @@ public class RaldanoUtility
 		return addComponentOnce<T>(GameObject.Find(objName));
 	}
 
-	/// <summary>複製. 名前は元のまま (後で名前で探すため), 位置・大きさも元のローカル値.</summary>
+	/// <summary>複製. 名前は元のまま (後で名前で探すため), 位置・大きさも元のローカル値. ACTIVE は元と違う時だけ (Awake が隠したものは隠れたまま).</summary>
 	public static GameObject clone(GameObject prefab, Transform parent, bool active)
 	{
 		GameObject obj = (GameObject)Object.Instantiate(prefab);
@@ -33,7 +33,7 @@ public class RaldanoUtility
 		obj.transform.localPosition = prefab.transform.localPosition;
 		obj.transform.localRotation = prefab.transform.localRotation;
 		obj.transform.localScale = prefab.transform.localScale;
-		obj.SetActive(active);
+		if (prefab.activeSelf != active) obj.SetActive(active);
 		return obj;
 	}
 

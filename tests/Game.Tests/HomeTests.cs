@@ -1,5 +1,4 @@
 using System.Linq;
-using UnionAssets.FLE;
 using UnityEngine;
 using Xunit;
 
@@ -12,7 +11,8 @@ public class HomeTests
 	// the home page reloaded (footer home tab): the header shows the server's values again
 	const string Home = "tap MENU_TAB/Footer/btn_home";
 	// the post box (DialogHomeInfo): its gift tab, the first entry's claim
-	const string Info = D + "DialogHomeInfo", Present = "send " + Info + " EventChangeTab " + Info + "/TabBtn/btn_Present", First = "send " + Info + " EventInfoOpen " + Info + "/panel/grid/Info_00";
+	const string Info = D + "DialogHomeInfo", Present = "tap " + Info + "/TabBtn/btn_Present", First = "tap " + Info + "/panel/grid/Info_00";
+	const string Open = "tap MENU_HOME/HOME/btn_post", Close = "tap " + Info + "/btn_Close";
 
 	/// Runs the commands, each followed by frames until the network is idle, then 1 s of tweens.
 	static string Do(Play p, params string[] lines)
@@ -30,7 +30,7 @@ public class HomeTests
 	static Play LoggedIn(out GameServer.User u)
 	{
 		var p = new Play();
-		p.ToMenu();
+		p.ToMenu(bonusOpen: true);
 		Do(p, "wait 1");
 		Assert.NotNull(Engine.Lookup("MENU_HOME/HOME/info/grid/cell_00000000"));
 		u = p.User;
@@ -70,13 +70,13 @@ public class HomeTests
 		Assert.DoesNotContain("A welcome gift of crystals", Do(p, "show MENU_HOME/HOME/info/grid"));
 		// post box: the monster gift alone, then every gift at once
 		int monsters = u.Monsters.Count;
-		Do(p, "send MENU_HOME/HOME EventOpenInfo", "wait 1", Present,
+		Do(p, Open, "wait 1", Present,
 			First, Ok, "wait 1");
 		Assert.Equal(monsters + 1, u.Monsters.Count);
 		Assert.Equal(monsters + 1, Share.get().param.monstersList.Count);
 		lock (p.Server) { u.Infos.Add(new GameServer.Info { Id = 901, Type = 1, Num = 700, Message = "Gold" }); u.Infos.Add(new GameServer.Info { Id = 902, Type = 5, Num = 2, Message = "Tickets" }); }
-		Do(p, "send MENU_HOME/HOME EventCloseInfo", Home, "wait 1", "send MENU_HOME/HOME EventOpenInfo", "wait 1",
-			Present, "send " + Info + " ReceiveAllItem", "wait 1");
+		Do(p, Close, Home, "wait 1", Open, "wait 1",
+			Present, "tap " + Info + "/btn_Accept", "wait 1");
 		Assert.Equal(4000 + 700, Num("num_gold"));
 		Assert.Equal(3 + 2, Num("num_vs"));
 		Assert.DoesNotContain(u.Infos, i => i.Type != 0);
@@ -96,10 +96,10 @@ public class HomeTests
 		}
 		Do(p, Bonus, "wait 1", Home, "wait 1");
 		// post box: refused before asking, with its message
-		Do(p, "send MENU_HOME/HOME EventOpenInfo", "wait 1", Present);
+		Do(p, Open, "wait 1", Present);
 		Do(p, First, Ok, "wait 1");
 		Assert.Equal(Share.get().dataTableManager.GetString("POST_SINGLE_WARNING_STONE"), Text(D + "Dialog_base/text"));
-		Do(p, Ok, "send MENU_HOME/HOME EventCloseInfo", "wait 1");
+		Do(p, Ok, Close, "wait 1");
 		// news list: the server refuses (23) with the error dialog, for the stones and for the full box; both stay in the list
 		foreach (var row in new[] { "cell_00000000", "cell_00000001" })
 		{
@@ -118,7 +118,7 @@ public class HomeTests
 		using (var p = LoggedIn(out _))
 		{
 			data = p.Data;
-			Do(p, "send MENU_HOME/HOME ButtonMove MENU_HOME/HOME/btn_option", "wait 1", "send MENU_HOME/OPTION BgmOff", "send MENU_HOME/OPTION backButton", "wait 1");
+			Do(p, Bonus, "tap MENU_HOME/HOME/btn_option", "wait 1", "tap MENU_HOME/OPTION/grid/bgm/btn_off", "tap MENU_HOME/OPTION/btn_back", "wait 1");
 			Assert.False(Share.get().save.bgmFlg);
 			Assert.Equal("OPTION_btn_off00", Engine.Lookup("OPTION/grid/bgm/btn_off/Background").GetComponent<UISprite>().spriteName);
 		}
@@ -127,7 +127,7 @@ public class HomeTests
 			p.ToMenu();
 			Do(p, "wait 1");
 			Assert.False(Share.get().save.bgmFlg);
-			Do(p, "send MENU_HOME/HOME ButtonMove MENU_HOME/HOME/btn_option", "wait 1", "send MENU_HOME/OPTION BgmOn", "send MENU_HOME/OPTION backButton", "wait 1");
+			Do(p, "tap MENU_HOME/HOME/btn_option", "wait 1", "tap MENU_HOME/OPTION/grid/bgm/btn_on", "tap MENU_HOME/OPTION/btn_back", "wait 1");
 			Assert.True(Share.get().save.bgmFlg);
 		}
 	}
@@ -180,10 +180,10 @@ public class HomeTests
 	public void CouponKnownGivesItsItemUnknownAndUsedAreRefused()
 	{
 		using var p = LoggedIn(out var u);
-		Do(p, Bonus, "send MENU_HOME/HOME ButtonMove MENU_HOME/HOME/btn_option");
+		Do(p, Bonus, "tap MENU_HOME/HOME/btn_option");
 		string Coupon(string code)
 		{
-			Do(p, "send MENU_HOME/OPTION ButtonCouponRegister", "type MENU_HOME/OPTION/menu_coupon " + code, "send MENU_HOME/OPTION ButtonCouponRegisterOk");
+			Do(p, "tap MENU_HOME/OPTION/grid/coupon", "type MENU_HOME/OPTION/menu_coupon " + code, "tap MENU_HOME/OPTION/menu_coupon/button_ok");
 			var t = Text(D + "Dialog_base/text");
 			Do(p, Ok);
 			return t;
@@ -203,7 +203,7 @@ public class HomeTests
 		using var p = LoggedIn(out _);
 		var help = Share.get().dataTableManager.helpTable;
 		const string h = "MENU_HOME/HELP/";
-		Do(p, Bonus, "send MENU_HOME/HOME ButtonMove MENU_HOME/HOME/btn_help", "tap " + h + "Category/btn_contents");
+		Do(p, Bonus, "tap MENU_HOME/HOME/btn_help", "tap " + h + "Category/btn_contents");
 		foreach (var (id, dialog) in new[] { (1, "Dialog_help"), (7, "Dialog_help_scr") })
 		{
 			Do(p, $"tap {h}Category_contents/list/grid/btn_help{id:00}");
@@ -213,7 +213,7 @@ public class HomeTests
 			Assert.False(Active(D + dialog));
 		}
 		Assert.True(help.First(x => x.HelpID == 7).HelpDetail.Length >= 200);
-		Do(p, "send " + h.TrimEnd('/') + " backButton", "tap " + h + "Category/btn_kihon", "tap " + h + "Category_kihon/list/grid/btn_help19");
+		Do(p, "tap " + h + "btn_back", "wait 1", "tap " + h + "Category/btn_kihon", "wait 1", "tap " + h + "Category_kihon/list/grid/btn_help19");
 		Assert.True(Active(D + "Dialog_help_pic"));
 		Assert.Equal("Screen", Text(D + "Dialog_help_pic/text_title"));
 	}
@@ -221,7 +221,6 @@ public class HomeTests
 	[Fact]
 	public void BackKeyOnHomeClosesTheTopDialogThenAsksToQuit()
 	{
-		AndroidDialog.answer = AndroidDialogResult.NO;
 		using var p = LoggedIn(out _);
 		SdkPump.calls.Clear();
 		Do(p, "key Escape");
@@ -229,13 +228,11 @@ public class HomeTests
 		Do(p, "tap MENU_HOME/HOME/info/grid/cell_00000000", "key Escape");
 		Assert.False(Active(D + "Dialog_base"));
 		Assert.DoesNotContain(SdkPump.calls, c => c.StartsWith("AndroidDialog"));
-		// nothing open: the quit dialog; NO stays on home, and the back key asks again
-		foreach (int n in new[] { 1, 2 })
-		{
-			Do(p, "key Escape");
-			Assert.Equal(n, SdkPump.calls.Count(c => c == "AndroidDialog.Create GAME QUIT,GAME QUIT"));
-			Assert.False(Engine.QuitRequested);
-			Assert.True(Active("MENU_HOME/HOME"));
-		}
+		// nothing open: the quit dialog; NO stays on home, the back key asks again, and YES quits
+		Assert.Contains("[AndroidDialog] GAME QUIT: GAME QUIT [YES] [NO]", Do(p, "key Escape", "gui NO"));
+		Assert.False(Engine.QuitRequested);
+		Assert.True(Active("MENU_HOME/HOME"));
+		Assert.Contains("[Quit]", Do(p, "key Escape", "gui YES"));
+		Assert.Equal(2, SdkPump.calls.Count(c => c == "AndroidDialog.Create GAME QUIT,GAME QUIT"));
 	}
 }

@@ -57,9 +57,10 @@ public sealed class Play : IDisposable
 	/// TUTORIAL, 100 = done) kept in the save (user id, password), privacy accepted (PlayerPrefs "init"), a GToken
 	/// account kept (RaldanoCryptography GTokenID/GTokenPW "player"/"secret") and registered in the sign-in stand-in;
 	/// then scene Top again: data check, automatic sign-in, game login, Loading, Menu. Leaves scene Menu loaded
-	/// (over Loading), param/save holding the server's user (User), tables loaded. Returns what was printed.
+	/// (over Loading), param/save holding the server's user (User), tables loaded; then, unless BONUS stays open, the day's
+	/// login-bonus card closed as a player does first (it locks the menu's buttons). Returns what was printed.
 	/// </summary>
-	public string ToMenu(int tutorial = 100)
+	public string ToMenu(int tutorial = 100, bool bonusOpen = false)
 	{
 		lock (Server) { User = Server.NewUser(0, ""); User.Tutorial = tutorial; }
 		Save save = Share.get().save;
@@ -74,6 +75,7 @@ public sealed class Play : IDisposable
 		MelveLor.MelveLor.Instance.Register("player", "secret", "", "", "", "", MelveLor.Gender.Other, "");
 		string log = Do("load Top", "wait 3");
 		Assert.True(log.Contains("[scene] Menu"), log);
+		if (!bonusOpen) log += Do("wait 1", "tap UI Root (2D)/Camera/Anchor/Dialog/Dialog_LB/menu_attendance/btn_left", "wait 1");
 		return log;
 	}
 

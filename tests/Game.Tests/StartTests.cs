@@ -202,10 +202,15 @@ public class StartTests
 	{
 		using var p = new Play();
 		p.ToMenu();
-		// what the options page does on a new language
-		Share.get().setLanguage(Share.LanguageCode.JPN);
-		Share.get().sceneManager.SetScene("Top");
-		var log = p.Do("wait 4");
+		// the options page's language list: 日本語, then OK on the confirm
+		const string a = "UI Root (2D)/Camera/Anchor/", pop = a + "MENU_HOME/OPTION/grid/language/popup";
+		p.Do($"tap {a}MENU_HOME/HOME/btn_option", "wait 1", "tap " + pop);
+		Assert.Contains("label " + pop + "/Drop-down List/한국어: 한국어", p.Do("show " + pop));
+		// the language in use asks nothing
+		p.Do($"tap {pop}/Drop-down List/English", "wait 1", "tap " + pop);
+		Assert.False(Engine.Lookup(a + "Dialog/Dialog_base").activeSelf);
+		Assert.Contains("[日本語]", p.Do($"tap {pop}/Drop-down List/日本語", "wait 1", $"show {a}Dialog/Dialog_base/text"));
+		var log = p.Do($"tap {a}Dialog/Dialog_base/btn_left", "wait 4");
 		Assert.Contains("[scene] Top", log);
 		Assert.Contains("[scene] Menu", log);
 		Assert.Equal("ヘルプ", Tables.GetString("HOME_btn_help"));

@@ -76,7 +76,25 @@ public class UIPopupList : MonoBehaviour
 {
 	public GameObject eventReceiver;
 	public string functionName = "OnSelectionChange";
+	public System.Collections.Generic.List<string> items = new System.Collections.Generic.List<string>();
 	[SerializeField] string mSelection = "";
+	GameObject mChild;
+
+	// A click opens the list under the popup, a label for each item; a click on one chooses it and closes the list.
+	void OnClick()
+	{
+		if (mChild != null) { Destroy(mChild); return; }
+		mChild = new GameObject("Drop-down List");
+		mChild.transform.parent = transform;
+		foreach (string item in items)
+		{
+			GameObject g = new GameObject(item);
+			g.transform.parent = mChild.transform;
+			g.AddComponent<UILabel>().text = item;
+			g.AddComponent<UIPopupListItem>().list = this;
+		}
+	}
+	internal void Choose(string item) { Destroy(mChild); selection = item; }
 
 	// A new selection is sent to eventReceiver as functionName.
 	public string selection
@@ -89,4 +107,11 @@ public class UIPopupList : MonoBehaviour
 			if (eventReceiver != null && !string.IsNullOrEmpty(functionName)) eventReceiver.SendMessage(functionName, mSelection, SendMessageOptions.DontRequireReceiver);
 		}
 	}
+}
+
+// An open list's item: a click chooses it.
+public class UIPopupListItem : MonoBehaviour
+{
+	internal UIPopupList list;
+	void OnClick() { list.Choose(name); }
 }

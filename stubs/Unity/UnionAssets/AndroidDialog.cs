@@ -1,6 +1,6 @@
-// Stand-in for the Android native dialog plugin (namespace UnionAssets.FLE): Create records the dialog
-// and on a later frame dispatches "complete" with the button in AndroidDialog.answer (set by the host;
-// default NO) as the event data.
+// Stand-in for the Android native dialog plugin (namespace UnionAssets.FLE): Create records and prints the
+// dialog, then waits for the user's button (the host's `gui YES` or `gui NO`) and dispatches "complete"
+// with it as the event data.
 using System;
 using System.Collections.Generic;
 
@@ -17,8 +17,6 @@ namespace UnionAssets.FLE
 
 	public class AndroidDialog
 	{
-		public static AndroidDialogResult answer = AndroidDialogResult.NO;
-
 		public string title, message;
 		List<KeyValuePair<string, Action<CEvent>>> _listeners = new List<KeyValuePair<string, Action<CEvent>>>();
 
@@ -26,8 +24,17 @@ namespace UnionAssets.FLE
 		{
 			SdkPump.Call("AndroidDialog.Create", title, message);
 			AndroidDialog d = new AndroidDialog { title = title, message = message };
-			SdkPump.Later(() => d.dispatch("complete", (int)answer));
+			UnityEngine.Engine.Print($"[AndroidDialog] {title}: {message} [YES] [NO]");
+			SdkPump.Later(d.wait);
 			return d;
+		}
+
+		// each frame until a button is chosen
+		void wait()
+		{
+			foreach (AndroidDialogResult r in new[] { AndroidDialogResult.YES, AndroidDialogResult.NO })
+				if (UnityEngine.GUI.clicked.Remove(r.ToString())) { dispatch("complete", (int)r); return; }
+			SdkPump.Later(wait);
 		}
 
 		public void addEventListener(string name, Action<CEvent> listener)

@@ -94,7 +94,7 @@ namespace UnityEngine
 			foreach (var g in objects.ToArray()) if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
 			objects.Clear(); behaviours.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear(); loads.Clear(); scenes.Clear(); absent.Clear();
 			Resources.cache.Clear(); loadedLevel = LastScene = -1; Pointed = null; Finger = Vector3.zero; Time.Reset(); Input.Clear(); GUI.clicked.Clear(); PlayerPrefs.Reload(); QuitRequested = false;
-			global::SdkPump._queue.Clear(); UnionAssets.FLE.AndroidDialog.answer = UnionAssets.FLE.AndroidDialogResult.NO;	// SDK answers of an earlier start
+			global::SdkPump._queue.Clear();	// SDK answers of an earlier start
 		}
 
 		// ---- lookups ----

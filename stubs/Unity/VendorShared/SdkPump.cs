@@ -1,5 +1,5 @@
 // Not a vendor product: shared by the vendor SDK stand-ins in stubs/Unity. A native SDK answers on a
-// later frame; Later queues such answers, and calls keeps one line for each SDK call the game made.
+// later frame; Later queues such answers, and calls keeps (and prints) one line for each SDK call the game made.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -12,7 +12,9 @@ public class SdkPump : MonoBehaviour
 
 	public static void Call(string name, params object[] args)
 	{
-		calls.Add(args.Length == 0 ? name : name + " " + string.Join(",", args));
+		string call = args.Length == 0 ? name : name + " " + string.Join(",", args);
+		calls.Add(call);
+		Engine.Print("[SDK] " + call);
 	}
 
 	public static void Later(Action answer)
