@@ -35,6 +35,7 @@ public class MainGameTests
 	{
 		p.Do("point " + Ui.Replace("UIAnchor/UIPanel_02_num/", "") + "CoinShotHitArea1");
 		for (int i = 0; i < n; i++) p.Do("key Mouse0", "frames 6");
+		p.Do("point");	// the finger lifts
 	}
 	static void Collect(Play p, int n) { for (int i = 0; i < n && Coin != null; i++) p.Do($"hit {Pocket} {Coin}"); }
 	static bool Shown(Play p, string path) => GameObject.Find(path).activeInHierarchy;
@@ -61,16 +62,16 @@ public class MainGameTests
 		Shoot(p, 8);
 		Assert.Equal(8, Gs.scCPC.total_coin_in);
 		// the auto-shot button: the shooter fires by itself until it is pressed again
-		Assert.Contains("btnAutoOn", p.Do($"send {So} EventAutoShot", "wait 2", "show " + Ui + "btnAuto"));
+		Assert.Contains("btnAutoOn", p.Do($"tap {Ui}btnAuto", "wait 2", "show " + Ui + "btnAuto"));
 		Assert.True(Gs.scCPC.total_coin_in > 8);
-		Assert.Contains("btnAutoOff", p.Do($"send {So} EventAutoShot", "show " + Ui + "btnAuto"));
+		Assert.Contains("btnAutoOff", p.Do($"tap {Ui}btnAuto", "show " + Ui + "btnAuto"));
 		Collect(p, 10);
 		p.Do("wait 1");
 		Assert.Equal(10, Mg.coin);
 		Assert.True(Gs.scRGS.PlayerDistance > start);
 		// the gauge fills with the coins (30 for the first card's skill): the skill fires and its button goes off
 		PlayUntil(p, () => SkillReady(p));
-		p.Do($"send {So} SkillButton0", "frames 2");
+		p.Do($"tap {Ui}PLAYER/P_CARDS/p_skill_btn0/SkillOn", "frames 2");
 		Assert.Equal(1, Mg.monsterSkill);
 		Assert.False(Shown(p, Ui + "PLAYER/P_CARDS/p_skill_btn0/SkillOn"));
 		// a coin into the chucker spins the roulette, which queues its prize
@@ -85,7 +86,7 @@ public class MainGameTests
 		// the goal, the victory panel, the last items pushed off (up to ~15 s), then its next button
 		for (int i = 0; i < 30 && !Shown(p, Ui + "MES/RACE_VICTORY/next_btn"); i++) p.Do("wait 1");
 		Assert.True(Shown(p, Ui + "MES/RACE_VICTORY/next_btn"));
-		Assert.Contains("[scene] Menu", p.Do($"send {So} GameClear", "wait 3"));
+		Assert.Contains("[scene] Menu", p.Do($"tap {Ui}MES/RACE_VICTORY/next_btn", "wait 3"));
 		Assert.True(Share.get().param.resultPage);
 		Assert.Equal(1, Mg.result);
 		Assert.True(Mg.coin > 30);
@@ -99,7 +100,7 @@ public class MainGameTests
 		Assert.True(Gs.scRGS.EnemyDistance >= Gs.scRGS.TotalRaceDistance);
 		p.Do("wait 6");	// the goal panel, then the game-over dialog
 		Assert.True(Shown(p, Ui + "MES/RACE_OVER"));
-		Assert.DoesNotContain("[scene] Menu", p.Do($"send {So} GameOver", "wait 4"));
+		Assert.DoesNotContain("[scene] Menu", p.Do($"tap {Ui}MES/RACE_OVER/end_btn", "wait 4"));
 		Assert.Contains("[scene] Menu", p.Do("wait 2"));
 		Assert.Equal(0, Mg.result);
 		Assert.True(Share.get().param.resultPage);
@@ -136,12 +137,12 @@ public class MainGameTests
 	public void PauseAndGiveUp()
 	{
 		using var p = Race();
-		p.Do($"send {So} PauseButton");
+		p.Do($"tap {Ui}Pause_btn");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Contains("PAUSE", p.Do("show " + Ui + "DIALOG/DialogMonsterGet"));
-		p.Do($"send {So} ButtonQuit");
+		p.Do($"tap {Ui}DIALOG/DialogMonsterGet/PAUSE_MENU/retire");
 		Assert.Contains("QUIT", p.Do("show " + Ui + "DIALOG/Dialog_GiveUp"));
-		Assert.Contains("[scene] Menu", p.Do($"send {So} GameOver", "wait 6"));
+		Assert.Contains("[scene] Menu", p.Do($"tap {Ui}DIALOG/Dialog_GiveUp/btn_left", "wait 6"));
 		Assert.Equal(0, Mg.result);
 	}
 
@@ -150,7 +151,7 @@ public class MainGameTests
 	{
 		var p = Race();
 		WaitForTheEnemy(p);
-		p.Do("wait 6", $"send {So} ContinueWindowOpen");
+		p.Do("wait 6", $"tap {Ui}MES/RACE_OVER/continu_btn");
 		return p;
 	}
 
@@ -160,7 +161,7 @@ public class MainGameTests
 		using var p = Lost();
 		int crystals = p.User.Crystal;
 		Assert.Contains(crystals + "[000000]", p.Do("show " + Ui + "DIALOG/Dialog_Continue"));
-		p.Do($"send {So} GameContineuButton", "wait 1");
+		p.Do($"tap {Ui}DIALOG/Dialog_Continue/btn_left", "wait 1");
 		Assert.Equal(crystals - 1, p.User.Crystal);
 		Assert.Equal(crystals - 1, Share.get().param.user.crystal);
 		Assert.False(Shown(p, Ui + "DIALOG/Dialog_Continue"));
@@ -176,9 +177,9 @@ public class MainGameTests
 		using var p = Lost();
 		Share.get().param.user.crystal = 0;
 		p.User.Crystal = 0;
-		p.Do($"send {So} GameContineuButton");
+		p.Do($"tap {Ui}DIALOG/Dialog_Continue/btn_left");
 		Assert.Contains("Crystals are required", p.Do("show " + Ui + "DIALOG/Dialog_BuyCrystal"));
-		p.Do($"send {So} CrystalBuyInit", "wait 2");
+		p.Do($"tap {Ui}DIALOG/Dialog_BuyCrystal/btn_yes", "wait 2");
 		Assert.Contains("Cancel the purchase", p.Do("show " + Ui + "DIALOG/Dialog_BuyCrystal"));
 		p.Do("wait 3");
 		Assert.False(Shown(p, Ui + "DIALOG/Dialog_BuyCrystal"));
@@ -187,7 +188,7 @@ public class MainGameTests
 		Assert.Equal(0, Share.get().save.skuDataLength);
 		// the server never had a receipt, so a continue is still refused
 		Share.get().param.user.crystal = 1;
-		p.Do($"send {So} GameContineuButton", "wait 1");
+		p.Do($"tap {Ui}DIALOG/Dialog_Continue/btn_left", "wait 1");
 		Assert.Equal(0, Share.get().param.user.crystal);
 		Assert.True(Shown(p, Ui + "DIALOG/Dialog_BuyCrystal"));
 	}
@@ -198,14 +199,14 @@ public class MainGameTests
 		using var p = Lost();
 		Share.get().param.user.crystal = 0;
 		p.User.Crystal = 0;
-		p.Do($"send {So} GameContineuButton");
+		p.Do($"tap {Ui}DIALOG/Dialog_Continue/btn_left");
 		IStore_android.testAnswerPaid = true;
-		try { p.Do($"send {So} CrystalBuyInit", "wait 3"); }
+		try { p.Do($"tap {Ui}DIALOG/Dialog_BuyCrystal/btn_yes", "wait 3"); }
 		finally { IStore_android.testAnswerPaid = false; }
 		Assert.Equal(1, p.User.Crystal);
 		Assert.Equal(1, Share.get().param.user.crystal);
 		Assert.Equal(0, Share.get().save.skuDataLength);
-		p.Do("wait 3", $"send {So} GameContineuButton", "wait 1");
+		p.Do("wait 3", $"tap {Ui}DIALOG/Dialog_Continue/btn_left", "wait 1");
 		Assert.Equal(0, p.User.Crystal);
 		Assert.True(Gs.scCreCoin.isShotOK);
 	}
@@ -284,7 +285,7 @@ public class MainGameTests
 	{
 		using var p = Race(deck: new[] { 3, 0, 0, 0, 0 });
 		PlayUntil(p, () => SkillReady(p));
-		string log = p.Do($"send {So} SkillButton0", "wait 1");
+		string log = p.Do($"tap {Ui}PLAYER/P_CARDS/p_skill_btn0/SkillOn", "wait 1");
 		Assert.DoesNotContain("DivideByZero", log);
 		Assert.Equal(1, Mg.monsterSkill);
 	}

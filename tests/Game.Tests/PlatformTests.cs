@@ -50,6 +50,7 @@ public class PlatformTests
 		using var p = MainGame();
 		SdkPump.calls.Clear();
 		Kamcord.framesCaptured = 0;
+		// the record menu stays hidden (nothing calls setRecOption; the options page switches its rec row off): sent, not tapped
 		p.Do("send REC StartButton", "frames 4"); Assert.True(Kamcord.IsRecording());
 		p.Do("send REC PauseButton", "frames 4"); Assert.True(Kamcord.IsPaused());
 		Assert.Equal(5, Kamcord.framesCaptured);	// the REC camera's frames, none while paused
@@ -70,7 +71,7 @@ public class PlatformTests
 		using var p = new Play();
 		p.ToMenu(tutorial);
 		const string h = "UI Root (2D)/Camera/Anchor/MENU_HOME/";
-		Assert.Contains("  OPTION [", p.Do("wait 1", $"send {h}HOME ButtonMove {h}HOME/btn_option", "wait 1", "tree " + h));
+		Assert.Contains("  OPTION [", p.Do("wait 1", $"tap {h}HOME/btn_option", "wait 1", "tree " + h));
 		Assert.Contains($"  {page} [", p.Do("key Escape", "wait 1", "tree " + h));
 	}
 

@@ -27,7 +27,7 @@ public class TutorialTests
 	/// at the end the victory's next button.
 	static void Race(Play p)
 	{
-		if (Gs.GamePhase == GameState.GAME_PHASE.GAME_CLEAR && Engine.Lookup("MES/RACE_VICTORY/next_btn") is GameObject n && n.activeInHierarchy) { p.Do("send ScriptObject GameClear"); return; }
+		if (Gs.GamePhase == GameState.GAME_PHASE.GAME_CLEAR && Engine.Lookup("MES/RACE_VICTORY/next_btn") is GameObject n && n.activeInHierarchy) { p.Do("tap " + Engine.Path(n)); return; }
 		foreach (var d in new[] { pointed, Engine.Lookup("CoinPusher/coinAll/tresure") }) if (d) p.Do("hit CoinPusher/Collider/Point " + Engine.Path(d));
 		var cc = Gs.scCreCoin.fontCardCoin;
 		if (Gs.scCGS.SelectPlayerCard is int s && s >= 0 && cc[s].Value == 0 && Enumerable.Range(0, 5).FirstOrDefault(i => cc[i]?.Value > 0, -1) is int k && k >= 0)
