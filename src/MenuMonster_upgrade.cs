@@ -5,7 +5,7 @@ using System.Collections;
 /// Menu page for powering up an owned monster (page 1, node UPGRADE). Pick the target on the main
 /// list, add upgrade stones and material monsters, send, then play the composition scene. The
 /// rules follow the old MenuMonster_kyouka page: material exp = CompositionExp x material level,
-/// price = target level x 100 x (materials + stones).
+/// plus STONE_EXP a stone; price = target level x 100 x (materials + stones).
 /// </summary>
 public class MenuMonster_upgrade : BasePage
 {
@@ -18,6 +18,7 @@ public class MenuMonster_upgrade : BasePage
 	};
 	private const int MATERIAL_MAX = 10;
 	private const int STONE_KIND = 3;
+	private static readonly int[] STONE_EXP = { 500, 2000, 8000 };	// 強化石1個の経験値（サーバーと同じ）
 
 	private MenuMonster _monster;
 	private Dialog _dialog;
@@ -235,6 +236,7 @@ public class MenuMonster_upgrade : BasePage
 			MonsterCard card = Utility.findMonsterCard(serial);
 			exp += Share.get().dataTableManager.monsterTable[card.id].CompositionExp * card.level;
 		}
+		exp += _useStone[0] * STONE_EXP[0] + _useStone[1] * STONE_EXP[1] + _useStone[2] * STONE_EXP[2];
 		int count = _materialList.Count + _useStone[0] + _useStone[1] + _useStone[2];
 		_price = target.level * 100 * count;
 

@@ -66,22 +66,22 @@ public class MonsterTests
 		using var p = Monster("btn00_kyouka");
 		string grid = U + "main_menu/window_monster";
 		p.Do("tap " + Card(p, grid, 1), "wait 1", "tap " + Info + "button_material", "wait 1");
-		p.Do("tap " + Card(p, grid, 9), "tap " + Card(p, grid, 10), "tap " + M + "btn_back", "wait 1");
-		// exp = 500 x level 1 + 100 x level 1; price = level 1 x 100 x 2 (the first four are team members: not materials)
-		Assert.Equal("+600", Label(p, Info + "label_value_exp"));
-		Assert.Equal("200", Label(p, Info + "label_value_price"));
+		p.Do("tap " + Card(p, grid, 9), "tap " + Card(p, grid, 10), "tap " + M + "btn_back", "wait 1", "tap " + Info + "tab_upgrade_stone/arrow_upgrade_stone1/button_bronze_right");
+		// exp = 500 x level 1 + 100 x level 1 + one bronze stone 500; price = level 1 x 100 x 3 (the first four are team members: not materials)
+		Assert.Equal("+1100", Label(p, Info + "label_value_exp"));
+		Assert.Equal("300", Label(p, Info + "label_value_price"));
 		int gold = p.User.Gold;
 		p.Do("tap " + Info + "button_upgrade", "wait 2");
 		var fp = p.User.Monsters.First(m => m.Id == 1);
-		Assert.Equal(600, fp.Exp);
-		Assert.Equal(gold - 200, p.User.Gold);
+		Assert.Equal(1100, fp.Exp);
+		Assert.Equal(gold - 300, p.User.Gold);
 		Assert.DoesNotContain(p.User.Monsters, m => m.Id == 9 || m.Id == 10);
-		Assert.Equal(gold - 200, Share.get().param.user.gold);
+		Assert.Equal(gold - 300, Share.get().param.user.gold);
 		Assert.Equal(4, Utility.monsterCardCount());
-		Assert.Equal(6, Utility.findMonsterCard(fp.Serial).level);
-		Assert.Equal(600, Share.get().param.getExp);
+		Assert.Equal(7, Utility.findMonsterCard(fp.Serial).level);
+		Assert.Equal(1100, Share.get().param.getExp);
 		EndShow(p, "MONSTER_COMPOSITION/UIAnchor/KyoukaFadeOut", Info + "button_upgrade");
-		Assert.Equal("6 / 20", Label(p, Info + "label_value_level"));
+		Assert.Equal("7 / 20", Label(p, Info + "label_value_level"));
 	}
 
 	/// Ends the power-up or evolution show with a tap on its fade once it allows one: the show is gone,
