@@ -154,7 +154,7 @@ public class MenuMonster_sell : BasePage
 		_userDrag.move = UserDrag.Move.TeamAll;
 		_userDrag.setPage(0);
 		_userDrag.cardList().setTouch(true);
-		_userDrag.pageUpdate(_monster.getLabel());
+		_userDrag.pageUpdate(_monster.getLabel(), true);
 		_userDrag.cardList().setTexEnabledHide();
 	
 		_price = 0;
@@ -589,7 +589,7 @@ public class MenuMonster_sell : BasePage
 				
 				_userDrag.monsterList();
 				sort();
-				_userDrag.pageUpdate(_monster.getLabel());
+				_userDrag.pageUpdate(_monster.getLabel(), true);
 				
 				deckUpdate();
 				

@@ -153,6 +153,24 @@ public class MonsterTests
 	}
 
 	[Fact]
+	public void LeavingOrSellingEmptiesTheSlotsAndTheNextSaleCountsOnlyNewCards()
+	{
+		using var p = Monster("btn02_sell");
+		Drag(p, S + "UserDrag", Serial(p, 9), S + "Card_sell/DropRoot0");
+		p.Do("tap " + M + "btn_back", "wait 2", "tap " + M + "TOP/btn02_sell", "wait 2");
+		Assert.Empty(Engine.Lookup(S + "Card_sell").GetComponentsInChildren<TestDrag>());
+		Drag(p, S + "UserDrag", Serial(p, 9), S + "Card_sell/DropRoot0");
+		p.Do("tap " + S + "btn_sell", "wait 1", "tap Anchor/Dialog/Dialog_base/btn_left", "wait 2", "tap Anchor/Dialog/Dialog_base/btn_left", "wait 1");
+		Assert.Empty(Engine.Lookup(S + "Card_sell").GetComponentsInChildren<TestDrag>());
+		Drag(p, S + "UserDrag", Serial(p, 10), S + "Card_sell/DropRoot1");
+		Assert.Equal("50", Digits(p, S + "num_gold_sell"));	// card 10 alone: 50 x level 1
+		int gold = p.User.Gold;
+		p.Do("tap " + S + "btn_sell", "wait 1", "tap Anchor/Dialog/Dialog_base/btn_left", "wait 2");
+		Assert.Equal(gold + 50, p.User.Gold);
+		Assert.Equal(4, p.User.Monsters.Count);
+	}
+
+	[Fact]
 	public void SellPriceIsSaleGoldTimesLevel()
 	{
 		using var p = new Play(setup: s => s.Master["start"]["monsters"].AsArray().Add(2));
