@@ -452,15 +452,15 @@ public class MenuHome_home : BasePage
 					JSONObject j1;
 					// A missing "gifts" field on a gift claim sets flag, and the error dialog is
 					// shown after the list update.
-					if((j1 = js.GetField("gifts")) != null){
-						int type = NetUtility.getFieldInt(j1, "type");
+					if((j1 = js.GetField("gifts")) != null && j1.Count != 0){
+						int type = NetUtility.getFieldInt(j1[0], "type");
 						// Type 6 adds monsters from the list; every other type is a currency
 						// amount read from "gift".
 						if(type == 6)
 						{
-							if(j1.GetField("monsters") != null){
-								foreach(JSONObject m in j1.GetField("monsters").list){
-									Utility.addMonster(m);
+							if(j1[0].GetField("gift") != null){
+								foreach(JSONObject m in j1.list){
+									Utility.addMonster(m.GetField("gift"));
 								}
 							}else{
 								flag = true;
@@ -468,7 +468,7 @@ public class MenuHome_home : BasePage
 						}
 						else
 						{
-							int gift = NetUtility.getFieldInt(j1, "gift");
+							int gift = NetUtility.getFieldInt(j1[0], "gift");
 							switch(type)
 							{
 							case 1:

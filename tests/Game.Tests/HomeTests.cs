@@ -64,9 +64,10 @@ public class HomeTests
 	{
 		using var p = LoggedIn(out var u);
 		Do(p, Bonus, "wait 1");
-		// news list: the crystal gift (row 1)
-		Do(p, "tap MENU_HOME/HOME/info/grid/cell_00000001", Ok, "wait 1", Home, "wait 1");
-		Assert.Equal(50 + 10, Num("num_cry"));
+		// news list: the crystal gift (row 1), counted by the game before any reload
+		Do(p, "tap MENU_HOME/HOME/info/grid/cell_00000001", Ok, "wait 1");
+		Assert.Equal(50 + 10, Share.get().param.user.crystal);
+		Do(p, Home, "wait 1");
 		Assert.DoesNotContain("A welcome gift of crystals", Do(p, "show MENU_HOME/HOME/info/grid"));
 		// post box: the monster gift alone, then every gift at once
 		int monsters = u.Monsters.Count;
