@@ -1021,8 +1021,8 @@ public class CoinPusherController : MonoBehaviour {
 		Vector3 makePosition = objCoinDropParent.transform.position;//objectController内の変数の位置
 		Quaternion makeRotation = Quaternion.Euler(0.0f, 0.0f, 0.0f);
 		
-		// Stone prefabs follow one another in eUsePrefab, so an index of 1 to 3 selects stone_1 to
-		// stone_3.
+		// Stone prefabs follow one another in eUsePrefab, so an index of 1 to 3 selects stone_01 to
+		// stone_03.
 		GameObject makeObject = (GameObject) Instantiate(scObjCtl.GetUseObject((eUsePrefab)(( (int)eUsePrefab.stone_01) + index-1)), makePosition, makeRotation);
 		makeObject.name = "stone_" + index;
 		makeObject.transform.parent = CoinParent.transform;

@@ -295,7 +295,7 @@ public class CreateCoin : MonoBehaviour
 			}
 		}
 
-		// Relies on the shooter prefabs being consecutive in eUsePrefab starting at shooter0_1.
+		// Relies on the shooter prefabs being consecutive in eUsePrefab starting at shooter00.
 		int prefabType = (int)GameEnum.eUsePrefab.shooter00 + index;
 
 		GameObject prefabShooter = scObjCtl.GetUseObject( (GameEnum.eUsePrefab)prefabType );

@@ -190,8 +190,8 @@ public class FeverGameState : MonoBehaviour {
 
 	// マスタデータから抽せん率を取ってくる.
 	public void InitCapsulProbability(){
-		// Assumes the RATE_ entries run from BLUE to EVOLUTION3 in the same order as CAPSULE_TYPE,
-		// so rate i weights type i.
+		// Assumes GRADE1_MONSTER_RATE to EVOLUTION_STONE3_RATE run in the same order as CAPSULE_TYPE
+		// (BLUE to EVOLUTION3), so rate i weights type i.
 		const int Fever_ID_START = (int)PvpData.FEVER_DATA_TYPE.GRADE1_MONSTER_RATE;
 		const int Fever_ID_MAX = (int)PvpData.FEVER_DATA_TYPE.EVOLUTION_STONE3_RATE + 1;
 		int[] ratearray = new int[Fever_ID_MAX - Fever_ID_START];

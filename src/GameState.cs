@@ -639,8 +639,8 @@ public class GameState : MonoBehaviour
 				scSound.SoundPlayOnce( SoundControl.SOUND_LIST_SE.JI_012 );
 
 				UITexture texture;
-				// Offsets the operator_E_1 texture enum by the selected enemy card index, so the
-				// operator_E_n entries must stay contiguous; card index 2 gives operator_E_1 + 2.
+				// Offsets the e_RACE_M_0 texture enum by the selected enemy card index, so the
+				// e_RACE_M_n entries must stay contiguous; card index 2 gives e_RACE_M_0 + 2.
 				GameEnum.eUseMonsterTexture monster = GameEnum.eUseMonsterTexture.e_RACE_M_0 + (int)scCGS.SelectEnemyCard;
 				texture = objGoalE.transform.Find( "GoalEnemyPanel/enemy_texture" ).GetComponent<UITexture>();
 				texture.mainTexture = scObjCtl.GetUseMonsterTexture( monster );
@@ -770,7 +770,7 @@ public class GameState : MonoBehaviour
 				objGoalP.SetActive( true );
 
 				UITexture texture;
-				// Same contiguous-enum rule as the enemy goal panel, applied to operator_P_n and
+				// Same contiguous-enum rule as the enemy goal panel, applied to p_RACE_M_n and
 				// the selected player card.
 				GameEnum.eUseMonsterTexture monster = GameEnum.eUseMonsterTexture.p_RACE_M_0 + (int)scCGS.SelectPlayerCard;
 				texture = objGoalP.transform.Find( "GoalEnemyPanel/enemy_texture" ).GetComponent<UITexture>();

@@ -33,7 +33,6 @@ namespace MelveLor {
                 else {
                     Stream stream = new MemoryStream(asset.bytes); 
                     try {
-#pragma warning disable SYSLIB0011 // BinaryFormatter is obsolete on .NET; kept as written
                         BinaryFormatter binaryFormatter = new BinaryFormatter();  
                         // The binder accepts only GTGameID's own type name. Any other type in the
                         // stream throws SerializationException, which is caught below and leaves
