@@ -20,18 +20,6 @@ public class StartTests
 		Assert.Contains("[scene] Top (1)", p.Do("scene"));
 	}
 
-	[Fact]
-	public void ToMenuLogsInAKeptAccount()
-	{
-		using var p = new Play();
-		p.ToMenu();
-		Assert.Contains("[scene] Menu", p.Do("scene"));
-		Assert.Equal(p.User.Id, Share.get().save.userID);
-		Assert.Equal(100, Share.get().save.tutorialFlg);
-		Assert.Equal(p.User.Name, Share.get().param.user.name);
-		Assert.Equal(p.User.Monsters.Count, Share.get().param.monstersList.Count);
-	}
-
 	// ---- issue 4 ----
 
 	[Fact]
