@@ -12,7 +12,7 @@ public class MonsterTests
 	{
 		var p = new Play();
 		p.ToMenu();
-		p.Do("send UI Root (2D)/Camera/Anchor/MENU_TAB monsterButton", "wait 1", "tap " + M + "TOP/" + page, "wait 2");
+		p.Do("tap UI Root (2D)/Camera/Anchor/MENU_TAB/Footer/btn_monster", "wait 1", "tap " + M + "TOP/" + page, "wait 2");
 		return p;
 	}
 
@@ -52,7 +52,7 @@ public class MonsterTests
 		var p = new Play();
 		p.ToMenu();
 		p.User.Friends.Remove(1001);	// seen: the monsters of friend 1002 (6, 5, 3, 1)
-		p.Do("send UI Root (2D)/Camera/Anchor/MENU_TAB monsterButton", "wait 1", "tap " + M + "TOP/btn04_zukan", "wait 2");
+		p.Do("tap UI Root (2D)/Camera/Anchor/MENU_TAB/Footer/btn_monster", "wait 1", "tap " + M + "TOP/btn04_zukan", "wait 2");
 		var cards = Enumerable.Range(0, 10).Select(i => Engine.Lookup(M + "ZUKAN/window_monster/CardList/cardPage0000/DropRoot" + i.ToString("D4") + "/_card" + i.ToString("D4")).GetComponent<TestDrag>()).ToArray();
 		Assert.Equal(new long[] { 1, 0, 3, 0, 5, 6, 0, 8, 9, 10 }, cards.Select(c => c.tagZ));	// 2, 4, 7 unmet: hidden
 		Assert.Equal("Custom/GrayscaleLol", cards[5].getTexture().shader?.name);	// 6 seen only: grey
@@ -176,7 +176,7 @@ public class MonsterTests
 		using var p = new Play(setup: s => s.Master["start"]["monsters"].AsArray().Add(2));
 		p.ToMenu();
 		p.User.Monsters.First(m => m.Id == 2).Exp = 120;	// level 3
-		p.Do("load Top", "wait 3", "send UI Root (2D)/Camera/Anchor/MENU_TAB monsterButton", "wait 1", "tap " + M + "TOP/btn02_sell", "wait 2");
+		p.Do("load Top", "wait 3", "tap UI Root (2D)/Camera/Anchor/MENU_TAB/Footer/btn_monster", "wait 1", "tap " + M + "TOP/btn02_sell", "wait 2");
 		Drag(p, S + "UserDrag", Serial(p, 2), S + "Card_sell/DropRoot0");
 		Drag(p, S + "UserDrag", Serial(p, 9), S + "Card_sell/DropRoot1");
 		Assert.Equal("950", Digits(p, S + "num_gold_sell"));	// 300 x 3 + 50 x 1
@@ -209,7 +209,7 @@ public class MonsterTests
 	{
 		using var p = new Play(setup: s => { foreach (var id in new[] { 7, 7, 7 }) s.Master["start"]["monsters"].AsArray().Add(id); });
 		p.ToMenu();
-		p.Do("send UI Root (2D)/Camera/Anchor/MENU_TAB monsterButton", "wait 1", "tap " + M + "TOP/btn05_order", "wait 2", "tap " + W + "0/yaji_r", "wait 1");
+		p.Do("tap UI Root (2D)/Camera/Anchor/MENU_TAB/Footer/btn_monster", "wait 1", "tap " + M + "TOP/btn05_order", "wait 2", "tap " + W + "0/yaji_r", "wait 1");
 		long[] team = { Serial(p, 7, 0), Serial(p, 7, 1), Serial(p, 9), Serial(p, 10) };
 		for (int i = 0; i < 4; i++) Drag(p, O + "UserDrag", team[i], W + "1/DropRoot" + i);
 		Assert.Equal("16", Digits(p, W + "1/num_cost/num_cost_nume"));
