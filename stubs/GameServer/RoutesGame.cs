@@ -1,4 +1,4 @@
-// Main game routes: a continue after a lost race (1 crystal) and the crystal purchase receipt (Google Play).
+// Game server stand-in: the main game's routes, a continue after a lost race (1 crystal) and the crystal purchase receipt (Google Play).
 using System.Text.Json;
 using System.Text.Json.Nodes;
 

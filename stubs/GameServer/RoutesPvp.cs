@@ -1,4 +1,4 @@
-// Ranked PvP routes (the state is GetPvpState in RoutesRace): PvP team, ranking list, ranked start and result,
+// Game server stand-in: the ranked PvP routes (the state is GetPvpState in RoutesRace): PvP team, ranking list, ranked start and result,
 // rank and point rewards with their claims, fever stages and fever start.
 using System.Text.Json.Nodes;
 

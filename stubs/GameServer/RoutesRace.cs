@@ -1,4 +1,4 @@
-// Race routes (the team is UserTeam in RoutesMonster): event banners, PvP state, RP refill, helper list, race start and result, PvP ticket, free PvP start.
+// Game server stand-in: the race routes (the team is UserTeam in RoutesMonster): event banners, PvP state, RP refill, helper list, race start and result, PvP ticket, free PvP start.
 using System.Text.Json.Nodes;
 
 namespace GameServer;
