@@ -19,7 +19,7 @@ public class RaceTests
 	/// From the race list: the first race, team, helper, confirm.
 	static string Confirm(Play p, string helper)
 	{
-		string log = p.Do($"tap {R}RACE/race/grid/cell_00000000", "wait 1", $"tap {R}ORDER/btn_supp", "wait 1", $"show {R}FRIEND");
+		string log = p.Do($"tap {R}RACE/race/grid/cell_00000000", "wait 1", $"show {R}Title", $"tap {R}ORDER/btn_supp", "wait 1", $"show {R}Title", $"show {R}FRIEND");
 		string l = log.Split('\n').First(x => x.TrimEnd().EndsWith("friend_name: " + helper));
 		return log + p.Do("tap " + l.Substring(6, l.IndexOf("/friend_name:") - 6), "wait 1", $"tap {R}CONFIRM/btn_ok", "wait 1");
 	}
@@ -29,6 +29,7 @@ public class RaceTests
 	{
 		using var p = new Play();
 		string log = ToOperator(p);
+		Assert.Matches("title_name_Label: TEAM(.|\n)*title_name_Label: FRIEND", log);	// each page its own title
 		Assert.Equal(20 - 5, p.User.Rp);
 		log = p.Do("wait 2", $"show {R}Deck/ENEMY");
 		Assert.Contains("NameText: Tamon", log);
