@@ -127,7 +127,8 @@ public class RaceTests
 		using var p = new Play();
 		p.ToMenu();
 		int tickets = p.User.PvpTicket;
-		p.Do("tap UI Root (2D)/Camera/Anchor/MENU_TAB/Footer/btn_race", "wait 1", $"tap {R}HOME/Button_Event", "wait 1", $"tap {R}MAP/map00/vs", $"show {D}Dialog_base", $"tap {D}Dialog_base/btn_left", "wait 2");
+		string log = p.Do("tap UI Root (2D)/Camera/Anchor/MENU_TAB/Footer/btn_race", "wait 1", $"tap {R}HOME/Button_Event", "wait 1", $"tap {R}MAP/map00/vs", $"show {D}Dialog_base", $"tap {D}Dialog_base/btn_left", "wait 2");
+		Assert.Contains("text: VS tickets cannot be refunded", log);	// the warning, in English
 		Assert.Equal(tickets - 1, p.User.PvpTicket);
 		Assert.True(Share.get().param.mainGame.isPVP);
 		Assert.Equal(8, Utility.race().pageMgr().getPage());
@@ -148,7 +149,8 @@ public class RaceTests
 		p.User.PvpTicket = 0; Share.get().param.user.pvpTicket = 0;
 		int crystal = p.User.Crystal;
 		string log = p.Do("tap UI Root (2D)/Camera/Anchor/MENU_TAB/Footer/btn_race", "wait 1", $"tap {R}HOME/Button_Event", "wait 1", $"tap {R}MAP/map00/vs", $"show {D}Dialog_base");
-		Assert.Contains("VSチケットがありません", log);
+		Assert.Contains("text_title: You have no VS tickets.", log);
+		Assert.Contains("text: Do you want to spend 1 Crystal\\nto buy a VS ticket?", log);
 		p.Do($"tap {D}Dialog_base/btn_left", "wait 2");
 		Assert.Equal(crystal - 1, p.User.Crystal);
 		Assert.Equal(0, p.User.PvpTicket);	// bought and used
