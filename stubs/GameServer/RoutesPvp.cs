@@ -6,7 +6,7 @@ namespace GameServer;
 
 public partial class Server
 {
-	/// <summary>The event running now (MenuRace.PvpState): 0 ranking count (rank rewards), 1 ranked PvP, 2 fever.</summary>
+	/// <summary>The event running now (MenuRace.PvpState; the start's --pvp-event): 0 ranking count (rank rewards), 1 ranked PvP, 2 fever, 3 closed.</summary>
 	public int PvpEvent = 1;
 	/// <summary>A player's ranked state: PvP team chosen, points won today, rewards taken.</summary>
 	public class Ranked { public int TeamNo = 1, Today; public HashSet<int> RankTaken = new(), PointTaken = new(); }

@@ -13,18 +13,26 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		var server = new Server();
-		int port = 8080;
-		for (int i = 0; i + 1 < args.Length; i++)
-		{
-			if (args[i] == "--port") port = int.Parse(args[i + 1]);
-			if (args[i] == "--min-code-ver") server.MinCodeVer = int.Parse(args[i + 1]);
-		}
+		int port = Options(server, args);
 		server.Start(port);
 		Console.WriteLine("game server stand-in on 127.0.0.1:" + port);
 		var quit = new ManualResetEventSlim();
 		Console.CancelKeyPress += (s, e) => { e.Cancel = true; quit.Set(); };
 		quit.Wait();
 		server.Stop();
+	}
+
+	/// <summary>The start's options: --port N (returned, 8080 by default), --min-code-ver N, --pvp-event N (the event running, as pvp_status).</summary>
+	public static int Options(Server server, string[] args)
+	{
+		int port = 8080;
+		for (int i = 0; i + 1 < args.Length; i++)
+		{
+			if (args[i] == "--port") port = int.Parse(args[i + 1]);
+			if (args[i] == "--min-code-ver") server.MinCodeVer = int.Parse(args[i + 1]);
+			if (args[i] == "--pvp-event") server.PvpEvent = int.Parse(args[i + 1]);
+		}
+		return port;
 	}
 }
 

@@ -8,10 +8,10 @@ public class PvpFeverTests
 	const string R = "UI Root (2D)/Camera/Anchor/MENU_RACE/", K = R + "RACE_RANKING/", D = "UI Root (2D)/Camera/Anchor/Dialog/";
 	const string Cp = "CapsulePusher/", Pocket = Cp + "Collider/Point", Checker = Cp + "chacker_set/chacker_0_on", St = "UI Root (2D)/Camera/Anchor/FEVER/FEVER_MENU/";
 
-	/// A logged-in user on the rank hub (race tab, the fever/VS button) while the server runs event EVT; SETUP changes the server first.
+	/// A logged-in user on the rank hub (race tab, the fever/VS button) while the server runs event EVT (its start's --pvp-event); SETUP changes the server first.
 	static Play Hub(int evt = 1, System.Action<GameServer.Server> setup = null)
 	{
-		var p = new Play(setup: s => { s.PvpEvent = evt; setup?.Invoke(s); });
+		var p = new Play(setup: s => { GameServer.Program.Options(s, new[] { "--pvp-event", evt.ToString() }); setup?.Invoke(s); });
 		p.ToMenu();
 		p.Do("tap UI Root (2D)/Camera/Anchor/MENU_TAB/Footer/btn_race", "wait 1", $"tap {R}HOME/Button_Fever", "wait 2");
 		return p;
