@@ -77,7 +77,7 @@ public partial class Server
 	/// <summary>Stars of a normal-mode clear: 1 within star_1 seconds, 2 within star_2, 3 within star_3.</summary>
 	public static int Stars(JsonNode row, int sec) => sec <= (int)row["star_3"] ? 3 : sec <= (int)row["star_2"] ? 2 : sec <= (int)row["star_1"] ? 1 : 0;
 
-	// gold and exp by the race info, level-ups by the level table, helper points, drops, capsules kept, new stars and their prizes
+	// gold and exp by the race info, level-ups and their rewards by the level table, helper points, drops, capsules kept, new stars and their prizes
 	JsonObject RaceResult(User u, Request q)
 	{
 		if (_fighting.ContainsKey(u.Id)) return PvpResult(u, q);
@@ -92,6 +92,13 @@ public partial class Server
 		while (u.Level < 100 && u.Exp >= LevelInt(u.Level + 1, "exp")) u.Level++;
 		Regen(u);
 		if (u.Level > level) { u.Rp = Math.Max(u.Rp, LevelInt(u.Level, "rp")); u.RpTime = Now; }
+		// each new level's rewards (reward_type 1 gold, 2 friend points, 3 crystals)
+		for (int l = level + 1; l <= u.Level; l++)
+			for (int n = 1; n <= 2; n++)
+			{
+				int qty = LevelInt(l, "reward_qty" + n);
+				switch (LevelInt(l, "reward_type" + n)) { case 1: u.Gold += qty; break; case 2: u.FriendPoint += qty; break; case 3: u.Crystal += qty; break; }
+			}
 		var a = new JsonObject { ["level"] = u.Level, ["get_gold"] = gold, ["get_exp"] = exp, ["get_point"] = point };
 		for (int i = 0; i < 6; i++)
 		{

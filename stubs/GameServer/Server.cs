@@ -91,12 +91,13 @@ public partial class Server
 		Master = JsonNode.Parse(File.ReadAllText(masterFile ?? Path.Combine(AppContext.BaseDirectory, "master.json"))).AsObject();
 		Versions = new[] { (int)Master["ver_monster"], (int)Master["ver_race"], (int)Master["ver_kernel"] };
 		MinCodeVer = (int)Master["code_ver"];
-		// level rows 1..100 (exp is the total to reach the level), monster level rows 1..99
+		// level rows 1..100 (exp is the total to reach the level; the rewards in friend points and gold, totals the race result
+		// gives the client), monster level rows 1..99
 		var lv = new JsonArray();
 		var mlv = new JsonArray();
 		for (int l = 1; l <= 100; l++)
 			lv.Add(new JsonObject { ["level"] = l, ["exp"] = 50 * (l - 1) * l, ["cost"] = 20 + 2 * (l - 1), ["rp"] = 20 + (l - 1) / 2, ["friend_max"] = 10 + (l - 1) / 5,
-				["reward_type1"] = 3, ["reward_id1"] = 0, ["reward_qty1"] = 1 + l / 10, ["reward_type2"] = 1, ["reward_id2"] = 0, ["reward_qty2"] = 100 * l });
+				["reward_type1"] = 2, ["reward_id1"] = 0, ["reward_qty1"] = 10 * l, ["reward_type2"] = 1, ["reward_id2"] = 0, ["reward_qty2"] = 100 * l });
 		for (int l = 1; l < 100; l++)
 			mlv.Add(new JsonObject { ["grow_type"] = 1, ["level"] = l, ["exp"] = 20 * (l - 1) * l });
 		Master["level_master"] = lv;

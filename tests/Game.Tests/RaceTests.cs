@@ -46,12 +46,13 @@ public class RaceTests
 		using var p = new Play();
 		ToOperator(p, "Oskar");
 		p.Do("wait 14", $"tap {R}Deck/CommonP/Card/Change_00", $"tap {R}Deck/TextSignU/btnCommon", "wait 5");
-		int gold = p.User.Gold;
+		int gold = p.User.Gold, fp = p.User.FriendPoint;
 		p.User.Exp = 80;	// +40: level 2 needs 100
 		Share.get().param.mainGame.clearTime = 100;
 		p.Do("send ScriptObject GameClear", "wait 8", $"tap {R}Deck/SkipCollider", "wait 6");
-		Assert.Equal(gold + 200, p.User.Gold);
-		Assert.Equal(gold + 200, Share.get().param.user.gold);
+		// the race's 200 gold and the helper's 5 points, with level 2's reward: 200 gold, 20 friend points
+		Assert.Equal((gold + 400, fp + 25), (p.User.Gold, p.User.FriendPoint));
+		Assert.Equal((gold + 400, fp + 25), (Share.get().param.user.gold, Share.get().param.user.friendPoint));
 		string log = p.Do($"show {R}RESULT_normal", $"show {D}Dialog_clearbonus");
 		Assert.Contains("race_title: First Lap", log);
 		Assert.Contains("Star2: RACE_star_on", log);
@@ -65,6 +66,7 @@ public class RaceTests
 		// then the new limits; back on the page, the helper (not a friend) is offered a friend request
 		log = p.Do($"tap {D}Dialog_rankup_reward", "wait 2", $"tap {D}Dialog_rankup/btn_left", "wait 2", $"tap {R}RESULT_normal/btn_open", "wait 1", $"show {D}Dialog_friend");
 		Assert.Contains("friend_name: Oskar\\n(NOT YOUR FRIEND)", log);
+		Assert.Equal(gold + 400, Engine.Lookup("MENU_TAB/Header/num_gold").GetComponent<NumberFont>().Value);
 		log = p.Do($"tap {D}Dialog_friend/btn_left", "wait 2", $"show {D}Dialog_base");
 		Assert.Contains("You have sent a Friend request", log);
 		Assert.Equal(1, p.Server.Users[1004].Friends[p.User.Id]);
