@@ -460,11 +460,9 @@ public class MenuRace_rank_reward : BasePage {
 				break;
 			case 12:
 				/* already get reward */
-				_dialog.open(string.Empty, Share.get().dataTableManager.GetString("RANK_REWARD_ALREADY"), base.gameObject, "dialogButton", BaseDialog.Label.ok, BaseDialog.Pivot.Center);
 				break;
 			case 18:
 				/* Task player Rank fault */
-				_dialog.open(string.Empty, Share.get().dataTableManager.GetString("RANK_REWARD_NOT_ALLOWED"), base.gameObject, "dialogButton", BaseDialog.Label.ok, BaseDialog.Pivot.Center);
 				break;
 			case 3:
 				/* param error */
@@ -490,11 +488,9 @@ public class MenuRace_rank_reward : BasePage {
 				break;
 			case 12:
 				/* already get reward */
-				_dialog.open(string.Empty, Share.get().dataTableManager.GetString("RANK_REWARD_ALREADY"), base.gameObject, "dialogButton", BaseDialog.Label.ok, BaseDialog.Pivot.Center);
 				break;
 			case 18:
 				/* Task player Point fault */
-				_dialog.open(string.Empty, Share.get().dataTableManager.GetString("RANK_REWARD_NOT_ALLOWED"), base.gameObject, "dialogButton", BaseDialog.Label.ok, BaseDialog.Pivot.Center);
 				break;
 			case 3:
 				/* param error */
@@ -507,11 +503,5 @@ public class MenuRace_rank_reward : BasePage {
 
 	public void ButtonRewardPoint()
 	{
-	}
-
-	// 通知ダイアログを閉じる
-	void dialogButton(GameObject obj)
-	{
-		_dialog.close(string.Empty);
 	}
 }

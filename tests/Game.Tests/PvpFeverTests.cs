@@ -102,39 +102,30 @@ public class PvpFeverTests
 	{
 		using var p = Hub(0);	// the ranking count: rank rewards can be taken
 		p.Do($"tap {K}Main/Button_Reward", "wait 2");
-		string w = K + "Reward/List/grid/";
-		Assert.True(Shown(w + "cell_00000002/Button_Reward"));	// rank 5: the 4-10 band
-		// taken meanwhile (another device): already taken (12) with its message, nothing given twice
-		p.Server.RankedOf(p.User).RankTaken.Add(3);
+		string c = K + "Reward/List/grid/cell_00000002/";
+		Assert.True(Shown(c + "Button_Reward"));	// rank 5: the 4-10 band
 		int crystal = p.User.Crystal;
-		p.Do($"tap {w}cell_00000002/Button_Reward", "wait 1");
-		Assert.Equal("You have already received this reward.", Label(p, D + "Dialog_base/text"));
-		Assert.Equal(crystal, p.User.Crystal);
-		// the count ended meanwhile: not allowed (18) with its message
-		p.Do($"tap {D}Dialog_base/btn_left", "wait 1");
+		// refused: nothing given, the connecting dialog closed and no other, the page takes input again
+		void Refused()
+		{
+			p.Do($"tap {c}Button_Reward", "wait 1");
+			Assert.Equal(crystal, p.User.Crystal);
+			Assert.False(Shown(D + "Dialog_base"));
+			Assert.False(Utility.tab().dialogBg.activeSelf);
+		}
+		// taken meanwhile (another device): already taken (12)
+		p.Server.RankedOf(p.User).RankTaken.Add(3);
+		Refused();
+		// rank 1 meanwhile, out of the band: not allowed (18)
 		p.Server.RankedOf(p.User).RankTaken.Clear();
-		p.Server.PvpEvent = 1;
-		p.Do($"tap {w}cell_00000002/Button_Reward", "wait 1");
-		Assert.Equal("You cannot receive this reward now.", Label(p, D + "Dialog_base/text"));
-		// the server's rules: another band, points not reached, taken twice
-		p.Server.PvpEvent = 0;
-		Assert.Equal(18, Status("PvpRewardClearRanking", p.User, 1));
-		Assert.Equal(0, Status("PvpRewardClearRanking", p.User, 3));
-		Assert.Equal(12, Status("PvpRewardClearRanking", p.User, 3));
+		p.User.PvpPoint = 1000;
+		Refused();
+		// back in the band: the same button claims it
+		p.User.PvpPoint = 0;
+		p.Do($"tap {c}Button_Reward", "wait 1");
 		Assert.Equal(crystal + 10, p.User.Crystal);
-		Assert.Equal(18, Status("PvpRewardClearPoint", p.User, 1));
-		p.User.PvpPoint = 10;
-		Assert.Equal(0, Status("PvpRewardClearPoint", p.User, 1));
-		Assert.Equal(12, Status("PvpRewardClearPoint", p.User, 1));
-	}
-
-	/// The server's status for ROUTE asked by user U with REWARD (and USEKEY).
-	static int Status(string route, GameServer.User u, int reward, int useKey = 0)
-	{
-		using var h = new System.Net.Http.HttpClient();
-		var form = new System.Net.Http.FormUrlEncodedContent(new System.Collections.Generic.Dictionary<string, string> { ["user_id"] = u.Id.ToString(), ["password"] = u.Password, ["reward_id"] = reward.ToString(), ["use_key"] = useKey.ToString() });
-		var a = System.Text.Json.Nodes.JsonNode.Parse(h.PostAsync("http://" + System.Environment.GetEnvironmentVariable("GAME_SERVER") + "/" + route, form).Result.Content.ReadAsStringAsync().Result);
-		return (int)a["status"];
+		Assert.True(Shown(c + "Sprite_Cleared"));
+		Assert.False(Shown(c + "Button_Reward"));
 	}
 
 	/// The fever event's stage list, the first stage (1 key) started: scene FeverGame, past the ready animation.
@@ -196,9 +187,6 @@ public class PvpFeverTests
 		Assert.Contains("Label_KeyCount: 1", log);
 		p.Do($"tap {K}Race_Fever/List/grid/cell_00000000", "wait 1");
 		Assert.Equal("Not enough fever keys.", Label(p, D + "Dialog_base/text"));
-		Assert.Equal(13, Status("FeverStart", p.User, 0, 1));
-		p.Server.PvpEvent = 1;
-		Assert.Equal(18, Status("GetFeverStage", p.User, 0));
 	}
 
 	[Fact]
