@@ -13,18 +13,26 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		var server = new Server();
-		int port = 8080;
-		for (int i = 0; i + 1 < args.Length; i++)
-		{
-			if (args[i] == "--port") port = int.Parse(args[i + 1]);
-			if (args[i] == "--min-code-ver") server.MinCodeVer = int.Parse(args[i + 1]);
-		}
+		int port = Options(server, args);
 		server.Start(port);
 		Console.WriteLine("game server stand-in on 127.0.0.1:" + port);
 		var quit = new ManualResetEventSlim();
 		Console.CancelKeyPress += (s, e) => { e.Cancel = true; quit.Set(); };
 		quit.Wait();
 		server.Stop();
+	}
+
+	/// <summary>The start's options: --port N (returned, 8080 by default), --min-code-ver N, --pvp-event N (the event running, as pvp_status).</summary>
+	public static int Options(Server server, string[] args)
+	{
+		int port = 8080;
+		for (int i = 0; i + 1 < args.Length; i++)
+		{
+			if (args[i] == "--port") port = int.Parse(args[i + 1]);
+			if (args[i] == "--min-code-ver") server.MinCodeVer = int.Parse(args[i + 1]);
+			if (args[i] == "--pvp-event") server.PvpEvent = int.Parse(args[i + 1]);
+		}
+		return port;
 	}
 }
 
@@ -83,12 +91,13 @@ public partial class Server
 		Master = JsonNode.Parse(File.ReadAllText(masterFile ?? Path.Combine(AppContext.BaseDirectory, "master.json"))).AsObject();
 		Versions = new[] { (int)Master["ver_monster"], (int)Master["ver_race"], (int)Master["ver_kernel"] };
 		MinCodeVer = (int)Master["code_ver"];
-		// level rows 1..100 (exp is the total to reach the level), monster level rows 1..99
+		// level rows 1..100 (exp is the total to reach the level; the rewards in friend points and gold, totals the race result
+		// gives the client), monster level rows 1..99
 		var lv = new JsonArray();
 		var mlv = new JsonArray();
 		for (int l = 1; l <= 100; l++)
 			lv.Add(new JsonObject { ["level"] = l, ["exp"] = 50 * (l - 1) * l, ["cost"] = 20 + 2 * (l - 1), ["rp"] = 20 + (l - 1) / 2, ["friend_max"] = 10 + (l - 1) / 5,
-				["reward_type1"] = 3, ["reward_id1"] = 0, ["reward_qty1"] = 1 + l / 10, ["reward_type2"] = 1, ["reward_id2"] = 0, ["reward_qty2"] = 100 * l });
+				["reward_type1"] = 2, ["reward_id1"] = 0, ["reward_qty1"] = 10 * l, ["reward_type2"] = 1, ["reward_id2"] = 0, ["reward_qty2"] = 100 * l });
 		for (int l = 1; l < 100; l++)
 			mlv.Add(new JsonObject { ["grow_type"] = 1, ["level"] = l, ["exp"] = 20 * (l - 1) * l });
 		Master["level_master"] = lv;

@@ -19,7 +19,7 @@ public class RaceTests
 	/// From the race list: the first race, team, helper, confirm.
 	static string Confirm(Play p, string helper)
 	{
-		string log = p.Do($"tap {R}RACE/race/grid/cell_00000000", "wait 1", $"tap {R}ORDER/btn_supp", "wait 1", $"show {R}FRIEND");
+		string log = p.Do($"tap {R}RACE/race/grid/cell_00000000", "wait 1", $"show {R}Title", $"tap {R}ORDER/btn_supp", "wait 1", $"show {R}Title", $"show {R}FRIEND");
 		string l = log.Split('\n').First(x => x.TrimEnd().EndsWith("friend_name: " + helper));
 		return log + p.Do("tap " + l.Substring(6, l.IndexOf("/friend_name:") - 6), "wait 1", $"tap {R}CONFIRM/btn_ok", "wait 1");
 	}
@@ -29,6 +29,7 @@ public class RaceTests
 	{
 		using var p = new Play();
 		string log = ToOperator(p);
+		Assert.Matches("title_name_Label: TEAM(.|\n)*title_name_Label: FRIEND", log);	// each page its own title
 		Assert.Equal(20 - 5, p.User.Rp);
 		log = p.Do("wait 2", $"show {R}Deck/ENEMY");
 		Assert.Contains("NameText: Tamon", log);
@@ -45,12 +46,13 @@ public class RaceTests
 		using var p = new Play();
 		ToOperator(p, "Oskar");
 		p.Do("wait 14", $"tap {R}Deck/CommonP/Card/Change_00", $"tap {R}Deck/TextSignU/btnCommon", "wait 5");
-		int gold = p.User.Gold;
+		int gold = p.User.Gold, fp = p.User.FriendPoint;
 		p.User.Exp = 80;	// +40: level 2 needs 100
 		Share.get().param.mainGame.clearTime = 100;
 		p.Do("send ScriptObject GameClear", "wait 8", $"tap {R}Deck/SkipCollider", "wait 6");
-		Assert.Equal(gold + 200, p.User.Gold);
-		Assert.Equal(gold + 200, Share.get().param.user.gold);
+		// the race's 200 gold and the helper's 5 points, with level 2's reward: 200 gold, 20 friend points
+		Assert.Equal((gold + 400, fp + 25), (p.User.Gold, p.User.FriendPoint));
+		Assert.Equal((gold + 400, fp + 25), (Share.get().param.user.gold, Share.get().param.user.friendPoint));
 		string log = p.Do($"show {R}RESULT_normal", $"show {D}Dialog_clearbonus");
 		Assert.Contains("race_title: First Lap", log);
 		Assert.Contains("Star2: RACE_star_on", log);
@@ -64,6 +66,7 @@ public class RaceTests
 		// then the new limits; back on the page, the helper (not a friend) is offered a friend request
 		log = p.Do($"tap {D}Dialog_rankup_reward", "wait 2", $"tap {D}Dialog_rankup/btn_left", "wait 2", $"tap {R}RESULT_normal/btn_open", "wait 1", $"show {D}Dialog_friend");
 		Assert.Contains("friend_name: Oskar\\n(NOT YOUR FRIEND)", log);
+		Assert.Equal(gold + 400, Engine.Lookup("MENU_TAB/Header/num_gold").GetComponent<NumberFont>().Value);
 		log = p.Do($"tap {D}Dialog_friend/btn_left", "wait 2", $"show {D}Dialog_base");
 		Assert.Contains("You have sent a Friend request", log);
 		Assert.Equal(1, p.Server.Users[1004].Friends[p.User.Id]);
@@ -126,7 +129,8 @@ public class RaceTests
 		using var p = new Play();
 		p.ToMenu();
 		int tickets = p.User.PvpTicket;
-		p.Do("tap UI Root (2D)/Camera/Anchor/MENU_TAB/Footer/btn_race", "wait 1", $"tap {R}HOME/Button_Event", "wait 1", $"tap {R}MAP/map00/vs", $"show {D}Dialog_base", $"tap {D}Dialog_base/btn_left", "wait 2");
+		string log = p.Do("tap UI Root (2D)/Camera/Anchor/MENU_TAB/Footer/btn_race", "wait 1", $"tap {R}HOME/Button_Event", "wait 1", $"tap {R}MAP/map00/vs", $"show {D}Dialog_base", $"tap {D}Dialog_base/btn_left", "wait 2");
+		Assert.Contains("text: VS tickets cannot be refunded", log);	// the warning, in English
 		Assert.Equal(tickets - 1, p.User.PvpTicket);
 		Assert.True(Share.get().param.mainGame.isPVP);
 		Assert.Equal(8, Utility.race().pageMgr().getPage());
@@ -147,7 +151,8 @@ public class RaceTests
 		p.User.PvpTicket = 0; Share.get().param.user.pvpTicket = 0;
 		int crystal = p.User.Crystal;
 		string log = p.Do("tap UI Root (2D)/Camera/Anchor/MENU_TAB/Footer/btn_race", "wait 1", $"tap {R}HOME/Button_Event", "wait 1", $"tap {R}MAP/map00/vs", $"show {D}Dialog_base");
-		Assert.Contains("VSチケットがありません", log);
+		Assert.Contains("text_title: You have no VS tickets.", log);
+		Assert.Contains("text: Do you want to spend 1 Crystal\\nto buy a VS ticket?", log);
 		p.Do($"tap {D}Dialog_base/btn_left", "wait 2");
 		Assert.Equal(crystal - 1, p.User.Crystal);
 		Assert.Equal(0, p.User.PvpTicket);	// bought and used
