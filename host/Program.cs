@@ -243,7 +243,7 @@ public static partial class Host
 	}
 	static void Tree(GameObject g, int depth)
 	{
-		var comps = string.Join(", ", g.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name));
+		var comps = string.Join(", ", g.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name + (c is Collider { isTrigger: true } ? " (trigger)" : "")));
 		output.WriteLine($"{new string(' ', depth * 2)}{g.name}{(g.activeSelf ? "" : " (off)")}{(comps.Length > 0 ? " [" + comps + "]" : "")}");
 		foreach (Transform k in g.transform) Tree(k.gameObject, depth + 1);
 	}
