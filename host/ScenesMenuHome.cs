@@ -9,9 +9,11 @@ public static partial class Host
 		// the post box's monster pages, cloned as the gifts need them
 		for (int i = 0; i < 10; i++) Engine.Absent("page_" + i);
 		var home = Add<MenuHome_home>(p.TrimEnd('/')).gameObject;
-		// the page buttons: ButtonMove reads the name (btn_m: the mission block's title, to the mission page); the post box's
-		// button (no name in the code; buttons under "info" are all turned to news rows by ButtonCreate)
+		// the page buttons: ButtonMove reads the name (btn_m: the mission block's title, to the mission page); the news block's
+		// title is no button (ButtonCreate turns every button under "info" into a news row); the post box's button has no name
+		// in the code
 		foreach (var b in new[] { "btn_option", "btn_help", "mission/btn_m" }) Button(p + b, home, "ButtonMove");
+		Strict(p + "info/btn_m"); Strict(p + "info/btn_m/_title_info_label", typeof(UILabel));
 		Button(p + "btn_post", home, "EventOpenInfo");
 		Add<Scroll>(p + "info");
 		Engine.Place(p + "info/sprite_new");

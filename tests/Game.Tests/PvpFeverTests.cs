@@ -90,7 +90,10 @@ public class PvpFeverTests
 		p.Do($"tap {K}Reward/btn_Point", "wait 2");
 		Assert.Equal(4, Enumerable.Range(0, 5).Count(i => Shown(w + $"cell_{i:D8}")));
 		Assert.True(Shown(w + "cell_00000001/Button_Reward"));	// 50 points: reached
-		Assert.False(Engine.Lookup(w + "cell_00000002/Button_Reward").GetComponent<BoxCollider>().enabled);	// 100: not yet
+		// 100: not yet, LOCKED (its collider off): a tap claims nothing, though the server would count the points reached meanwhile
+		p.User.PvpPoint = 100;
+		p.Do($"tap {w}cell_00000002/Button_Reward", "wait 1");
+		Assert.Equal((tickets, gold), (p.User.PvpTicket, p.User.Gold));
 		p.Do($"tap {w}cell_00000000/Button_Reward", "wait 1");
 		Assert.Equal((tickets + 1, gold + 1000), (p.User.PvpTicket, p.User.Gold));
 		Assert.True(Shown(w + "cell_00000000/Sprite_Cleared"));
