@@ -51,8 +51,10 @@ public class HomeTests
 		Assert.Contains("You have completed 1 mission.", show);
 		Assert.Contains("You have received 1 Friend request.", show);
 		Assert.Contains("Spring Cup", Do(p, "show MENU_HOME/HOME/EventsHeld"));
-		// the login bonus card opens on the first home of a day (bonus day 1 gives 1000 gold), not again the same day
+		// the login bonus card opens on the first home of a day (bonus day 1 gives 1000 gold), not again the same day;
+		// the other dialogs stay hidden until opened
 		Assert.True(Active(D + "Dialog_LB"));
+		Assert.False(Active(D + "Dialog_monster") || Active(D + "Dialog_rankup_reward"));
 		Assert.Equal(3000 + 1000, u.Gold);
 		Do(p, Bonus, "wait 1", Home, "wait 1");
 		Assert.False(Active(D + "Dialog_LB"));
@@ -162,7 +164,9 @@ public class HomeTests
 		Do(p, Bonus, Home);
 		// the news row of the cleared missions leads to the list: missions 2, 3 and 4 (friend points, crystals, a ticket) first
 		Assert.Contains("You have completed 3 missions.", Do(p, "show MENU_HOME/HOME/info/grid/cell_00000003"));
-		Do(p, "tap MENU_HOME/HOME/info/grid/cell_00000003", Ok);
+		Do(p, "tap MENU_HOME/HOME/info/grid/cell_00000003");
+		Assert.StartsWith("You have completed 3 missions.\n", Text(D + "Dialog_base/text"));	// the row's own text
+		Do(p, Ok);
 		Assert.True(Active("MENU_HOME/MISSION"));
 		const string rows = "MENU_HOME/MISSION/LIST/list/grid/";
 		Do(p, "tap " + rows + "1/c01/btn_clear00", Ok);

@@ -161,7 +161,9 @@ public class MainGameTests
 		using var p = Lost();
 		int crystals = p.User.Crystal;
 		Assert.Contains(crystals + "[000000]", p.Do("show " + Ui + "DIALOG/Dialog_Continue"));
-		p.Do($"tap {Ui}DIALOG/Dialog_Continue/btn_left", "wait 1");
+		string log = p.Do($"tap {Ui}DIALOG/Dialog_Continue/btn_left", "wait 1");
+		Assert.DoesNotContain("[Exception]", log);
+		Assert.Contains("label_tip: ", p.Do("show " + Ui + "TIP"));	// the race's tips shown again
 		Assert.Equal(crystals - 1, p.User.Crystal);
 		Assert.Equal(crystals - 1, Share.get().param.user.crystal);
 		Assert.False(Shown(p, Ui + "DIALOG/Dialog_Continue"));

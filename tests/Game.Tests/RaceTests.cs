@@ -13,13 +13,13 @@ public class RaceTests
 		return p.Do("tap UI Root (2D)/Camera/Anchor/MENU_TAB/Footer/btn_race", "wait 1", $"tap {R}HOME/Button_Story", "wait 1", $"tap {R}MAP/map01/1/01", "wait 1");
 	}
 
-	/// On to the operator page: team, the helper (Mira, a friend; Oskar is not), confirm.
-	static string ToOperator(Play p, string helper = "Mira") => ToRaceList(p) + Confirm(p, helper);
+	/// On to the operator page: team (TEAM: commands on the team page), the helper (Mira, a friend; Oskar is not), confirm.
+	static string ToOperator(Play p, string helper = "Mira", params string[] team) => ToRaceList(p) + Confirm(p, helper, team);
 
 	/// From the race list: the first race, team, helper, confirm.
-	static string Confirm(Play p, string helper)
+	static string Confirm(Play p, string helper, params string[] team)
 	{
-		string log = p.Do($"tap {R}RACE/race/grid/cell_00000000", "wait 1", $"show {R}Title", $"tap {R}ORDER/btn_supp", "wait 1", $"show {R}Title", $"show {R}FRIEND");
+		string log = p.Do($"tap {R}RACE/race/grid/cell_00000000", "wait 1", $"show {R}Title") + p.Do(team) + p.Do($"tap {R}ORDER/btn_supp", "wait 1", $"show {R}Title", $"show {R}FRIEND");
 		string l = log.Split('\n').First(x => x.TrimEnd().EndsWith("friend_name: " + helper));
 		return log + p.Do("tap " + l.Substring(6, l.IndexOf("/friend_name:") - 6), "wait 1", $"tap {R}CONFIRM/btn_ok", "wait 1");
 	}
@@ -28,8 +28,12 @@ public class RaceTests
 	public void StoryRaceStartsAfterTheOperatorTalk()
 	{
 		using var p = new Play();
-		string log = ToOperator(p);
+		// the first card of the list dragged into the team's second place
+		const string card = R + "ORDER/UserDrag/CardList/cardPage0000/DropRoot0000/_card0000";
+		string log = ToOperator(p, "Mira", $"point {R}Common/win0/DropRoot1/_drop", "tap " + card, "wait 1");
 		Assert.Matches("title_name_Label: TEAM(.|\n)*title_name_Label: FRIEND", log);	// each page its own title
+		Assert.NotEqual(p.User.Monsters[1].Serial, p.User.Teams[0][1]);	// the new user's team was their first four
+		Assert.Contains(p.User.Teams[0][1], p.User.Monsters.Skip(4).Select(m => m.Serial));
 		Assert.Equal(20 - 5, p.User.Rp);
 		log = p.Do("wait 2", $"show {R}Deck/ENEMY");
 		Assert.Contains("NameText: Tamon", log);
