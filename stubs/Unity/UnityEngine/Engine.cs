@@ -36,7 +36,6 @@ namespace UnityEngine
 		static readonly HashSet<string> absent = new HashSet<string>();
 		/// Called by a scene builder: NAMES are not in this scene (the code tests their presence).
 		public static void Absent(params string[] names) => absent.UnionWith(names);
-		public static int SceneCount => scenes.Count;
 		public static int SceneIndex(string name) => scenes.FindIndex(s => s.name == name);
 		public static string SceneName(int i) => i >= 0 && i < scenes.Count ? scenes[i].name : "";
 		internal static AsyncOperation RequestLoad(int i, bool additive)

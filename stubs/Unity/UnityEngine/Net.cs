@@ -19,11 +19,9 @@ namespace UnityEngine
 		internal readonly List<(string name, byte[] data, string file, string mime)> files = new List<(string, byte[], string, string)>();
 		public void AddField(string name, string value) => fields.Add((name, value ?? ""));
 		public void AddField(string name, int value) => fields.Add((name, value.ToString()));
-		public void AddBinaryData(string name, byte[] data) => AddBinaryData(name, data, "file.dat", "application/octet-stream");
 		public void AddBinaryData(string name, byte[] data, string file) => AddBinaryData(name, data, file, "application/octet-stream");
 		public void AddBinaryData(string name, byte[] data, string file, string mime) => files.Add((name, data, file, mime));
 		public byte[] data => Encoding.UTF8.GetBytes(string.Join("&", fields.Select(f => WWW.EscapeURL(f.name) + "=" + WWW.EscapeURL(f.value))));
-		public Dictionary<string, string> headers => new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } };
 		internal HttpContent Content()
 		{
 			if (files.Count == 0) return new ByteArrayContent(data) { Headers = { { "Content-Type", "application/x-www-form-urlencoded" } } };
@@ -46,23 +44,16 @@ namespace UnityEngine
 		public string url { get; }
 		public bool isDone => done;
 		public float progress => done ? 1 : 0;
-		public float uploadProgress => done ? 1 : 0;
 		public string error => done ? err : null;
 		public byte[] bytes => done ? body : new byte[0];
 		public string text => done ? Encoding.UTF8.GetString(body) : "";
 		public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
 		public Texture2D texture { get { if (tex == null) { tex = new Texture2D(2, 2) { name = Path.GetFileNameWithoutExtension(url) }; } return tex; } }
-		public Texture2D textureNonReadable => texture;
-		public AudioClip audioClip => new AudioClip { name = Path.GetFileNameWithoutExtension(url) };
-		public AudioClip GetAudioClip(bool threeD) => audioClip;
-		public void LoadImageIntoTexture(Texture2D t) { }
 		public AssetBundle assetBundle => done && err == null ? bundle ??= new AssetBundle { url = url, name = Path.GetFileNameWithoutExtension(new Uri(url).AbsolutePath) } : null;
 
 		public WWW(string url) : this(url, (HttpContent)null) { }
 		public WWW(string url, WWWForm form) : this(url, form?.Content()) { }
 		public WWW(string url, byte[] post) : this(url, post == null ? null : new ByteArrayContent(post)) { }
-		public WWW(string url, byte[] post, Hashtable headers) : this(url, post) { }
-		public WWW(string url, byte[] post, Dictionary<string, string> headers) : this(url, post) { }
 		WWW(string url, HttpContent content)
 		{
 			this.url = url;
@@ -93,22 +84,16 @@ namespace UnityEngine
 			foreach (var x in l) if (x.t.IsCompleted) x.w.done = true; else lock (pending) pending.Add(x);
 		}
 		public static WWW LoadFromCacheOrDownload(string url, int version) => new WWW(url);
-		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) => LoadFromCacheOrDownload(url, version);
 		public static string EscapeURL(string s) => WebUtility.UrlEncode(s ?? "");
-		public static string EscapeURL(string s, Encoding e) => EscapeURL(s);
 		public static string UnEscapeURL(string s) => WebUtility.UrlDecode(s ?? "");
-		public static string UnEscapeURL(string s, Encoding e) => UnEscapeURL(s);
 		public void Dispose() { }
 	}
 
-	public class AssetBundleRequest : AsyncOperation { public Object asset { get; internal set; } }
 	public class AssetBundle : Object
 	{
 		internal string url = "";
 		readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 		Type Kind => url.IndexOf("sound", StringComparison.OrdinalIgnoreCase) >= 0 ? typeof(AudioClip) : typeof(Texture2D);
-		public Object mainAsset => Load(name);
-		public bool Contains(string n) => true;
 		public Object Load(string n) => Load(n, Kind);
 		public Object Load(string n, Type t)
 		{
@@ -118,10 +103,6 @@ namespace UnityEngine
 			else { o = (Object)Activator.CreateInstance(t == typeof(Texture) ? typeof(Texture2D) : t, t == typeof(Texture2D) || t == typeof(Texture) ? new object[] { 2, 2 } : new object[0]); o.name = n; }
 			return loaded[n + "|" + t.Name] = o;
 		}
-		public T Load<T>(string n) where T : Object => (T)Load(n, typeof(T));
-		public AssetBundleRequest LoadAsync(string n, Type t) => new AssetBundleRequest { asset = Load(n, t), done = true };
-		public Object[] LoadAll() => loaded.Values.ToArray();
-		public Object[] LoadAll(Type t) => loaded.Values.Where(t.IsInstanceOfType).ToArray();
 		public void Unload(bool all) { loaded.Clear(); destroyed = true; }
 	}
 }

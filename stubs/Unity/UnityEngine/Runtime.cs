@@ -13,46 +13,24 @@ namespace UnityEngine
 		public const float Step = 1f / 30f;
 		public static float time { get; private set; }
 		public static float deltaTime => Step * timeScale;
-		public static float smoothDeltaTime => deltaTime;
-		public static float unscaledDeltaTime => Step;
-		public static float fixedDeltaTime { get; set; } = Step;
 		public static float timeScale { get; set; } = 1;
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad => time;
 		public static int frameCount { get; private set; }
 		internal static void Advance() { frameCount++; time += deltaTime; realtimeSinceStartup += Step; }
 		internal static void Reset() { time = realtimeSinceStartup = 0; frameCount = 0; timeScale = 1; }
 	}
 
-	public enum LogType { Error, Assert, Warning, Log, Exception }
 	public static class Debug
 	{
-		public static bool isDebugBuild => true;
 		public static void Log(object m) => Engine.Print("[Log] " + m);
-		public static void Log(object m, Object ctx) => Log(m);
-		public static void LogWarning(object m) => Engine.Print("[Warning] " + m);
-		public static void LogWarning(object m, Object ctx) => LogWarning(m);
-		public static void LogError(object m) => Engine.Print("[Error] " + m);
-		public static void LogError(object m, Object ctx) => LogError(m);
-		public static void LogException(Exception e) => Engine.LogException(e);
-		public static void DrawLine(Vector3 a, Vector3 b, Color c = default, float d = 0) { }
-		public static void DrawRay(Vector3 a, Vector3 b, Color c = default, float d = 0) { }
-		public static void Break() { }
 	}
 
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
 		public static RuntimePlatform platform => RuntimePlatform.Android;
-		public static bool isEditor => false;
-		public static bool isPlaying => true;
 		public static int targetFrameRate { get; set; } = 30;
-		public static bool runInBackground { get; set; }
-		public static string version => "1.0";
-		public static string unityVersion => "4.6.0";
-		public static NetworkReachability internetReachability => Environment.GetEnvironmentVariable("GAME_SERVER") == null ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
 		static string Data()
 		{
 			var d = Environment.GetEnvironmentVariable("GAME_DATA");
@@ -61,25 +39,16 @@ namespace UnityEngine
 			return d;
 		}
 		public static string persistentDataPath => Data();
-		public static string dataPath => Data();
-		public static string temporaryCachePath => Data();
 		public static string streamingAssetsPath => Data();
 		public static int loadedLevel => Engine.loadedLevel;
 		public static string loadedLevelName => Engine.SceneName(Engine.loadedLevel);
-		public static int levelCount => Engine.SceneCount;
-		public static bool isLoadingLevel => Engine.loads.Count > 0;
 		static int Index(string n) { int i = Engine.SceneIndex(n); if (i < 0) Engine.Print("[Error] scene not in table: " + n); return i; }
 		public static void LoadLevel(int i) => Engine.RequestLoad(i, false);
 		public static void LoadLevel(string n) => Engine.RequestLoad(Index(n), false);
-		public static AsyncOperation LoadLevelAsync(int i) => Engine.RequestLoad(i, false);
 		public static AsyncOperation LoadLevelAsync(string n) => Engine.RequestLoad(Index(n), false);
-		public static void LoadLevelAdditive(int i) => Engine.RequestLoad(i, true);
-		public static void LoadLevelAdditive(string n) => Engine.RequestLoad(Index(n), true);
-		public static AsyncOperation LoadLevelAdditiveAsync(int i) => Engine.RequestLoad(i, true);
 		public static AsyncOperation LoadLevelAdditiveAsync(string n) => Engine.RequestLoad(Index(n), true);
 		public static void Quit() { Engine.QuitRequested = true; Engine.Print("[Quit]"); }
 		public static void OpenURL(string url) => Engine.Print("[OpenURL] " + url);
-		public static void CaptureScreenshot(string file) { }
 	}
 
 	public class AsyncOperation : YieldInstruction
@@ -87,28 +56,15 @@ namespace UnityEngine
 		internal bool done;
 		public bool isDone => done;
 		public float progress => done ? 1 : 0;
-		public int priority { get; set; }
-		public bool allowSceneActivation { get; set; } = true;
 	}
 
 	public struct Resolution { public int width, height, refreshRate; }
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
-	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
 	public static class Screen
 	{
 		public static int width => 640;
 		public static int height => 960;
-		public static float dpi => 326;
 		public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-		public static int sleepTimeout { get; set; }
-		public static bool autorotateToPortrait { get; set; }
-		public static bool autorotateToPortraitUpsideDown { get; set; }
-		public static bool autorotateToLandscapeLeft { get; set; }
-		public static bool autorotateToLandscapeRight { get; set; }
-		public static void SetResolution(int w, int h, bool full) { }
 	}
-	public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
 
 	public enum KeyCode
 	{
@@ -122,8 +78,6 @@ namespace UnityEngine
 		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
 		LeftShift = 304, LeftControl = 306, Menu = 319, Mouse0 = 323, Mouse1, Mouse2
 	}
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public struct Touch { public int fingerId; public Vector2 position, deltaPosition; public TouchPhase phase; public int tapCount; }
 
 	public static class Input
 	{
@@ -135,30 +89,15 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode k) => At(k, 0);
 		public static bool GetKey(KeyCode k) => At(k, 0);
 		public static bool GetKeyUp(KeyCode k) => At(k, 1);
-		public static bool GetKeyDown(string k) => Enum.TryParse(k, true, out KeyCode c) && GetKeyDown(c);
-		public static bool GetKey(string k) => Enum.TryParse(k, true, out KeyCode c) && GetKey(c);
-		public static bool GetKeyUp(string k) => Enum.TryParse(k, true, out KeyCode c) && GetKeyUp(c);
 		public static bool GetMouseButton(int b) => GetKey(KeyCode.Mouse0 + b);
 		public static bool GetMouseButtonDown(int b) => GetKeyDown(KeyCode.Mouse0 + b);
-		public static bool GetMouseButtonUp(int b) => GetKeyUp(KeyCode.Mouse0 + b);
 		public static bool GetButton(string n) => n == "Fire1" && GetMouseButton(0);
 		public static bool GetButtonDown(string n) => n == "Fire1" && GetMouseButtonDown(0);
-		public static bool GetButtonUp(string n) => n == "Fire1" && GetMouseButtonUp(0);
-		public static float GetAxis(string n) => 0;
 		public static Vector3 mousePosition => Engine.Finger;
-		public static bool anyKeyDown => pressed.Values.Any(f => f == Time.frameCount);
-		public static bool anyKey => anyKeyDown;
-		public static int touchCount => 0;
-		public static Touch[] touches => new Touch[0];
-		public static Touch GetTouch(int i) => default;
-		public static bool multiTouchEnabled { get; set; }
-		public static Vector3 acceleration => Vector3.zero;
-		public static DeviceOrientation deviceOrientation => DeviceOrientation.Portrait;
 	}
 
 	public class TextAsset : Object
 	{
-		public string text { get; internal set; }
 		public byte[] bytes { get; internal set; }
 	}
 
@@ -186,11 +125,7 @@ namespace UnityEngine
 			return o;
 		}
 		public static Object Load(string path) => Blank(path, path != null && path.StartsWith("Materials/") ? typeof(Material) : typeof(GameObject));	// the asset's own type: materials by their folder
-		public static Object Load(string path, Type t) => Blank(path, t);
 		public static T Load<T>(string path) where T : Object => Blank(path, typeof(T)) as T;
-		public static Object[] LoadAll(string path) => new Object[0];
-		public static Object[] LoadAll(string path, Type t) => new Object[0];
-		public static T[] LoadAll<T>(string path) where T : Object => new T[0];
 		public static void UnloadAsset(Object o) { }
 		public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { done = true };
 	}
@@ -215,21 +150,15 @@ namespace UnityEngine
 		public static void Save() => System.IO.File.WriteAllLines(File, D.Select(kv => Uri.EscapeDataString(kv.Key) + "\t" + Uri.EscapeDataString(kv.Value)));
 		static void Set(string k, string v) { D[k] = v; Save(); }
 		public static void SetInt(string k, int v) => Set(k, v.ToString(CultureInfo.InvariantCulture));
-		public static void SetFloat(string k, float v) => Set(k, v.ToString("R", CultureInfo.InvariantCulture));
 		public static void SetString(string k, string v) => Set(k, v ?? "");
 		public static int GetInt(string k, int def = 0) => D.TryGetValue(k, out var v) && int.TryParse(v, NumberStyles.Any, CultureInfo.InvariantCulture, out var r) ? r : def;
-		public static float GetFloat(string k, float def = 0) => D.TryGetValue(k, out var v) && float.TryParse(v, NumberStyles.Any, CultureInfo.InvariantCulture, out var r) ? r : def;
 		public static string GetString(string k, string def = "") => D.TryGetValue(k, out var v) ? v : def;
 		public static bool HasKey(string k) => D.ContainsKey(k);
-		public static void DeleteKey(string k) { D.Remove(k); Save(); }
-		public static void DeleteAll() { D.Clear(); Save(); }
 	}
 
 	public static class Caching
 	{
 		public static bool CleanCache() => true;
-		public static bool IsVersionCached(string url, int version) => false;
-		public static bool ready => true;
 	}
 
 	public static class AndroidJNIHelper { public static bool debug { get; set; } }
@@ -239,13 +168,9 @@ namespace UnityEngine
 		public AndroidJavaObject(string className, params object[] args) { }
 		static T Ret<T>(string m, object[] args) { global::SdkPump.Call("Java." + m, args); return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(m) : default; }
 		public void Call(string m, params object[] args) => Ret<object>(m, args);
-		public T Call<T>(string m, params object[] args) => Ret<T>(m, args);
 		public void CallStatic(string m, params object[] args) => Ret<object>(m, args);
 		public T CallStatic<T>(string m, params object[] args) => Ret<T>(m, args);
-		public T Get<T>(string f) => default;
-		public void Set<T>(string f, T v) { }
 		public T GetStatic<T>(string f) => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(f) : default;
-		public void SetStatic<T>(string f, T v) { }
 		public void Dispose() { }
 	}
 	public class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string className) : base(className) { } }
