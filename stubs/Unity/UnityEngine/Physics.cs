@@ -9,8 +9,6 @@ namespace UnityEngine
 	public enum PhysicMaterialCombine { Average = 0, Minimum = 2, Multiply = 1, Maximum = 3 }
 	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
 	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-	public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
-	[Flags] public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
 
 	public class PhysicMaterial : Object
 	{
@@ -19,7 +17,6 @@ namespace UnityEngine
 		public Vector3 frictionDirection2;
 		public PhysicMaterialCombine frictionCombine, bounceCombine;
 		public PhysicMaterial() { }
-		public PhysicMaterial(string name) { this.name = name; }
 	}
 
 	public class Collider : Component
@@ -27,9 +24,6 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
 		public PhysicMaterial material { get; set; }
-		public PhysicMaterial sharedMaterial { get => material; set => material = value; }
-		public Rigidbody attachedRigidbody => GetComponent<Rigidbody>();
-		public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
 		/// Only this collider: hit when the host points at its object.
 		public bool Raycast(Ray r, out RaycastHit hit, float dist)
 		{
@@ -43,23 +37,6 @@ namespace UnityEngine
 		public Vector3 center { get; set; }
 		public Vector3 size { get; set; } = Vector3.one;
 	}
-	public class SphereCollider : Collider
-	{
-		public Vector3 center { get; set; }
-		public float radius { get; set; } = 0.5f;
-	}
-	public class CapsuleCollider : Collider
-	{
-		public Vector3 center { get; set; }
-		public float radius { get; set; } = 0.5f;
-		public float height { get; set; } = 2;
-		public int direction { get; set; } = 1;
-	}
-	public class MeshCollider : Collider
-	{
-		public Mesh sharedMesh { get; set; }
-		public bool convex { get; set; }
-	}
 
 	/// A body: holds velocity and the forces it was given (recorded, not integrated).
 	public class Rigidbody : Component
@@ -68,34 +45,19 @@ namespace UnityEngine
 		public Vector3 angularVelocity { get; set; }
 		public bool isKinematic { get; set; }
 		public bool useGravity { get; set; } = true;
-		public bool freezeRotation { get; set; }
 		public bool detectCollisions { get; set; } = true;
-		public float mass = 1, drag, angularDrag = 0.05f, maxAngularVelocity = 7, sleepVelocity, sleepAngularVelocity;
+		public float drag, maxAngularVelocity = 7, sleepVelocity, sleepAngularVelocity;
 		public RigidbodyInterpolation interpolation { get; set; }
-		public RigidbodyConstraints constraints { get; set; }
-		public CollisionDetectionMode collisionDetectionMode { get; set; }
-		public Vector3 centerOfMass { get; set; }
 		public Vector3 inertiaTensor { get; set; } = Vector3.one;
 		public Quaternion inertiaTensorRotation { get; set; } = Quaternion.identity;
 		public bool useConeFriction { get; set; }
 		public void SetDensity(float d) { }
-		public int solverIterationCount { get; set; } = 6;
 		[NonSerialized] bool sleeping;
 		[NonSerialized] public List<(Vector3 force, ForceMode mode)> forces = new List<(Vector3, ForceMode)>();
-		public Vector3 position { get => transform.position; set => transform.position = value; }
-		public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 		public void AddForce(Vector3 f) => AddForce(f, ForceMode.Force);
 		public void AddForce(Vector3 f, ForceMode m) { forces.Add((f, m)); sleeping = false; }
-		public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
-		public void AddRelativeForce(Vector3 f, ForceMode m = ForceMode.Force) => AddForce(transform.TransformDirection(f), m);
 		public void AddTorque(Vector3 t) { }
-		public void AddTorque(Vector3 t, ForceMode m) { }
-		public void AddExplosionForce(float f, Vector3 p, float r) { }
-		public void MovePosition(Vector3 p) => position = p;
-		public void MoveRotation(Quaternion q) => rotation = q;
 		public void Sleep() => sleeping = true;
-		public void WakeUp() => sleeping = false;
-		public bool IsSleeping() => sleeping;
 	}
 
 	public struct RaycastHit
@@ -105,30 +67,17 @@ namespace UnityEngine
 		public Vector3 normal { get; internal set; }
 		public float distance { get; internal set; }
 		public Transform transform => collider?.transform;
-		public Rigidbody rigidbody => collider?.attachedRigidbody;
 	}
 	public struct ContactPoint
 	{
-		public Vector3 point, normal;
-		public Collider thisCollider, otherCollider;
+		public Vector3 point;
+		public Collider otherCollider;
 	}
 	public class Collision
 	{
 		public Collider collider { get; internal set; }
-		public Vector3 relativeVelocity { get; internal set; }
-		public Rigidbody rigidbody => collider?.attachedRigidbody;
-		public Transform transform => collider?.transform;
-		public GameObject gameObject => collider?.gameObject;
 		public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
 		public Collision(Collider c) { collider = c; contacts = new[] { new ContactPoint { point = c.transform.position, otherCollider = c } }; }
-	}
-	public struct LayerMask
-	{
-		public int value;
-		public static implicit operator int(LayerMask m) => m.value;
-		public static implicit operator LayerMask(int v) => new LayerMask { value = v };
-		public static int NameToLayer(string n) => 0;
-		public static int GetMask(params string[] n) => -1;
 	}
 
 	public static class Physics
@@ -137,19 +86,13 @@ namespace UnityEngine
 		public static float bounceThreshold = 2, sleepVelocity = 0.15f, sleepAngularVelocity = 0.14f, maxAngularVelocity = 7, minPenetrationForPenalty = 0.01f;
 		public static int solverIterationCount { get; set; } = 6;
 		public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
-		public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { }
 		static Collider Target() { var g = Engine.Pointed; return g != null && g.activeInHierarchy ? g.GetComponent<Collider>() : null; }
 		static RaycastHit Hit(Collider c, Vector3 origin) { var p = c.transform.position; return new RaycastHit { collider = c, point = p, normal = Vector3.up, distance = Vector3.Distance(origin, p) }; }
-		public static bool Raycast(Ray r, out RaycastHit hit) => Raycast(r.origin, r.direction, out hit, float.PositiveInfinity);
 		public static bool Raycast(Ray r, out RaycastHit hit, float dist) => Raycast(r.origin, r.direction, out hit, dist);
-		public static bool Raycast(Ray r, out RaycastHit hit, float dist, int mask) => Raycast(r.origin, r.direction, out hit, dist);
-		public static bool Raycast(Ray r, float dist = float.PositiveInfinity) => Target() != null;
 		public static bool Raycast(Vector3 o, Vector3 d, out RaycastHit hit, float dist = float.PositiveInfinity, int mask = -1)
 		{
 			var c = Target(); hit = c == null ? default : Hit(c, o); return c != null;
 		}
-		public static bool Raycast(Vector3 o, Vector3 d, float dist = float.PositiveInfinity, int mask = -1) => Target() != null;
-		public static RaycastHit[] RaycastAll(Ray r, float dist = float.PositiveInfinity, int mask = -1) => RaycastAll(r.origin, r.direction, dist, mask);
 		public static RaycastHit[] RaycastAll(Vector3 o, Vector3 d, float dist = float.PositiveInfinity, int mask = -1)
 		{
 			var c = Target(); return c == null ? new RaycastHit[0] : new[] { Hit(c, o) };

@@ -14,7 +14,6 @@ namespace UnityEngine
 		public Vector3 localScale = Vector3.one;
 
 		public Transform parent { get => par; set => SetParent(value, true); }
-		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == par) return;
@@ -37,13 +36,8 @@ namespace UnityEngine
 		public int childCount => kids.Count;
 		public Transform GetChild(int i) => kids[i];
 		public IEnumerator GetEnumerator() => kids.ToArray().GetEnumerator();
-		public void DetachChildren() { foreach (var k in kids.ToArray()) k.parent = null; }
-		public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.par) if (t == p) return true; return false; }
 		public Transform Find(string path) => Engine.FindPath(this, path, true);
 		public Transform FindChild(string path) => Find(path);
-		public int GetSiblingIndex() => par == null ? 0 : par.kids.IndexOf(this);
-		public void SetAsLastSibling() { if (par != null) { par.kids.Remove(this); par.kids.Add(this); } }
-		public void SetAsFirstSibling() { if (par != null) { par.kids.Remove(this); par.kids.Insert(0, this); } }
 
 		public Vector3 lossyScale => par == null ? localScale : Vector3.Scale(par.lossyScale, localScale);
 		public Quaternion rotation
@@ -60,27 +54,11 @@ namespace UnityEngine
 		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
 		public Vector3 up => rotation * Vector3.up;
-		public Vector3 right => rotation * Vector3.right;
 		public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			var v = Quaternion.Inverse(rotation) * (p - position); var s = lossyScale;
 			return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
 		}
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-		public void Translate(Vector3 d) => Translate(d, Space.Self);
-		public void Translate(Vector3 d, Space s) => position += s == Space.Self ? TransformDirection(d) : d;
-		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-		public void Rotate(Vector3 e) => Rotate(e, Space.Self);
-		public void Rotate(Vector3 e, Space s) { if (s == Space.Self) localRotation = localRotation * Quaternion.Euler(e); else rotation = Quaternion.Euler(e) * rotation; }
-		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-		public void Rotate(Vector3 axis, float angle) => localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			var q = Quaternion.AngleAxis(angle, axis); position = point + q * (position - point); rotation = q * rotation;
-		}
-		public void LookAt(Transform t) => LookAt(t.position);
-		public void LookAt(Vector3 p) => rotation = Quaternion.LookRotation(p - position);
 	}
 }
