@@ -60,7 +60,6 @@ public class JSONObject
 	}
 
 	public int Count { get { return list.Count; } }
-	public bool HasField(string name) { return keys.Contains(name); }
 
 	// null when the field is absent
 	public JSONObject GetField(string name)

@@ -32,7 +32,6 @@ public class UIButtonMessage : MonoBehaviour
 	public Trigger trigger = Trigger.OnClick;
 
 	void OnClick() { if (trigger == Trigger.OnClick) Send(); }
-	void OnDoubleClick() { if (trigger == Trigger.OnDoubleClick) Send(); }
 	void OnPress(bool isPressed) { if (trigger == (isPressed ? Trigger.OnPress : Trigger.OnRelease)) Send(); }
 
 	// To target (this object when none), with this button's object as the argument.
