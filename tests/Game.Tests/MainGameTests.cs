@@ -42,7 +42,7 @@ public class MainGameTests
 	/// Plays on (shots, coins into the pocket) until DONE; operator skills may block coins or skills for a while.
 	static void PlayUntil(Play p, System.Func<bool> done)
 	{
-		for (int i = 0; i < 40 && !done(); i++) { Shoot(p, 2); Collect(p, 4); p.Do("wait 1"); }
+		for (int i = 0; i < 40 && !done(); i++) { Shoot(p, 2); Collect(p, 8); p.Do("wait 1"); }
 		Assert.True(done());
 	}
 	static bool SkillReady(Play p) => Shown(p, Ui + "PLAYER/P_CARDS/p_skill_btn0/SkillOn") && !Gs.scOpeSkill.cutInFlag && !Gs.scOpeSkill.isSkillBan;
