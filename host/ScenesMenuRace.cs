@@ -75,8 +75,10 @@ public static partial class Host
 			Button(s + "btn_open", null, "openButton");
 		}
 		Add<MenuRace_result_pvp>(r + "RESULT_pvp");
-		var pvp = Add<MenuRace_pvp>(r + "MENU_PVP"); P(r + "MENU_PVP/", "Common_player/win0", "Range", "Common_rival/Card");
-		Button(r + "MENU_PVP/btn_start", pvp.gameObject, "RaceStart");
+		var pvp = Add<MenuRace_pvp>(r + "MENU_PVP").gameObject; string pw = r + "MENU_PVP/Common_player/win0/", pr = r + "MENU_PVP/Common_rival/";
+		P(pw, "team", "num_win", "num_lose", "player_title"); P(pr, "rival_name", "num_win", "num_lose", "rival_title"); Engine.Place(r + "MENU_PVP/Range");
+		foreach (var n in N("DropRoot{0}", 4)) { Button(pw + n, pvp, "MyMonsterClick"); Button(pr + "Card/" + n, pvp, "RivalMonsterClick"); }
+		Button(pw + "yaji_l", pvp, "changeDeck"); Button(pw + "yaji_r", pvp, "changeDeck"); Button(r + "MENU_PVP/btn_start", pvp, "RaceStart");
 		Add<MenuRace_rank>(r + "RACE_RANKING");
 
 		// operator talk and card pick (Deck), the ranked one (Deck_pvp)

@@ -736,6 +736,9 @@ public class MenuRace_map : BasePage
 						enemy.level = NetUtility.getFieldInt(j, "level");
 						enemy.ranking = NetUtility.getFieldInt(j, "battle_user_rank");
 						enemy.pvpPoint = NetUtility.getFieldInt(j, "battle_user_pvp_point");
+						enemy.title = NetUtility.getFieldInt(j, "title");
+						enemy.wins = NetUtility.getFieldInt(j, "wins");
+						enemy.loses = NetUtility.getFieldInt(j, "loses");
 					}
 					Share.get().param.user.pvpTicket = NetUtility.getFieldInt(response, "pvp_ticket");
 					Share.get().param.mainGame.dummyUserMatch = NetUtility.getFieldInt(response, "is_dummy") == 1;

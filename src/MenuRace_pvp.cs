@@ -147,7 +147,8 @@ public class MenuRace_pvp : BasePage
 	private void backButton()
 	{
 		// モンスター詳細画面を開いている場合は、またずにおしてもだめにしている
-		if (Utility.dialog().isOpen() || Utility.dialogMonster().isOpen()) {
+		// (after OK, Exit calls this again while its own dialog is still closing)
+		if (!_exit && (Utility.dialog().isOpen() || Utility.dialogMonster().isOpen())) {
 			_backButton.clear();
 			return;
 		}

@@ -142,7 +142,7 @@ public partial class Server
 		return new JsonObject
 		{
 			["monsters"] = new JsonArray(team.Select(m => (JsonNode)new JsonObject { ["monster_id"] = m.Id, ["exp"] = m.Exp }).ToArray()),
-			["enemy"] = new JsonObject { ["battle_user_id"] = o.Id, ["name"] = E(o.Name), ["level"] = o.Level, ["battle_user_rank"] = rank, ["battle_user_pvp_point"] = o.PvpPoint },
+			["enemy"] = new JsonObject { ["battle_user_id"] = o.Id, ["name"] = E(o.Name), ["level"] = o.Level, ["battle_user_rank"] = rank, ["battle_user_pvp_point"] = o.PvpPoint, ["title"] = o.Title, ["wins"] = o.Wins, ["loses"] = o.Loses },
 			["pvp_ticket"] = u.PvpTicket, ["is_dummy"] = 0,
 		};
 	}

@@ -130,7 +130,7 @@ public class RaceTests
 	[Fact]
 	public void FreePvpWithATicketOpensThePvpPageThenTheRace()
 	{
-		using var p = new Play();
+		using var p = new Play(setup: s => { s.Users[1004].Wins = 3; s.Users[1004].Loses = 1; });
 		p.ToMenu();
 		int tickets = p.User.PvpTicket;
 		string log = p.Do("tap UI Root (2D)/Camera/Anchor/MENU_TAB/Footer/btn_race", "wait 1", $"tap {R}HOME/Button_Event", "wait 1", $"tap {R}MAP/map00/vs", $"show {D}Dialog_base", $"tap {D}Dialog_base/btn_left", "wait 2");
@@ -139,6 +139,18 @@ public class RaceTests
 		Assert.True(Share.get().param.mainGame.isPVP);
 		Assert.Equal(8, Utility.race().pageMgr().getPage());
 		Assert.Equal("Oskar", Share.get().param.mainGame.pvpEnemy.name);	// the nearest in PvP points
+		// the page: the rival's name, record and cards (a tapped one opens its monster), the player's first team
+		Assert.Equal((3, 1), (Share.get().param.mainGame.pvpEnemy.wins, Share.get().param.mainGame.pvpEnemy.loses));
+		string page = p.Do($"show {R}MENU_PVP");
+		Assert.Contains("Common_rival/rival_name: Oskar", page);
+		Assert.Contains("Common_rival/num_win: 3", page);
+		Assert.Contains("Common_player/win0/DropRoot0: " + p.User.Teams[0][0], page);
+		p.Do($"tap {R}MENU_PVP/Common_rival/Card/DropRoot1", "wait 1");
+		Assert.Equal("Flame Pup", Engine.Lookup(D + "Dialog_monster/monster_name").GetComponent<UILabel>().text);
+		p.Do($"tap {D}Dialog_monster/btn_left", "wait 1");
+		// the arrow shows team 2, which is empty: the race is refused; back to team 1
+		Assert.Contains("text: Choose a team with monsters in it.", p.Do($"tap {R}MENU_PVP/Common_player/win0/yaji_r", "wait 1", $"tap {R}MENU_PVP/btn_start", $"show {D}Dialog_base"));
+		p.Do($"tap {D}Dialog_base/btn_left", "wait 1", $"tap {R}MENU_PVP/Common_player/win1/yaji_l", "wait 1");
 		// the race with the team on screen, no helper
 		Assert.Contains("[scene] MainGame", p.Do($"tap {R}MENU_PVP/btn_start", "wait 3"));
 		var g = Share.get().param.mainGame;
@@ -162,6 +174,10 @@ public class RaceTests
 		Assert.Equal(0, p.User.PvpTicket);	// bought and used
 		Assert.Equal(1, p.User.PvpRuns);
 		Assert.Equal(8, Utility.race().pageMgr().getPage());
+		// back, confirmed: the map again, whose VS area asks once more (no ticket left)
+		p.Do($"tap {R}btn_back", "wait 1", $"tap {D}Dialog_base/btn_left", "wait 2");
+		Assert.Equal(0, Utility.race().pageMgr().getPage());
+		Assert.Contains("text_title: You have no VS tickets.", p.Do($"tap {R}MAP/map00/vs", $"show {D}Dialog_base"));
 	}
 
 	[Fact]
