@@ -40,6 +40,8 @@ public static partial class Host
 	{
 		var b = Add<UIButtonMessage>(path); b.target = target; b.functionName = method; return b;
 	}
+	/// An events block (EventsHeld) at PATH: its banner template, which the banners are cloned from, is a button opening the event.
+	static void Banners(string path) => Button(path + "/DraggablePanel/Grid/EventButton_01", Add<EventsHeld>(path).gameObject, "EventOpenWindow");
 	/// A dialog (Dialog, DialogHelp, ...) at PATH with the widgets BaseDialog binds by name; hidden by its Awake.
 	static T AddDialog<T>(string path) where T : BaseDialog
 	{

@@ -8,7 +8,7 @@ public static partial class Host
 	{
 		string m = MenuUI + "MENU_GACHA/";
 		foreach (var n in new[] { "btn_friend", "btn_rare", "btn_event" }) Add<UIButtonMessage>(m + "TOP/" + n);
-		Add<EventsHeld>(m + "TOP/TopBanner");
+		Banners(m + "TOP/TopBanner");
 		Add<MenuGacha_top>(m + "TOP");
 		Add<MenuGacha>(m.TrimEnd('/'));
 

@@ -22,8 +22,8 @@ public static partial class Host
 		Strict(p + "info/grid/btn_info", typeof(BaseCell), typeof(UIButtonMessage), typeof(BoxCollider)); Strict(p + "info/grid/btn_info/text", typeof(UILabel));
 		Add<UIScrollBar>(p + "scr_info");
 		Engine.Place(p + "mission/sprite_cleared");
-		Add<EventsHeld>(p + "EventsHeld");
-		Add<EventsHeld>(p + "BottomBanner");
+		Banners(p + "EventsHeld");
+		Banners(p + "BottomBanner");
 		var ms = Add<MenuHome_mission>(m + "MISSION").gameObject;
 		Button(m + "MISSION/btn_all", ms, "ButtonAll"); Button(m + "MISSION/btn_back", ms, "ButtonMove");
 		// a mission row (prefab btn_mission): its RECEIVE button holds the mission id in Hidden
@@ -66,6 +66,7 @@ public static partial class Host
 		var row = InPrefab<UIButtonMessage>(hi, "panel/grid/Base"); row.target = info; row.functionName = "EventInfoOpen";
 		InPrefab<UIButton>(hi, "btn_Accept"); InPrefab<UILabel>(hi, "btn_Accept/text_Accept");
 		var all = InPrefab<UIButtonMessage>(hi, "btn_Accept"); all.target = info; all.functionName = "ReceiveAllItem";
+		var close = InPrefab<UIButtonMessage>(hi, "receive_all_window/button_receive_close"); close.target = info; close.functionName = "ButtonReceiveAllClose";
 		// the login-bonus card (prefab Dialog_LB): 30 stamps
 		const string lb = "prefab/Dialog_LB";
 		((GameObject)Resources.Load(lb)).GetComponent<DialogLogin>()._textureItemList = InPrefab<UITexture>(lb, "menu_attendance/item_list");

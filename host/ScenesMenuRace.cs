@@ -94,7 +94,7 @@ public static partial class Host
 		// buttons, title and the home list
 		P(r, "btn_back/btn_back_bg", "btn_back/btn_back_Label", "btn_sort/_btn_sort", "btn_sort/_btn_sort_Label", "btn_sort/_sort_Label", "btn_quickPvp", "Title/title_name", "Title/title_name_Label");
 		string h = r + "HOME/";
-		Add<EventsHeld>(h.TrimEnd('/')); Add<MenuRace_Home>(h.TrimEnd('/'));
+		Banners(h.TrimEnd('/')); Add<MenuRace_Home>(h.TrimEnd('/'));
 		foreach (var n in new[] { "Fever", "Story", "Event" }) Button(h + "Button_" + n, Engine.Place(h.TrimEnd('/')), "Button" + n);
 		P(h, "Button_Fever/btn_m/_title_fever_label", "Button_Story/btn_m/_title_story_label", "Button_Event/btn_m/_title_event_label");
 		// the result's dialogs (prefabs MenuTab clones): clear bonus rows and stars, rank-up numbers, rewards, stamps, induce

@@ -62,6 +62,19 @@ public class HomeTests
 	}
 
 	[Fact]
+	public void EventBannersOpenTheirDialogOrLink()
+	{
+		using var p = LoggedIn(out _);
+		Do(p, Bonus);
+		// the top block's internal event: its dialog, closed again; the bottom banner's external one: its link
+		Do(p, "tap MENU_HOME/HOME/EventsHeld/DraggablePanel/Grid/EventButton_00");
+		Assert.Equal("Spring Cup", Text(D + "DialogBanner/Title"));
+		Do(p, "tap " + D + "DialogBanner/btn_Close");
+		Assert.False(Active(D + "DialogBanner"));
+		Assert.Contains("[OpenURL] http://game.example/", Do(p, "tap MENU_HOME/HOME/BottomBanner/DraggablePanel/Grid/EventButton_00"));
+	}
+
+	[Fact]
 	public void GiftsFromNewsListAndPostBox()
 	{
 		using var p = LoggedIn(out var u);
@@ -83,6 +96,8 @@ public class HomeTests
 		Assert.Equal(4000 + 700, Num("num_gold"));
 		Assert.Equal(3 + 2, Num("num_vs"));
 		Assert.DoesNotContain(u.Infos, i => i.Type != 0);
+		Do(p, "tap " + Info + "/receive_all_window/button_receive_close");
+		Assert.False(Active(Info + "/receive_all_window"));
 	}
 
 	[Fact]
