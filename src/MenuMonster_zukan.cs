@@ -161,7 +161,7 @@ public class MenuMonster_zukan : BasePage {
 				for(int i = 0; i < table.Length - 1; i++) {
 					MonsterCard card = new MonsterCard();
 					card.clear();
-					card.id = table[i+1].MonsterID;
+					Utility.setMonsterData(card, table[i+1].MonsterID, 0);
 					card.pictorial = -1;		// 未発見
 					if(list != null && list.list != null) {
 						foreach(JSONObject jo in list.list) {

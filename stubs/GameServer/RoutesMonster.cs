@@ -77,7 +77,8 @@ public partial class Server
 		if (u.Gold < price || Enumerable.Range(0, 3).Any(i => stones[i] > u.Stones[i])) return new JsonObject { ["status"] = MON_SHORT };
 		MonGot(u);
 		int exp = mats.Sum(m => MonInt(m.Id, "composition_exp") * MonsterLevel(m)) + Enumerable.Range(0, 3).Sum(i => stones[i] * MonStoneExp[i]);
-		t.Exp = Math.Min(t.Exp + exp, MonMaxExp(t.Id));
+		exp = Math.Min(exp, MonMaxExp(t.Id) - t.Exp);	// the exp the card gains, up to its max level
+		t.Exp += exp;
 		for (int i = 0; i < 3; i++) u.Stones[i] -= stones[i];
 		u.Monsters.RemoveAll(mats.Contains);
 		u.Gold -= price;

@@ -57,6 +57,11 @@ public class MonsterTests
 		Assert.Equal(new long[] { 1, 0, 3, 0, 5, 6, 0, 8, 9, 10 }, cards.Select(c => c.tagZ));	// 2, 4, 7 unmet: hidden
 		Assert.Equal("Custom/GrayscaleLol", cards[5].getTexture().shader?.name);	// 6 seen only: grey
 		Assert.NotEqual("Custom/GrayscaleLol", cards[0].getTexture().shader?.name);
+		// sorted by LIFE (most first), each card shows its monster's life at level 1
+		p.Do("tap " + M + "btn_sort", "tap " + M + "btn_sort");
+		Assert.Equal("LIFE", Label(p, M + "btn_sort/_sort_Label"));
+		string Life(int i) { var c = Engine.Lookup(M + "ZUKAN/window_monster/CardList/cardPage0000/DropRoot" + i.ToString("D4") + "/_card" + i.ToString("D4")); return c.GetComponent<TestDrag>().tagZ + ":" + c.transform.Find("Card_info/num_other").GetComponent<NumberFont>().Value; }
+		Assert.Equal(("3:5", "1:3"), (Life(1), Life(6)));
 		p.Dispose();
 	}
 
@@ -114,6 +119,7 @@ public class MonsterTests
 		// one gold stone (8000 exp) takes Flame Pup to its max level 20
 		p.Do("tap " + Card(p, U + "main_menu/window_monster", 1), "wait 1", "tap " + Info + "tab_upgrade_stone/arrow_upgrade_stone3/button_gold_right", "tap " + Info + "button_upgrade", "wait 2");
 		Assert.Equal(20, Utility.findMonsterCard(fp.Serial).level);
+		Assert.Equal("19", Digits(p, "MONSTER_COMPOSITION/UIAnchor/num_level"));	// levels gained (the exp the card took, not the stone's)
 		EndShow(p, "MONSTER_COMPOSITION/UIAnchor/KyoukaFadeOut", M + "btn_back");
 		p.Do("tap " + M + "btn_back", "wait 1", "tap " + M + "btn_back", "wait 1", "tap " + M + "TOP/btn01_sinka", "wait 2");
 		int gold = p.User.Gold, stones = p.User.Stones[3];
