@@ -63,7 +63,8 @@ public partial class Server
 		return new JsonObject { ["pictorial"] = new JsonArray(rows.ToArray()) };
 	}
 
-	// power-up: exp = sum of composition_exp x material level + stones' exp; price = target level x 100 x (materials + stones)
+	// power-up: exp = sum of composition_exp x material level + stones' exp, as much as the card takes up to its max level;
+	// price = target level x 100 x (materials + stones)
 	JsonObject MonsterUpgrade(User u, Request q)
 	{
 		var t = u.Monsters.FirstOrDefault(m => m.Serial.ToString() == q.Str("serial_id"));
