@@ -118,6 +118,11 @@ public class ClippingTest : MonoBehaviour {
 		result = GUILayout.Button("LOAD", GUILayout.MaxWidth(150));
 		if (result) {
 			LoadCSV();
+			if (0 != monsterID) {
+				transMonster.localPosition = new Vector3(saveData[monsterID - 1].pos_x, saveData[monsterID - 1].pos_y, 0);
+				transMonster.localEulerAngles = new Vector3(0, 0, saveData[monsterID - 1].rot_z);
+				transMonster.localScale = new Vector3(saveData[monsterID - 1].sca_x, saveData[monsterID - 1].sca_y , 1);
+			}
 		}
 		
 		
