@@ -673,9 +673,17 @@ public class DialogInformation : MonoBehaviour
 
 		_isMonsterBoxFull = false;
 		_isStoneFull = false;
+		_warningMonster.gameObject.SetActive(false);
+		_warningStone.gameObject.SetActive(false);
 
 		_monsterIndex.Clear();
 
+		if(_cardPage != null){
+			foreach(GameObject page in _cardPage){
+				page.SetActive(false);
+			}
+		}
+		_cardGroup.SetActive(false);
 		_cardPage = null;
 
 		_receiveMenu.SetActive(false);
