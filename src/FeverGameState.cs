@@ -95,8 +95,8 @@ public class FeverGameState : MonoBehaviour {
 			if(_createCapsule.GetCreateCapsuleCount() > 0){
 				UpdateCapsuleList();
 			}
-			// After the queue shifts, slot 1 is the type loaded next.
-			_createCapsule.SetCapsuleObject( (FeverEnum.CAPSULE_TYPE)_capsuleList[1]);
+			// After the queue shifts, slot 0 is the type loaded next.
+			_createCapsule.SetCapsuleObject( (FeverEnum.CAPSULE_TYPE)_capsuleList[0]);
 		}
 		
 		
@@ -163,7 +163,7 @@ public class FeverGameState : MonoBehaviour {
 		_createCapsule.SetCapsuleParent(_capsulePusher._objCapsuleParent);
 		_createCapsule.SetShooterRootObject(_capsulePusher._objShooterRoot);
 		_createCapsule.SetShootLine(_capsulePusher._objShootLine);
-		// Slot 0 is used only for the very first capsule.
+		// Slot 0 is the head of the queue and is always the type loaded next.
 		_createCapsule.SetCapsuleObject((FeverEnum.CAPSULE_TYPE)_capsuleList[0]);
 		_createCapsule.SetCapsuleShootSpeed(_ShootSpeed);
 		_createCapsule.StartState();
