@@ -9,13 +9,15 @@ public class FullSizeScript : MonoBehaviour
 	public bool bBoxColliderOnly;
 
 	float fScale;
-	float withRate = 480.0f/Screen.width;
-	float heightRate = 800.0f/Screen.height;
+	float withRate;
+	float heightRate;
 	float minSpriteW = 640;
 
 	void Awake()
 	{
 		fScale = (float)Screen.width / (float)Screen.height;
+		withRate = 480.0f/Screen.width;
+		heightRate = 800.0f/Screen.height;
 		
 		if(!bBoxColliderOnly)
 		{
