@@ -1183,7 +1183,7 @@ public class GameState : MonoBehaviour
 			objParticleSpeedLineGoal.SetActive( false );
 			objEnemyDeck.SetActive( true );
 			objGameTime.SetActive( true );
-			objBgWhite.SetActive( true );
+			objBgWhite.SetActive( false );
 			objMapP.GetComponent<UISprite>().enabled = true;
 			objMapE.GetComponent<UISprite>().enabled = true;
 			objCardBG_goal.SetActive( true );
