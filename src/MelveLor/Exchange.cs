@@ -26,7 +26,7 @@ namespace MelveLor
             if (jsonObj != null) {
                 exchange.TransactionId = new System.Guid (jsonObj.GetField ("transaction_id").str);
                 // An exchange_option_type that matches no enum description falls back to Credit.
-                exchange.ExchangeType = Converter.EnumFromDescription<ExchangeOptionTypes> (jsonObj.GetField("exchange_option_type").ToString()) ?? ExchangeOptionTypes.Credit;
+                exchange.ExchangeType = Converter.EnumFromDescription<ExchangeOptionTypes> (jsonObj.GetField("exchange_option_type").str) ?? ExchangeOptionTypes.Credit;
                 exchange.ExchangeOptionIdentifier = jsonObj.GetField ("exchange_option_identifier").str;
                 exchange.FenroRiaTokenValue = System.Convert.ToDecimal (jsonObj.GetField ("fenroria_token_value").ToString ());
                 exchange.Quantity = System.Convert.ToInt32 (jsonObj.GetField ("quantity").ToString ());
