@@ -64,11 +64,11 @@ namespace MelveLor
                             subBox[1].h, 0);
             g.drawImage(subBox[2], x + w - subBox[2].w, y, 0);
 
-            g.drawImageScale(subBox[3], x + w - subBox[0].w, y + subBox[0].h,
-                subBox[3].h, h - 2 * subBox[0].h, 0);
+            g.drawImageScale(subBox[3], x, y + subBox[0].h,
+                subBox[3].w, h - 2 * subBox[0].h, 0);
             g.drawImageScale(subBox[4], x + subBox[0].w, y + subBox[0].h, w
                     - 2 * subBox[0].w, h - 2 * subBox[0].h, 0);
-            g.drawImageScale(subBox[5], x, y + subBox[0].h, subBox[5].w, h - 2
+            g.drawImageScale(subBox[5], x + w - subBox[0].w, y + subBox[0].h, subBox[5].w, h - 2
                     * subBox[0].h, 0);
 
             g.drawImage(subBox[6], x, y + h - subBox[0].h, 0);
