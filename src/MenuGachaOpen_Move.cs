@@ -93,7 +93,7 @@ public class MenuGachaOpen_Move : MonoBehaviour {
 					return;
 				}
 
-				if(dialogObj != null && dialogObj.activeSelf) {
+				if(dialogObj != null && dialogObj.activeSelf && !IsInvoking("ViewDialog") && !IsInvoking("ViewDialog_Special")) {
 					androidBackKey = true;
 					Invoke("AndroidBackKeyInit", 0.5f);
 					DialogClose();

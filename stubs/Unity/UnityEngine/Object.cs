@@ -163,6 +163,7 @@ namespace UnityEngine
 			return r is IEnumerator e ? Engine.StartCo(this, e, m) : null;
 		}
 		public void Invoke(string m, float t) => Engine.invokes.Add(new Engine.Inv { owner = this, method = m, at = Time.time + t, rate = -1 });
+		public bool IsInvoking(string m) => Engine.invokes.Exists(i => i.owner == this && i.method == m);
 		public static void print(object o) => Debug.Log(o);
 	}
 
