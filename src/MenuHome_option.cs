@@ -461,8 +461,8 @@ public class MenuHome_option : BasePage
 	void ResponseCoupon()
 	{
 		RaldanoNetwork	network = Share.get().network;
-		// A network status other than SUCCESS is not handled here, so the connecting dialog and
-		// disabled coupon panel remain.
+		// A network status other than SUCCESS replaces the connecting dialog with an error dialog
+		// that re-enables the coupon panel.
 		if ( network.getStatus() == RaldanoNetwork.SUCCESS ) {
 			JSONObject json = new JSONObject(network.textUTF8());
 			JSONObject obj;
@@ -518,6 +518,9 @@ public class MenuHome_option : BasePage
 				_dialog.open( "WARNING", "[ Error code : " + status.ToString() + " ]", this.gameObject, "ButtonRegisterFail" , BaseDialog.Label.ok , BaseDialog.Pivot.Center);
 				break;
 			}
+		} else {
+			_dialog.close( string.Empty );
+			_dialog.open( "WARNING", "[ Error code : " + network.getStatus().ToString() + " ]", this.gameObject, "ButtonRegisterFail" , BaseDialog.Label.ok , BaseDialog.Pivot.Center);
 		}
 	}
 	
