@@ -394,6 +394,8 @@ public class MenuRace_rank_main : BasePage
 			}
 			case 1://error
 				this._dialog.close(string.Empty);
+				RaldanoNGUIUtility.setBoxColliderInChildren(base.gameObject, true);
+				RaldanoNGUIUtility.setBoxColliderInChildren(Utility.tab().footer(), true);
 				break;
 			case 2:
 			case 3:
@@ -406,6 +408,8 @@ public class MenuRace_rank_main : BasePage
 				return;
 			default:
 				this._dialog.close(string.Empty);
+				RaldanoNGUIUtility.setBoxColliderInChildren(base.gameObject, true);
+				RaldanoNGUIUtility.setBoxColliderInChildren(Utility.tab().footer(), true);
 				break;
 			}
 		}
@@ -468,6 +472,8 @@ public class MenuRace_rank_main : BasePage
 			}		
 			default:
 				this._dialog.close(string.Empty);
+				RaldanoNGUIUtility.setBoxColliderInChildren(base.gameObject, true);
+				RaldanoNGUIUtility.setBoxColliderInChildren(Utility.tab().footer(), true);
 				break;
 			}
 		}
