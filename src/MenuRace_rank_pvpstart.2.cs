@@ -982,6 +982,7 @@ public class MenuRace_rank_pvpstart : BasePage
 		this.objSkipCollider.SetActive(false);
 		this.labSerif.text = string.Empty;
 		this.serifIndex = 0;
+		this.allSkipFlag = false;
 		this.selectIndex = -1;
 		this.objTitle.SetActive(false);
 	}
