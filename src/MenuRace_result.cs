@@ -704,7 +704,16 @@ public class MenuRace_result : BasePage
 			break;
 			
 		case Msg.NetRetry:
-			this.connectResult();
+			if (this._step == Step.Tutorial)
+			{
+				this._msg = Msg.NetConnect;
+				this._dialog.open(string.Empty, Share.get().dataTableManager.GetString("NET_connect"), base.gameObject, "dialogButton", BaseDialog.Label.none, BaseDialog.Pivot.Center);
+				this._localStep = 0;
+			}
+			else
+			{
+				this.connectResult();
+			}
 			break;
 			
 		case Msg.NetRetryLogin:
