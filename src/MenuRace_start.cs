@@ -281,6 +281,7 @@ public class MenuRace_start : BasePage
         objSkipCollider.SetActive(false);
         labSerif.text = string.Empty;
         serifIndex = 0;
+        allSkipFlag = false;
         selectIndex = -1;
 		objTitle.SetActive(false);
 	}
