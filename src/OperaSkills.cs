@@ -494,16 +494,16 @@ public class OperaSkills : MonoBehaviour
                         // The prefab is picked as BombSpeed0 plus (AcuatePower - 1). This assumes
                         // BombSpeed0 to BombSpeed2 sit next to each other in the enum; for
                         // example, power 2 gives BombSpeed1.
-                        this.EffectPlayCommon(this.scObjCtl.GetUseObject((GameEnum.eUsePrefab)(GameEnum.eUsePrefab.EFF_BombSpeed0 + this.useOpeSkill.AcuatePower - 1)), this.scObjCtl.GetUseObject(GameEnum.eUseObject.bg_player), this.scObjCtl.GetUseObject((GameEnum.eUsePrefab)(GameEnum.eUsePrefab.EFF_BombSpeed0 + this.useOpeSkill.AcuatePower - 1)).transform.localPosition);
                         this.EffectDeleteCommon(this.objSkills);
+                        this.objSkills = this.EffectPlayCommon(this.scObjCtl.GetUseObject((GameEnum.eUsePrefab)(GameEnum.eUsePrefab.EFF_BombSpeed0 + this.useOpeSkill.AcuatePower - 1)), this.scObjCtl.GetUseObject(GameEnum.eUseObject.bg_player), this.scObjCtl.GetUseObject((GameEnum.eUsePrefab)(GameEnum.eUsePrefab.EFF_BombSpeed0 + this.useOpeSkill.AcuatePower - 1)).transform.localPosition);
                         break;
                     case 3:
                     case 7:
                         // FuncID 7 also uses the Bomb series here, even though it used the Mine
                         // series during the countdown.
-                        this.EffectPlayCommon(this.scObjCtl.GetUseObject((GameEnum.eUsePrefab)(GameEnum.eUsePrefab.EFF_Bomb0 + this.useOpeSkill.AcuatePower - 1)), this.scObjCtl.GetUseObject(GameEnum.eUseObject.bg_player), this.scObjCtl.GetUseObject((GameEnum.eUsePrefab)(GameEnum.eUsePrefab.EFF_Bomb0 + this.useOpeSkill.AcuatePower - 1)).transform.localPosition);
-
                         this.EffectDeleteCommon(this.objSkills);
+                        this.objSkills = this.EffectPlayCommon(this.scObjCtl.GetUseObject((GameEnum.eUsePrefab)(GameEnum.eUsePrefab.EFF_Bomb0 + this.useOpeSkill.AcuatePower - 1)), this.scObjCtl.GetUseObject(GameEnum.eUseObject.bg_player), this.scObjCtl.GetUseObject((GameEnum.eUsePrefab)(GameEnum.eUsePrefab.EFF_Bomb0 + this.useOpeSkill.AcuatePower - 1)).transform.localPosition);
+
                         break;
                     default:
                         break;
@@ -1952,6 +1952,7 @@ public class OperaSkills : MonoBehaviour
         {
         case 1:
             this.isSkillBan = false;
+            this.SkillBanEff(false);
             if (listSkillObj.Count != 0)
             {
                 for (int i = 0; i < this.listSkillObj.Count; i++)
@@ -3025,12 +3026,12 @@ public class OperaSkills : MonoBehaviour
             }
             if (!triggerState)
             {
+                // Velocity is read before isKinematic and Sleep, so the stored values keep the
+                // motion before the pause.
+                listCoinInfo.Add(new CoinInfo(obj, obj.rigidbody.velocity, obj.rigidbody.angularVelocity));
+
                 obj.rigidbody.isKinematic = true;
                 obj.rigidbody.Sleep();
-
-                // Velocity is read after isKinematic and Sleep, so the stored values may be zero,
-                // not the motion before the pause.
-                listCoinInfo.Add(new CoinInfo(obj, obj.rigidbody.velocity, obj.rigidbody.angularVelocity));
             }
 
         }
