@@ -442,7 +442,7 @@ void SetGamePhase(RACE_PHASE phase)
 			// position depends on PlayerMovePos.
 			if ( isScrollStart || isMoveEnemy) {
 				bool IsGameOver = MoveCardPositionEnemy2();
-				if (IsGameOver) {
+				if (IsGameOver && !GameEndFlag) {
 					// ゲームオーバーにする
 					Vector3 tmpPos = objRest_e.transform.localPosition;
 					if (tmpPos.x > -300f) {
