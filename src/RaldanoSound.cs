@@ -97,8 +97,13 @@ public class RaldanoSound : MonoBehaviour
       }
       _fade.timer += Time.deltaTime;
       if (_fade.timer >= _fade.sec) {
-        // The target volume is used by slots started after the fade.
+        // The target volume is applied to playing slots and used by slots started after the fade.
         _volume = _fade.volume;
+        for (int i = 0; i < MAX_slot; i++) {
+          if (_playID[i] != -1) {
+            _se[i].volume = _volume;
+          }
+        }
         _fade.active = false;
       }
     }
