@@ -327,9 +327,9 @@ public class SoundControl : MonoBehaviour
 				}
 
 				go.transform.parent = SoundObject.transform;
-				// The object is destroyed after the clip's length in seconds, for example 1.5 for
-				// a 1.5 s clip.
-				Destroy(go, aClip.length);
+				// The object is destroyed after the delay plus the clip's length in seconds, for
+				// example 1.5 for a 1.5 s clip with no delay.
+				Destroy(go, delay + aClip.length);
 			}
 		}
 	}
