@@ -636,10 +636,10 @@ public class TutorialState : MonoBehaviour {
 				{
 					int tempIndex = GetTutorialObjectIntType();
 					SetActiveTutorialMenu((int)GetTutorialObjectIntType());
-					// The sub-step is not changed, so while the panel is shown this branch runs
-					// again every frame and calls SetActiveTutorialMenu again. Each call adds
-					// another BoxCollider, until the button sets NEXT.
+					// The sub-step moves to IDLE, so the panel is shown once and waits until the
+					// button sets NEXT.
 					TutorialPause();
+					SetSubStep(SUB_STEP.IDLE);
 				}
 				else
 				{
@@ -1072,6 +1072,7 @@ public class TutorialState : MonoBehaviour {
 				Vector3		rightPos     = _gameState.GetMainToUIPositon(_chucker[1].gameObject.transform.position);
 				rightEdge.transform.position = new Vector3(rightPos.x, rightEdge.transform.position.y, rightEdge.transform.position.z);
 				rightHand.transform.position = new Vector3(rightPos.x, rightHand.transform.position.y, rightHand.transform.position.z);
+				SetSubStep(SUB_STEP.IDLE);
 			}
 			else if( _subStep == SUB_STEP.NEXT )
 			{
@@ -1503,14 +1504,15 @@ public class TutorialState : MonoBehaviour {
 	// チュートリアルメニューの終了
 	private void SetCloseTutorialMenu( int closeMenuIndex )
 	{
+		tutorialMenuObject[(int)TUTORIAL_OBJECT.BLOCK].SetActive(false);
 		tutorialMenuObject[closeMenuIndex].SetActive(false);
 	}
 	
 	// チュートリアルメニューの開始
 	private void SetActiveTutorialMenu( int activeMenuIndex )
 	{
-		// The BLOCK overlay is shown together with every panel. It is only ever hidden during
-		// StartState.
+		// The BLOCK overlay is shown together with every panel. It is hidden again when a panel
+		// is closed.
 		tutorialMenuObject[(int)TUTORIAL_OBJECT.BLOCK].SetActive(true);
 		tutorialMenuObject[activeMenuIndex].SetActive(true);
 		// A new BoxCollider is added on every activation and never removed here, so showing a
