@@ -302,7 +302,7 @@ public class TestDrag : MonoBehaviour
             }
             else
             {
-                // For an empty slot, the old slot is freed and the hovered slot (_select.root) is
+                // For an empty slot, the old slot is freed and the target slot (drop) is
                 // marked occupied. moveFlag stops the spring-back below.
                 this.gameObject.transform.parent = ((Component)drop).transform;
                 
@@ -313,9 +313,9 @@ public class TestDrag : MonoBehaviour
                 
                 _pos = RaldanoUtility.v3(((Component)drop.drop()).transform.localPosition, 0f, 0f, colliderZ);
                 
+                drop.setCard(true);
                 if(_select.root != null)
                 {
-                    _select.root.setCard(true);
                     _select.root = null;
                 }
                 
