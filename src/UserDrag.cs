@@ -128,8 +128,8 @@ public class UserDrag : MonoBehaviour
 	//タッチしたページ番号がページ生成数を超えたら限界数にもっていく
 	public void	limitOverCheck()
 	{
-		// Clamps to the last page instead of wrapping.
-		if ( _page.current > _page.max - 1 ) _page.current = _page.max - 1;
+		// Clamps to the last page instead of wrapping; the page left is hidden by the next update.
+		if ( _page.current > _page.max - 1 ) { _page.prev = _page.current; _page.current = _page.max - 1; }
 	}
 	
 	/// <summary>
@@ -155,7 +155,7 @@ public class UserDrag : MonoBehaviour
 		}
 		
 		//前のページを非表示に切り替え
-		if ( _page.prev != -1 ) 
+		if ( _page.prev != -1 && _page.prev != _page.current )
 		{
 			page = _cardList.getCardPage(_page.prev);
 			if ( page != null ) RaldanoNGUIUtility.setActive(page.gameObject,false);
