@@ -93,6 +93,16 @@ public class MainGameTests
 	}
 
 	[Fact]
+	public void SoloRace_BothReachTheGoalInOneFrame_ThePlayerWins()
+	{
+		using var p = Race();
+		Gs.scRGS.PlayerDistance = Gs.scRGS.EnemyDistance = Gs.scRGS.TotalRaceDistance;
+		p.Do("wait 6");
+		Assert.Equal(GameState.GAME_PHASE.GAME_CLEAR, Gs.GamePhase);
+		Assert.False(Shown(p, Ui + "MES/RACE_OVER"));
+	}
+
+	[Fact]
 	public void SoloRace_EnemyReachesGoal_GameOver()
 	{
 		using var p = Race();
@@ -167,6 +177,7 @@ public class MainGameTests
 		Assert.Equal(crystals - 1, p.User.Crystal);
 		Assert.Equal(crystals - 1, Share.get().param.user.crystal);
 		Assert.False(Shown(p, Ui + "DIALOG/Dialog_Continue"));
+		Assert.False(Shown(p, "UIRoot(2D)/RaceScene/UIRacePanel/RACE/BgWhite"));	// the game-over's white backdrop is gone
 		Assert.True(Gs.scCreCoin.isShotOK);
 		Assert.True(Gs.scRGS.EnemyDistance < Gs.scRGS.TotalRaceDistance);
 		p.Do("wait 2");
