@@ -215,6 +215,10 @@ public class HomeTests
 		Assert.Equal("This coupon was already used.", Coupon("welcome100"));
 		Assert.Equal(150, u.Crystal);
 		Assert.True(Active("MENU_HOME/OPTION/menu_coupon"));
+		// no connection: the connecting dialog gives way to an error, and the panel takes a code again
+		System.Environment.SetEnvironmentVariable("GAME_SERVER", null);
+		Assert.StartsWith("[ Error code", Coupon("WELCOME100"));
+		Assert.True(Engine.Lookup("MENU_HOME/OPTION/menu_coupon/button_ok").collider.enabled);
 	}
 
 	[Fact]
