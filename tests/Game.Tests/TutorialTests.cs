@@ -121,19 +121,38 @@ public class TutorialTests
 		Assert.Null(Engine.Lookup("TUTORIAL_MENU"));
 	}
 
-	[Theory]
-	[InlineData(4, 5)]
-	[InlineData(10, 11)]
-	[InlineData(16, 17)]
-	public void SkipInTheRaceTutorialEndsTheRaceAsAClear(int flag, int next)
+	/// A user at tutorial flag FLAG in a race of MainGame.
+	static Play InRace(int flag)
 	{
-		using var p = At(flag);
+		var p = At(flag);
 		var g = Share.get().param.mainGame;
 		g.clear();
 		int[] deck = { 1, 3, 5, 8, 9 }, enemy = { 2, 4, 6, 7, 2 };
 		for (int i = 0; i < 5; i++) { Utility.setMonsterData(g.deck[i], deck[i], 0); Utility.setMonsterData(g.enemyDeck[i], enemy[i], 0); }
 		g.raceId = 1;
 		p.Do("load MainGame", "wait 5");
+		return p;
+	}
+
+	[Fact]
+	public void TheDarkOverlayStandsBehindThePanelsOnly()
+	{
+		using var p = InRace(4);
+		for (int i = 0; i < 10 && Shown("TUTORIAL_MAIN") == null; i++) p.Do("wait 0.5");
+		Assert.True(Engine.Lookup("TUTORIAL_MAIN/bk_black").activeSelf);
+		for (GameObject b; (b = Shown("TUTORIAL_MAIN")) != null;) p.Do("tap " + Engine.Path(b), "frames 1");
+		p.Do("wait 1");
+		Assert.False(Engine.Lookup("TUTORIAL_MAIN/bk_black").activeSelf);
+	}
+
+	[Theory]
+	[InlineData(4, 5)]
+	[InlineData(10, 11)]
+	[InlineData(16, 17)]
+	public void SkipInTheRaceTutorialEndsTheRaceAsAClear(int flag, int next)
+	{
+		using var p = InRace(flag);
+		var g = Share.get().param.mainGame;
 		Assert.True(Gs.isTutorial);
 		p.Do("tap TUTORIAL_MAIN/button_skip");
 		Assert.True(Engine.Lookup("TUTORIAL_MAIN/menu_skip").activeSelf);
