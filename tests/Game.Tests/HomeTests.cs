@@ -127,6 +127,14 @@ public class HomeTests
 		Assert.Equal(995, u.Stones[0]);
 		Assert.Equal(2, u.Infos.Count);
 		Assert.Equal(2, Share.get().param.informationsList.Count);
+		// RECEIVE ALL warns of both; closed, its warnings do not show at the next RECEIVE ALL
+		string[] warnings = { Info + "/receive_all_window/lable_monster_warning", Info + "/receive_all_window/receive_data_group/lable_stone_warning" };
+		Do(p, Ok, Open, "wait 1", Present, "tap " + Info + "/btn_Accept", "wait 1");
+		Assert.All(warnings, w => Assert.True(Active(w)));
+		lock (p.Server) { u.Infos.Clear(); u.Infos.Add(new GameServer.Info { Id = 913, Type = 1, Num = 700, Message = "Gold" }); }
+		Do(p, "tap " + Info + "/receive_all_window/button_receive_close", Close, Home, "wait 1", Open, "wait 1", Present, "tap " + Info + "/btn_Accept", "wait 1");
+		Assert.Empty(u.Infos);
+		Assert.All(warnings, w => Assert.False(Active(w)));
 	}
 
 	[Fact]
