@@ -8,9 +8,9 @@ public class MonsterTests
 {
 	const string M = "UI Root (2D)/Camera/Anchor/MENU_MONSTER/", U = M + "UPGRADE/", Info = U + "upgrade_menu/window_upgrade_info/";
 
-	static Play Monster(string page)
+	static Play Monster(string page, System.Action<GameServer.Server> setup = null)
 	{
-		var p = new Play();
+		var p = new Play(setup: setup);
 		p.ToMenu();
 		p.Do("tap UI Root (2D)/Camera/Anchor/MENU_TAB/Footer/btn_monster", "wait 1", "tap " + M + "TOP/" + page, "wait 2");
 		return p;
@@ -174,6 +174,20 @@ public class MonsterTests
 		p.Do("tap " + S + "btn_sell", "wait 1", "tap Anchor/Dialog/Dialog_base/btn_left", "wait 2");
 		Assert.Equal(gold + 50, p.User.Gold);
 		Assert.Equal(4, p.User.Monsters.Count);
+	}
+
+	[Fact]
+	public void SellingFromTheLastPageItEmptiesShowsThePageBefore()
+	{
+		// 11 cards, two pages of 10: one put up for sale, the second page shown, then sold
+		using var p = Monster("btn02_sell", s => { for (int i = 0; i < 5; i++) s.Master["start"]["monsters"].AsArray().Add(10); });
+		string list = S + "UserDrag/CardList/cardPage";
+		Drag(p, S + "UserDrag", Serial(p, 10), S + "Card_sell/DropRoot0");
+		p.Do("tap " + S + "UserDrag/win0/page_yaji_r", "wait 1");
+		p.Do("tap " + S + "btn_sell", "wait 1", "tap Anchor/Dialog/Dialog_base/btn_left", "wait 2", "tap Anchor/Dialog/Dialog_base/btn_left", "wait 1");
+		Assert.Equal(10, p.User.Monsters.Count);
+		Assert.True(Engine.Lookup(list + "0000").activeInHierarchy);
+		Assert.False(Engine.Lookup(list + "0001").activeInHierarchy);
 	}
 
 	[Fact]
