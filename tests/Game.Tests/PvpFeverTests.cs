@@ -211,6 +211,17 @@ public class PvpFeverTests
 	}
 
 	[Fact]
+	public void TheQueuesHeadIsTheCapsuleShotNext_NoneSkipped()
+	{
+		using var p = Fever(Rates(("grade1_monster_rate", 34), ("coin1_rate", 33), ("grade2_monster_rate", 33)));
+		var menu = Engine.Lookup("UI Root (2D)/Camera/Anchor/FEVER").GetComponent<MenuRace_fever>();
+		var heads = new System.Collections.Generic.List<string>();
+		for (int i = 0; i < 8; i++) { heads.Add(Engine.Lookup(St + "Capsule_Window/Capsule_0/sprite_capsule_icon").GetComponent<UISprite>().spriteName); Shoot(p, 1); }
+		// while one capsule waits in the shooter, the queue's head is the one that follows it
+		Assert.Equal(heads.Take(7), Shot().OrderBy(e => int.Parse(e.Split('_')[1])).Skip(1).Select(e => menu.GetCapsuleSpriteName(TypeOf(e))));
+	}
+
+	[Fact]
 	public void TimeCapsulesAddTimeAndAreNotHauled()
 	{
 		using var p = Fever(Rates(("time1_rate", 100)));
