@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// Issue 7: the friend pages (list, requests, ID search) and the gacha (draws, their show, the checks before a draw).
+/// The friend pages (list, requests, ID search) and the gacha (draws, their show, the checks before a draw).
 public class FriendGachaTests
 {
 	const string F = "MENU_FRIEND/", G = "MENU_GACHA/TOP/", Msg = "Anchor/Dialog/Dialog_base/text", OK = "Anchor/Dialog/Dialog_base/btn_left";

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 4 (server, version check, tables, scene change, Opening) and issue 5 (title: privacy, account, login).
+// The start: server, version check, tables, scene change, Opening; the title: privacy, account, login.
 public class StartTests
 {
 	const string UI = "UI Root (2D)/Camera/Anchor/UIPanel/", G = UI + "DialogGToken/", Dlg = UI + "Dialog/Dialog_base/";
@@ -20,7 +20,7 @@ public class StartTests
 		Assert.Contains("[scene] Top (1)", p.Do("scene"));
 	}
 
-	// ---- issue 4 ----
+	// ---- server, version check, tables, scene change, Opening ----
 
 	[Fact]
 	public void FirstStartDownloadsWritesAndLoadsEveryTable()
@@ -91,7 +91,7 @@ public class StartTests
 		Assert.Equal(1f, Engine.Lookup("LoadingBar").GetComponent<UISprite>().fillAmount);
 	}
 
-	// ---- issue 5 ----
+	// ---- title: privacy, account, login ----
 
 	static string Account(Play p, string id, string pw, string retype = null)
 	{

@@ -1,4 +1,4 @@
-// Issue 12: the tutorial from a new account (menu steps, the race tutorial in MainGame, the result), its skip, its retry, and the flags.
+// The tutorial from a new account (menu steps, the race tutorial in MainGame, the result), its skip, its retry, and the flags.
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
