@@ -169,7 +169,7 @@ public class MenuRace_rank_fever : BasePage
 	private void SetCurrentFeverKey()
 	{
 		string key = Share.get().param.user.feverKey.ToString();
-		UILabel labelCurrentFeverKey = ((Component)base.gameObject.transform.FindChild ("Window_FeverKey").FindChild ("Label_FeverKey")).GetComponent<UILabel> ();
+		UILabel labelCurrentFeverKey = base.gameObject.transform.FindChild ("Window_FeverKey").FindChild ("Label_FeverKey").GetComponent<UILabel> ();
 		labelCurrentFeverKey.text = key;
 	}
 

@@ -233,9 +233,9 @@ public class TestDrag : MonoBehaviour
     #region ドロップポイント設定    
         for (int i = 0; i < hits.Length; i++)
         {
-            if(((Component)hits[i].collider).GetComponent<TestDrop>() != null)
+            if(hits[i].collider.GetComponent<TestDrop>() != null)
             {
-                drop = (((Component)(((Component)hits[i].collider).transform.parent)).GetComponent<TestDropRoot>());
+                drop = hits[i].collider.transform.parent.GetComponent<TestDropRoot>();
                 break;
             }
         }
@@ -262,7 +262,7 @@ public class TestDrag : MonoBehaviour
                     // Mine
                     {
                         // The other card takes this card's old slot.
-                        other.transform.parent = ((Component)this.dropRoot).transform;                               
+                        other.transform.parent = this.dropRoot.transform;                               
                         other.transform.localPosition = new Vector3(0f, 0f, this.colliderZ);
                         
                         other.dropRoot = this.dropRoot;                                                       
@@ -277,13 +277,13 @@ public class TestDrag : MonoBehaviour
                     
                         //ItemOther
                         {
-                            this.transform.parent = (((Component)drop).transform);
+                            this.transform.parent = drop.transform;
                         }
                         
                         this.dropRoot = drop;                                            
                     }
                     
-                    _pos = RaldanoUtility.v3(((Component)drop.drop()).transform.localPosition, 0f, 0f, colliderZ);
+                    _pos = RaldanoUtility.v3(drop.drop().transform.localPosition, 0f, 0f, colliderZ);
                     Utility.startTweenPosition( this.gameObject, transform.localPosition, _pos, this.gameObject, "tweenMoved", UITweener.Method.BounceIn, 0.3f, true );       
 
                     if(_dragStart == false)
@@ -304,14 +304,14 @@ public class TestDrag : MonoBehaviour
             {
                 // For an empty slot, the old slot is freed and the target slot (drop) is
                 // marked occupied. moveFlag stops the spring-back below.
-                this.gameObject.transform.parent = ((Component)drop).transform;
+                this.gameObject.transform.parent = drop.transform;
                 
                 this.dropRoot.setCard(false);
                 this.dropRoot = drop;
                 
                 moveFlag = true;
                 
-                _pos = RaldanoUtility.v3(((Component)drop.drop()).transform.localPosition, 0f, 0f, colliderZ);
+                _pos = RaldanoUtility.v3(drop.drop().transform.localPosition, 0f, 0f, colliderZ);
                 
                 drop.setCard(true);
                 if(_select.root != null)
@@ -396,7 +396,7 @@ public class TestDrag : MonoBehaviour
                 continue;
             } 
             
-            if(moveFlag == false && hitTest( ((Component)target.drop()).gameObject, currentScreen ))            
+            if(moveFlag == false && hitTest( target.drop().gameObject, currentScreen ))            
             {
                 _select.drop = target.drop();
                 _select.root = target;
@@ -407,9 +407,9 @@ public class TestDrag : MonoBehaviour
                 
                 // Only the first TestDrag found under the slot is checked. If it clashes with this
                 // card's current slot, the slot is selected but not highlighted.
-                foreach(Transform Item in (((Component)target).GetComponentsInChildren<Transform>()))
+                foreach(Transform Item in target.GetComponentsInChildren<Transform>())
                 {
-                    child = ((Component)Item).gameObject.GetComponent<TestDrag>();
+                    child = Item.gameObject.GetComponent<TestDrag>();
                     
                     if(child)
                     {
@@ -509,14 +509,14 @@ public class TestDrag : MonoBehaviour
     {        
         this.dropRoot.setCard(false);
         
-        transform.parent = ((Component)dropRoot).transform;        
+        transform.parent = dropRoot.transform;        
 
         if(dropRoot.drop() == null)
         {
             return;
         }
 
-        transform.localPosition = RaldanoUtility.v3(((Component)dropRoot.drop()).transform.localPosition, 0f, 0f, colliderZ);
+        transform.localPosition = RaldanoUtility.v3(dropRoot.drop().transform.localPosition, 0f, 0f, colliderZ);
         
         this.dropRoot = dropRoot;
         this.dropRoot.setCard(true);
@@ -822,9 +822,9 @@ public class TestDropRoot : MonoBehaviour
     /// </summary>
     public void awake()
     {
-        foreach(Transform Item in (((Component)this).gameObject.GetComponentsInChildren<Transform>()))
+        foreach(Transform Item in this.gameObject.GetComponentsInChildren<Transform>())
         {            
-            _drop = ((Component)Item).gameObject.GetComponent<TestDrop>();
+            _drop = Item.gameObject.GetComponent<TestDrop>();
             if(null != _drop)
             {
                 break;
