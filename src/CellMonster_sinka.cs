@@ -67,29 +67,28 @@ public class CellMonster_sinka : BaseCell
 	{
 		GameObject obj = null;
 		Transform[] componentsInChildren = base.gameObject.GetComponentsInChildren<Transform>();
-		for (int i = 0; i < (int)componentsInChildren.Length; i++)
+		for (int i = 0; i < componentsInChildren.Length; i++)
 		{
-			Transform transforms = componentsInChildren[i];
-			string name = transforms.name;
-			string str = name;
+			Transform child = componentsInChildren[i];
+			string name = child.name;
 			if (name != null)
 			{
-				if (str == "btn_sinka_af")
+				if (name == "btn_sinka_af")
 				{
-					this.sinkaBtn = transforms.gameObject.GetComponent<UIButtonMessage>();
+					this.sinkaBtn = child.gameObject.GetComponent<UIButtonMessage>();
 				}
-				else if (str == "btn_sinka_be")
+				else if (name == "btn_sinka_be")
 				{
-					this.confirmBtn = transforms.gameObject.GetComponent<UIButtonMessage>();
-					this.imgBtn = transforms.gameObject.GetComponent<UIImageButton>();
+					this.confirmBtn = child.gameObject.GetComponent<UIButtonMessage>();
+					this.imgBtn = child.gameObject.GetComponent<UIImageButton>();
 				}
-				else if (str == "after")
+				else if (name == "after")
 				{
-					this.after = transforms.gameObject;
+					this.after = child.gameObject;
 				}
-				else if (str == "_SINKA")
+				else if (name == "_SINKA")
 				{
-					obj = transforms.gameObject;
+					obj = child.gameObject;
 				}
 			}
 		}
@@ -97,139 +96,137 @@ public class CellMonster_sinka : BaseCell
 		// num_FIELD) also exist under "_SINKA", so each group is searched only under its own
 		// parent to avoid cross-binding.
 		Transform[] transformArray = this.after.gameObject.GetComponentsInChildren<Transform>();
-		for (int j = 0; j < (int)transformArray.Length; j++)
+		for (int j = 0; j < transformArray.Length; j++)
 		{
-			Transform transforms1 = transformArray[j];
-			string str1 = transforms1.name;
-			string str2 = str1;
-			if (str1 != null)
+			Transform child = transformArray[j];
+			string name = child.name;
+			if (name != null)
 			{
-				if (str2 == "_card")
+				if (name == "_card")
 				{
-					this.result.card = transforms1.gameObject;
+					this.result.card = child.gameObject;
 				}
-				else if (str2 == "num_LV")
+				else if (name == "num_LV")
 				{
-					this.result.level = transforms1.gameObject.GetComponent<NumberFont>();
+					this.result.level = child.gameObject.GetComponent<NumberFont>();
 				}
-				else if (str2 == "num_SPEED")
+				else if (name == "num_SPEED")
 				{
-					this.result.speed = transforms1.gameObject.GetComponent<NumberFont>();
+					this.result.speed = child.gameObject.GetComponent<NumberFont>();
 				}
-				else if (str2 == "num_FIELD")
+				else if (name == "num_FIELD")
 				{
-					this.result.life = transforms1.gameObject.GetComponent<NumberFont>();
+					this.result.life = child.gameObject.GetComponent<NumberFont>();
 				}
-				else if (str2 == "skill_text")
+				else if (name == "skill_text")
 				{
-					this.result.skill = transforms1.gameObject.GetComponent<UILabel>();
+					this.result.skill = child.gameObject.GetComponent<UILabel>();
 				}
 			}
 		}
 		// Throws if no child is named "_SINKA", since obj stays null.
 		Transform[] componentsInChildren1 = obj.gameObject.GetComponentsInChildren<Transform>();
-		for (int k = 0; k < (int)componentsInChildren1.Length; k++)
+		for (int k = 0; k < componentsInChildren1.Length; k++)
 		{
-			Transform transforms2 = componentsInChildren1[k];
-			string str3 = transforms2.name;
-			string str4 = str3;
-			if (str3 != null)
+			Transform child = componentsInChildren1[k];
+			string name = child.name;
+			if (name != null)
 			{
-				if (str4 == "text_auto")
+				if (name == "text_auto")
 				{
-					this.textAuto = transforms2.gameObject;
+					this.textAuto = child.gameObject;
 				}
-				else if (str4 == "num_LV")
+				else if (name == "num_LV")
 				{
-					this.level = transforms2.gameObject.GetComponent<NumberFont>();
+					this.level = child.gameObject.GetComponent<NumberFont>();
 				}
-				else if (str4 == "num_MAXLV")
+				else if (name == "num_MAXLV")
 				{
-					this.fontLevelMax = transforms2.gameObject.GetComponent<NumberFont>();
+					this.fontLevelMax = child.gameObject.GetComponent<NumberFont>();
 				}
-				else if (str4 == "num_SPEED")
+				else if (name == "num_SPEED")
 				{
-					this.speed = transforms2.gameObject.GetComponent<NumberFont>();
+					this.speed = child.gameObject.GetComponent<NumberFont>();
 				}
-				else if (str4 == "num_FIELD")
+				else if (name == "num_FIELD")
 				{
-					this.life = transforms2.gameObject.GetComponent<NumberFont>();
+					this.life = child.gameObject.GetComponent<NumberFont>();
 				}
-				else if (str4 == "num_gold_need")
+				else if (name == "num_gold_need")
 				{
-					this.price = transforms2.gameObject.GetComponent<NumberFont>();
+					this.price = child.gameObject.GetComponent<NumberFont>();
 				}
-				else if (str4 == "num_gold_now")
+				else if (name == "num_gold_now")
 				{
-					this.gold = transforms2.gameObject.GetComponent<NumberFont>();
+					this.gold = child.gameObject.GetComponent<NumberFont>();
 				}
-				else if (str4 == "DropRoot0")
+				else if (name == "DropRoot0")
 				{
-					this.dropRoot[0] = transforms2.gameObject.GetComponent<TestDropRoot>();
+					this.dropRoot[0] = child.gameObject.GetComponent<TestDropRoot>();
 				}
-				else if (str4 == "DropRoot1")
+				else if (name == "DropRoot1")
 				{
-					this.dropRoot[1] = transforms2.gameObject.GetComponent<TestDropRoot>();
+					this.dropRoot[1] = child.gameObject.GetComponent<TestDropRoot>();
 				}
-				else if (str4 == "DropRoot2")
+				else if (name == "DropRoot2")
 				{
-					this.dropRoot[2] = transforms2.gameObject.GetComponent<TestDropRoot>();
+					this.dropRoot[2] = child.gameObject.GetComponent<TestDropRoot>();
 				}
-				else if (str4 == "DropRoot3")
+				else if (name == "DropRoot3")
 				{
-					this.dropRoot[3] = transforms2.gameObject.GetComponent<TestDropRoot>();
+					this.dropRoot[3] = child.gameObject.GetComponent<TestDropRoot>();
 				}
-				else if (str4 == "DropRoot4")
+				else if (name == "DropRoot4")
 				{
-					this.dropRoot[4] = transforms2.gameObject.GetComponent<TestDropRoot>();
+					this.dropRoot[4] = child.gameObject.GetComponent<TestDropRoot>();
 				}
-				else if (str4 == "DropRootSinka")
+				else if (name == "DropRootSinka")
 				{
-					this.dropRootSinka = transforms2.gameObject.GetComponent<TestDropRoot>();
+					this.dropRootSinka = child.gameObject.GetComponent<TestDropRoot>();
 				}
-				else if (str4 == "_card0")
+				else if (name == "_card0")
 				{
-					this.sozaiCard[0] = transforms2.gameObject;
+					this.sozaiCard[0] = child.gameObject;
 				}
-				else if (str4 == "_card1")
+				else if (name == "_card1")
 				{
-					this.sozaiCard[1] = transforms2.gameObject;
+					this.sozaiCard[1] = child.gameObject;
 				}
-				else if (str4 == "_card2")
+				else if (name == "_card2")
 				{
-					this.sozaiCard[2] = transforms2.gameObject;
+					this.sozaiCard[2] = child.gameObject;
 				}
-				else if (str4 == "_card3")
+				else if (name == "_card3")
 				{
-					this.sozaiCard[3] = transforms2.gameObject;
+					this.sozaiCard[3] = child.gameObject;
 				}
-				else if (str4 == "_card4")
+				else if (name == "_card4")
 				{
-					this.sozaiCard[4] = transforms2.gameObject;
+					this.sozaiCard[4] = child.gameObject;
 				}
-				else if (str4 == "_count0")
+				else if (name == "_count0")
 				{
-					this.sozaiCount[0] = transforms2.gameObject.GetComponent<NumberFont>();
+					this.sozaiCount[0] = child.gameObject.GetComponent<NumberFont>();
 				}
-				else if (str4 == "_count1")
+				else if (name == "_count1")
 				{
-					this.sozaiCount[1] = transforms2.gameObject.GetComponent<NumberFont>();
+					this.sozaiCount[1] = child.gameObject.GetComponent<NumberFont>();
 				}
-				else if (str4 == "_count2")
+				else if (name == "_count2")
 				{
-					this.sozaiCount[2] = transforms2.gameObject.GetComponent<NumberFont>();
+					this.sozaiCount[2] = child.gameObject.GetComponent<NumberFont>();
 				}
-				else if (str4 == "_count3")
+				else if (name == "_count3")
 				{
-					this.sozaiCount[3] = transforms2.gameObject.GetComponent<NumberFont>();
+					this.sozaiCount[3] = child.gameObject.GetComponent<NumberFont>();
 				}
-				else if (str4 == "_count4")
+				else if (name == "_count4")
 				{
-					this.sozaiCount[4] = transforms2.gameObject.GetComponent<NumberFont>();
+					this.sozaiCount[4] = child.gameObject.GetComponent<NumberFont>();
 				}
-				else if (str4 == "num_MAX")
+				else if (name == "num_MAX")
 				{
-					this.objLvMax = transforms2.gameObject;
+					this.objLvMax = child.gameObject;
 				}
 			}
 		}
@@ -276,7 +273,7 @@ public class CellMonster_sinka : BaseCell
 		if (this.gold.Value >= this.price.Value)
 		{
 			TweenColor[] componentsInChildren = this.gold.GetComponentsInChildren<TweenColor>();
-			for (int i = 0; i < (int)componentsInChildren.Length; i++)
+			for (int i = 0; i < componentsInChildren.Length; i++)
 			{
 				TweenColor tweenColor = componentsInChildren[i];
 				// Reset before disabling so the colour does not freeze mid-tween; white is then
@@ -289,11 +286,11 @@ public class CellMonster_sinka : BaseCell
 		else
 		{
 			TweenColor[] tweenColorArray = this.gold.GetComponentsInChildren<TweenColor>();
-			for (int j = 0; j < (int)tweenColorArray.Length; j++)
+			for (int j = 0; j < tweenColorArray.Length; j++)
 			{
-				TweenColor tweenColor1 = tweenColorArray[j];
-				tweenColor1.enabled = true;
-				tweenColor1.Play(true);
+				TweenColor tweenColor = tweenColorArray[j];
+				tweenColor.enabled = true;
+				tweenColor.Play(true);
 			}
 		}
 	}

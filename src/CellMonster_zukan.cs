@@ -30,36 +30,35 @@ public class CellMonster_zukan : BaseCell
 	public override void awake()
 	{
 		Transform[] componentsInChildren = base.gameObject.GetComponentsInChildren<Transform>();
-		for (int i = 0; i < (int)componentsInChildren.Length; i++)
+		for (int i = 0; i < componentsInChildren.Length; i++)
 		{
-			Transform transforms = componentsInChildren[i];
-			string name = transforms.name;
-			string str = name;
+			Transform child = componentsInChildren[i];
+			string name = child.name;
 			if (name != null)
 			{
-				if (str == "CardList")
+				if (name == "CardList")
 				{
-					this.cardList = transforms.gameObject.GetComponent<CardList>();
+					this.cardList = child.gameObject.GetComponent<CardList>();
 				}
-				else if (str == "page_yaji_l")
+				else if (name == "page_yaji_l")
 				{
-					this.leftBtn = transforms.gameObject.GetComponent<UIButtonMessage>();
+					this.leftBtn = child.gameObject.GetComponent<UIButtonMessage>();
 				}
-				else if (str == "page_yaji_r")
+				else if (name == "page_yaji_r")
 				{
-					this.rightBtn = transforms.gameObject.GetComponent<UIButtonMessage>();
+					this.rightBtn = child.gameObject.GetComponent<UIButtonMessage>();
 				}
-				else if (str == "num_page")
+				else if (name == "num_page")
 				{
-					this.page = transforms.gameObject.GetComponent<AlignmentObject>();
+					this.page = child.gameObject.GetComponent<AlignmentObject>();
 				}
-				else if (str == "num_page_deno")
+				else if (name == "num_page_deno")
 				{
-					this.pageDeno = transforms.gameObject.GetComponent<NumberFont>();
+					this.pageDeno = child.gameObject.GetComponent<NumberFont>();
 				}
-				else if (str == "num_page_nume")
+				else if (name == "num_page_nume")
 				{
-					this.pageNume = transforms.gameObject.GetComponent<NumberFont>();
+					this.pageNume = child.gameObject.GetComponent<NumberFont>();
 				}
 			}
 		}

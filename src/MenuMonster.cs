@@ -39,85 +39,84 @@ public class MenuMonster : MonoBehaviour
 	private void Awake()
 	{
 		Transform[] componentsInChildren = base.gameObject.GetComponentsInChildren<Transform>();
-		for (int i = 0; i < (int)componentsInChildren.Length; i++)
+		for (int i = 0; i < componentsInChildren.Length; i++)
 		{
-			Transform transforms = componentsInChildren[i];
-			string name = transforms.name;
-			string str = name;
+			Transform child = componentsInChildren[i];
+			string name = child.name;
 			if (name != null)
 			{
 				// KYOUKA and SINKA nodes are only hidden, never registered; UPGRADE and EVOLUTION
 				// fill slots 1 and 2 instead.
-				switch (str)
+				switch (name)
 				{
 					case "TOP":
 					{
-						this._page[0] = transforms.gameObject.GetComponent<MenuMonster_top>();
+						this._page[0] = child.gameObject.GetComponent<MenuMonster_top>();
 						break;
 					}
 					case "KYOUKA":
 					{
-						transforms.gameObject.SetActive(false);
+						child.gameObject.SetActive(false);
 						break;
 					}
 					case "SINKA":
 					{
-						transforms.gameObject.SetActive(false);
+						child.gameObject.SetActive(false);
 						break;
 					}
 					case "UPGRADE":
 					{
-						this._page[1] = transforms.gameObject.GetComponent<MenuMonster_upgrade>();
+						this._page[1] = child.gameObject.GetComponent<MenuMonster_upgrade>();
 						break;
 					}
 					case "EVOLUTION":
 					{
-						this._page[2] = transforms.gameObject.GetComponent<MenuMonster_evolution>();
+						this._page[2] = child.gameObject.GetComponent<MenuMonster_evolution>();
 						break;
 					}
 					case "SELL":
 					{
-						this._page[3] = transforms.gameObject.GetComponent<MenuMonster_sell>();
+						this._page[3] = child.gameObject.GetComponent<MenuMonster_sell>();
 						break;
 					}
 					case "BOX":
 					{
-						this._page[4] = transforms.gameObject.GetComponent<MenuMonster_box>();
+						this._page[4] = child.gameObject.GetComponent<MenuMonster_box>();
 						break;
 					}
 					case "ZUKAN":
 					{
-						this._page[5] = transforms.gameObject.GetComponent<MenuMonster_zukan>();
+						this._page[5] = child.gameObject.GetComponent<MenuMonster_zukan>();
 						break;
 					}
 					case "ORDER":
 					{
-						this._page[6] = transforms.gameObject.GetComponent<MenuMonster_order>();
+						this._page[6] = child.gameObject.GetComponent<MenuMonster_order>();
 						break;
 					}
 					case "btn_back":
 					{
-						this._backBtn = transforms.gameObject;
+						this._backBtn = child.gameObject;
 						break;
 					}
 					case "btn_sort":
 					{
-						this._sortBtn = transforms.gameObject;
+						this._sortBtn = child.gameObject;
 						break;
 					}
 					case "Title":
 					{
-						this._pageTitle = transforms.gameObject;
+						this._pageTitle = child.gameObject;
 						break;
 					}
 					case "_btn_sort":
 					{
-						this._origin.sortBtnScale = transforms.gameObject.transform.localScale;
+						this._origin.sortBtnScale = child.gameObject.transform.localScale;
 						break;
 					}
 					case "title_name":
 					{
-						this._pageTitleName = transforms.gameObject.GetComponent<UISprite>();
+						this._pageTitleName = child.gameObject.GetComponent<UISprite>();
 						break;
 					}
 				}
@@ -226,10 +225,10 @@ public class MenuMonster : MonoBehaviour
 		if (flag)
 		{
 			Transform[] componentsInChildren = this._sortBtn.GetComponentsInChildren<Transform>();
-			for (int i = 0; i < (int)componentsInChildren.Length; i++)
+			for (int i = 0; i < componentsInChildren.Length; i++)
 			{
-				Transform transforms = componentsInChildren[i];
-				RaldanoNGUIUtility.setButtonMessage(transforms.gameObject, delegateObj, methodName);
+				Transform child = componentsInChildren[i];
+				RaldanoNGUIUtility.setButtonMessage(child.gameObject, delegateObj, methodName);
 			}
 		}
 	}

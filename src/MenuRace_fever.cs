@@ -79,7 +79,7 @@ public class MenuRace_fever : MonoBehaviour {
 
     // feverページ全表示のONOFFを行う
     public void SetActiveBasePage(bool isActive) {
-        for (int i = 0; i < (int)_basePage.Length; i++) {
+        for (int i = 0; i < _basePage.Length; i++) {
             _basePage[i].gameObject.SetActive(isActive);
         }
     }

@@ -424,8 +424,8 @@ public class ObjectController : MonoBehaviour {
 
 		// =============
 		// オブジェクト
-		int textTypeNum = 	(int)stUseObjectName.Length +
-							(int)stUsePrefabName.Length;
+		int textTypeNum = 	stUseObjectName.Length +
+							stUsePrefabName.Length;
 
 		// 309 is the 167 scene paths plus the 142 prefab names. The offset 167 used in
 		// _GetUseObject assumes the scene list keeps exactly 167 entries. Adding a path means
