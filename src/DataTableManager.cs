@@ -455,67 +455,66 @@ public class DataTableManager : MonoBehaviour
 		RijndaelManaged aes;
 		CryptoStream decryptStream = null;
 
-        int num1 = 1;
-		int num2 = Share.get().save.DataTableNum[(int)DLDataTable[dataCounter].DataType] + 1;
+		int tableSize = Share.get().save.DataTableNum[(int)DLDataTable[dataCounter].DataType] + 1;
 
 		switch (type)
 		{
 			case DATA_TYPE.AREA:
-				areaTable = DataTableInit<AREA_DATA>(num2);
+				areaTable = DataTableInit<AREA_DATA>(tableSize);
 				break;
 			case DATA_TYPE.EVOL:
-				evolTable = DataTableInit<EVOLUTION_DATA>(num2);
+				evolTable = DataTableInit<EVOLUTION_DATA>(tableSize);
 				break;
 			case DATA_TYPE.MAP:
-				mapTable = DataTableInit<MAP_DATA>(num2);
+				mapTable = DataTableInit<MAP_DATA>(tableSize);
 				break;
 			case DATA_TYPE.MISSION:
-				missionTable = DataTableInit<MISSION_DATA>(num2);
+				missionTable = DataTableInit<MISSION_DATA>(tableSize);
 				break;
 			case DATA_TYPE.MONSTER:
-				monsterTable = DataTableInit<MONSTER_DATA>(num2);
+				monsterTable = DataTableInit<MONSTER_DATA>(tableSize);
 				break;
 			case DATA_TYPE.MONSTER_LV:
-				monsterLvTable = DataTableInit<MONSTER_LV_DATA>(num2);
+				monsterLvTable = DataTableInit<MONSTER_LV_DATA>(tableSize);
 				break;
 			case DATA_TYPE.OPERATOR:
-				operatorTable = DataTableInit<OPERATOR_DATA>(num2);
+				operatorTable = DataTableInit<OPERATOR_DATA>(tableSize);
 				break;
 			case DATA_TYPE.PVP:
-				pvpTable = DataTableInit<PVP_DATA>(num2);
+				pvpTable = DataTableInit<PVP_DATA>(tableSize);
 				break;
 			case DATA_TYPE.RACE:
-				raceTable = DataTableInit<RACE_DATA>(num2);
+				raceTable = DataTableInit<RACE_DATA>(tableSize);
 				break;
 			case DATA_TYPE.RACE_DETAIL:
                 raceDetailTable = DataTableInit<RACE_DETAIL_DATA>(2, raceTable.Length);
 				break;
 			case DATA_TYPE.SKILL:
-				skillTable = DataTableInit<SKILL_DATA>(num2);
+				skillTable = DataTableInit<SKILL_DATA>(tableSize);
 				break;
 			case DATA_TYPE.USER_LV:
-				userLvTable = DataTableInit<USER_LV_DATA>(num2);
+				userLvTable = DataTableInit<USER_LV_DATA>(tableSize);
 				break;
 			case DATA_TYPE.OPERA_SKILL:
-				operaSkillTable = DataTableInit<OPERA_SKILL_DATA>(num2);
+				operaSkillTable = DataTableInit<OPERA_SKILL_DATA>(tableSize);
 				break;
 			case DATA_TYPE.TIPS:
-				tipsTable = DataTableInit<TIPS_DATA>(num2);
+				tipsTable = DataTableInit<TIPS_DATA>(tableSize);
 				break;
 			case DATA_TYPE.SKILL_PTN:
-				skillPtnTable = DataTableInit<SKILL_PATTERN_DATA>(num2);
+				skillPtnTable = DataTableInit<SKILL_PATTERN_DATA>(tableSize);
 				break;
 			case DATA_TYPE.SKILL_SERIF:
-				skillSerifTable = DataTableInit<SKILL_SERIF_DATA>(num2);
+				skillSerifTable = DataTableInit<SKILL_SERIF_DATA>(tableSize);
 				break;
 			case DATA_TYPE.SERIF:
-				serifTable = DataTableInit<SERIF_DATA>(num2);
+				serifTable = DataTableInit<SERIF_DATA>(tableSize);
 				break;
 			case DATA_TYPE.UI_TEXT:
-				textTable = DataTableInit<TEXT_DATA>(num2);
+				textTable = DataTableInit<TEXT_DATA>(tableSize);
 				break;
 			case DATA_TYPE.UI_HELP:
-				helpTable = DataTableInit<HELP_DATA>(num2);
+				helpTable = DataTableInit<HELP_DATA>(tableSize);
 				break;
 		}
         
@@ -665,12 +664,12 @@ public class DataTableManager : MonoBehaviour
 		}
 	}
 	
-	TempTable[] DataTableInit<TempTable>(int num1) where TempTable : new()
+	TempTable[] DataTableInit<TempTable>(int count) where TempTable : new()
 	{
 		// テーブルの作成
-		TempTable[] temp = new TempTable[num1];
+		TempTable[] temp = new TempTable[count];
 		
-		for (int i = 0; i < num1; i++)
+		for (int i = 0; i < count; i++)
 		{
 			temp[i] = new TempTable();
 		}
@@ -678,16 +677,16 @@ public class DataTableManager : MonoBehaviour
 		return temp;
 	}
 	
-	TempTable[][] DataTableInit<TempTable>(int num1, int num2) where TempTable : new()
+	TempTable[][] DataTableInit<TempTable>(int count, int innerCount) where TempTable : new()
 	{
 		// テーブルの作成
-		TempTable[][] temp = new TempTable[num1][];
+		TempTable[][] temp = new TempTable[count][];
 		
-		for (int i = 0; i < num1; i++)
+		for (int i = 0; i < count; i++)
 		{
-			temp[i] = new TempTable[num2];
+			temp[i] = new TempTable[innerCount];
 			
-			for (int j = 0; j < num2; j++)
+			for (int j = 0; j < innerCount; j++)
 			{
 				temp[i][j] = new TempTable();
 			}

@@ -229,15 +229,15 @@ public class MainGameSerifTest : MonoBehaviour
 
     /**
     *	与えられたはじめの初期化
-    *	@Param num1 初期化を行いたい要素数
+    *	@Param count 初期化を行いたい要素数
     *	@param 初期化するときに使う配列のベース
     */
-    TempTable [] DataTableInit<TempTable>(int num1) where TempTable : new()
+    TempTable [] DataTableInit<TempTable>(int count) where TempTable : new()
     {
         
-        TempTable[] base_ = new TempTable[num1];
+        TempTable[] base_ = new TempTable[count];
 
-        for (int i = 0; i < num1; i++) {
+        for (int i = 0; i < count; i++) {
             base_[i] = new TempTable();
         }
 
