@@ -120,18 +120,18 @@ public class MenuMonster_top : BasePage
 	{
 		// Each button needs a child named after it plus "_Label" holding a UILabel, or this lookup
 		// fails.
-		Transform transform = base.gameObject.transform.FindChild("btn00_kyouka").FindChild("btn00_kyouka_Label");
-		transform.GetComponent<UILabel>().text = Share.get().dataTableManager.GetString("MONS_title_kyouka");
-		Transform transform2 = base.gameObject.transform.FindChild("btn01_sinka").FindChild("btn01_sinka_Label");
-		transform2.GetComponent<UILabel>().text = Share.get().dataTableManager.GetString("MONS_title_sinka");
-		Transform transform3 = base.gameObject.transform.FindChild("btn02_sell").FindChild("btn02_sell_Label");
-		transform3.GetComponent<UILabel>().text = Share.get().dataTableManager.GetString("MONS_title_sel");
-		Transform transform4 = base.gameObject.transform.FindChild("btn03_box").FindChild("btn03_box_Label");
-		transform4.GetComponent<UILabel>().text = Share.get().dataTableManager.GetString("MONS_title_box");
-		Transform transform5 = base.gameObject.transform.FindChild("btn04_zukan").FindChild("btn04_zukan_Label");
-		transform5.GetComponent<UILabel>().text = Share.get().dataTableManager.GetString("MONS_title_zukan");
-		Transform transform6 = base.gameObject.transform.FindChild("btn05_order").FindChild("btn05_order_Label");
-		transform6.GetComponent<UILabel>().text = Share.get().dataTableManager.GetString("MONS_title_order");
+		Transform kyoukaLabel = base.gameObject.transform.FindChild("btn00_kyouka").FindChild("btn00_kyouka_Label");
+		kyoukaLabel.GetComponent<UILabel>().text = Share.get().dataTableManager.GetString("MONS_title_kyouka");
+		Transform sinkaLabel = base.gameObject.transform.FindChild("btn01_sinka").FindChild("btn01_sinka_Label");
+		sinkaLabel.GetComponent<UILabel>().text = Share.get().dataTableManager.GetString("MONS_title_sinka");
+		Transform sellLabel = base.gameObject.transform.FindChild("btn02_sell").FindChild("btn02_sell_Label");
+		sellLabel.GetComponent<UILabel>().text = Share.get().dataTableManager.GetString("MONS_title_sel");
+		Transform boxLabel = base.gameObject.transform.FindChild("btn03_box").FindChild("btn03_box_Label");
+		boxLabel.GetComponent<UILabel>().text = Share.get().dataTableManager.GetString("MONS_title_box");
+		Transform zukanLabel = base.gameObject.transform.FindChild("btn04_zukan").FindChild("btn04_zukan_Label");
+		zukanLabel.GetComponent<UILabel>().text = Share.get().dataTableManager.GetString("MONS_title_zukan");
+		Transform orderLabel = base.gameObject.transform.FindChild("btn05_order").FindChild("btn05_order_Label");
+		orderLabel.GetComponent<UILabel>().text = Share.get().dataTableManager.GetString("MONS_title_order");
 	}
 
 	private bool checkTutorialDialog;
