@@ -260,15 +260,14 @@ public class MenuHome_mission : BasePage
             }
         }
 
-        // The dialog opens only when at least one status-1 mission exists, yet the colliders below
-        // are switched off either way; with no claimable mission nothing here switches them back
-        // on.
+        // The dialog opens, and the colliders go off, only when at least one status-1 mission
+        // exists; with none the page stays as it is.
         if (_rewardMission.Count != 0)                                                              // 報酬が貰えるミッションが存在するなら
         {
 			_dialog.open("test_title", "test_body", gameObject, "MissionAllDialog", BaseDialog.Label.cancel, BaseDialog.Label.ok, BaseDialog.Pivot.Center);
+            RaldanoNGUIUtility.setBoxColliderInChildren(this.gameObject, false);                           // ダイアログ以外の操作不可
+            RaldanoNGUIUtility.setBoxColliderInChildren(Utility.tab().footer(), false);                  // ダイアログ以外の操作不可
         }
-        RaldanoNGUIUtility.setBoxColliderInChildren(this.gameObject, false);                           // ダイアログ以外の操作不可
-        RaldanoNGUIUtility.setBoxColliderInChildren(Utility.tab().footer(), false);                  // ダイアログ以外の操作不可
     }
 
     /// <summary>

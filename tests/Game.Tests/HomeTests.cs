@@ -205,6 +205,21 @@ public class HomeTests
 	}
 
 	[Fact]
+	public void MissionsAllWithNoneLeftLeavesThePageUsable()
+	{
+		using var p = LoggedIn(out var u);
+		Do(p, Bonus, Home, "tap MENU_HOME/HOME/info/grid/cell_00000003", Ok);
+		const string rows = "MENU_HOME/MISSION/LIST/list/grid/";
+		Do(p, "tap " + rows + "1/c01/btn_clear00", Ok);
+		Assert.Equal(new[] { 2 }, u.MissionsTaken);
+		// nothing to claim: no dialog, and the page and footer still take taps
+		Do(p, "tap MENU_HOME/MISSION/btn_all");
+		Assert.False(Active(D + "Dialog_base"));
+		Assert.True(Engine.Lookup("MENU_HOME/MISSION/btn_all").collider.enabled);
+		Assert.True(Engine.Lookup("MENU_TAB/Footer/btn_home").collider.enabled);
+	}
+
+	[Fact]
 	public void CouponKnownGivesItsItemUnknownAndUsedAreRefused()
 	{
 		using var p = LoggedIn(out var u);
