@@ -516,7 +516,7 @@ public class MenuHome_home : BasePage
 				_dialog.close("");
 				_dialog.open(Share.get().dataTableManager.GetString("NET_title"), Share.get().dataTableManager.GetString("NET_error"), gameObject, "dialogButton", BaseDialog.Label.ok, BaseDialog.Pivot.Center);
 				Utility.se (SoundControl_menu.SOUND_LIST_SE.NO_011);
-				break;
+				return;
 			case 2:
 			case 3:
 			case 22:

@@ -122,14 +122,16 @@ public class HomeTests
 		foreach (var row in new[] { "cell_00000000", "cell_00000001" })
 		{
 			Do(p, "tap MENU_HOME/HOME/info/grid/" + row, Ok);
+			Assert.True(Active(D + "Dialog_base"));
 			Assert.Equal(Share.get().dataTableManager.GetString("NET_error"), Text(D + "Dialog_base/text"));
+			Do(p, Ok);
 		}
 		Assert.Equal(995, u.Stones[0]);
 		Assert.Equal(2, u.Infos.Count);
 		Assert.Equal(2, Share.get().param.informationsList.Count);
 		// RECEIVE ALL warns of both; closed, its warnings do not show at the next RECEIVE ALL
 		string[] warnings = { Info + "/receive_all_window/lable_monster_warning", Info + "/receive_all_window/receive_data_group/lable_stone_warning" };
-		Do(p, Ok, Open, "wait 1", Present, "tap " + Info + "/btn_Accept", "wait 1");
+		Do(p, Open, "wait 1", Present, "tap " + Info + "/btn_Accept", "wait 1");
 		Assert.All(warnings, w => Assert.True(Active(w)));
 		lock (p.Server) { u.Infos.Clear(); u.Infos.Add(new GameServer.Info { Id = 913, Type = 1, Num = 700, Message = "Gold" }); }
 		Do(p, "tap " + Info + "/receive_all_window/button_receive_close", Close, Home, "wait 1", Open, "wait 1", Present, "tap " + Info + "/btn_Accept", "wait 1");
