@@ -1077,7 +1077,7 @@ public class DataTableManager : MonoBehaviour
 	{
 		objDialogReload.SetActive(false);
 
-		if (dataLastState != DATA_STATE.DATA_LOADING_FAILURE)
+		if (dataState != DATA_STATE.DATA_LOADING_FAILURE)
 		{
 			if (dataState == DATA_STATE.DOWNLOAD_FAILURE && networkErrorState == 99)
 			{
@@ -1094,6 +1094,7 @@ public class DataTableManager : MonoBehaviour
 		{
 			// 最初からやり直してもらう
 			dataState = DATA_STATE.VERSION_CHECK;
+			DLCounter = 0;
 			Save save = Share.get().save;
 			for (int i = 0; i < save.versionCheck.Length; i++)
 			{

@@ -52,6 +52,22 @@ public class StartTests
 	}
 
 	[Fact]
+	public void AMissingTableFileIsFetchedAgainAtRetry()
+	{
+		using var p = new Play();
+		p.Do("wait 2");
+		var file = Path.Combine(p.Data, "MonsterTable01.csv");
+		File.Delete(file);
+		p.Restart();
+		Assert.Contains("Failed to find some files.", p.Do("wait 2", "show DialogReload"));
+		// the retry starts over from the version check: every table is written and read again
+		p.Do("tap DialogReload/btn_left", "wait 3");
+		Assert.True(File.Exists(file));
+		Assert.Equal("Aqua Newt", Tables.monsterTable[3].MonsterName);
+		Assert.False(Engine.Lookup("DialogReload").activeSelf);
+	}
+
+	[Fact]
 	public void UpdateNeededShowsTheMessageAndItsButtonOpensThePatchUrl()
 	{
 		using var p = new Play(setup: s => s.MinCodeVer = Common.NETWORK_version + 1);
