@@ -338,7 +338,7 @@ public class DataTableManager : MonoBehaviour
 				}
 				break;
 			case DATA_STATE.DOWNLOAD_FAILURE:
-				if (!objDialogReload.activeInHierarchy)
+				if (objDialogReload != null && !objDialogReload.activeInHierarchy)
 				{
 					string str = string.Empty;
 					switch (networkErrorState)
@@ -364,7 +364,7 @@ public class DataTableManager : MonoBehaviour
 				}
 				break;
 			case DATA_STATE.DATA_LOADING_FAILURE:
-				if (!objDialogReload.activeInHierarchy)
+				if (objDialogReload != null && !objDialogReload.activeInHierarchy)
 				{
 					objDialogReload.transform.Find("text_title").GetComponent<UILabel>().text = "Failed to find some files.\n" + DLDataTable[dataCounter].folder + DLDataTable[dataCounter].fileName;
 					objDialogReload.SetActive(true);
