@@ -350,13 +350,13 @@ public class Checker_Fever : MonoBehaviour
 
     public void GameClear()
     {
-        // The panel closes only if a roulette is in progress. Afterwards _isEnable is false, so
-        // later capsules are never counted.
+        // The panel closes only if a roulette is in progress. Either way _isEnable is false
+        // afterwards, so later capsules are never counted.
         if (_currentRouletteState != ROULETTE_ANIM.WAIT)
         {
             _checkerPanelObject.animation.Play(_checkerOutName);
             _currentRouletteState = ROULETTE_ANIM.WAIT;
-            _isEnable = false;
         }
+        _isEnable = false;
     }
 };

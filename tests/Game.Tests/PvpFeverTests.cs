@@ -174,6 +174,9 @@ public class PvpFeverTests
 		// time runs out: the result shows the haul, then Menu opens the map
 		p.Do("wait 40");
 		Assert.True(Shown("UI Root (2D)/Camera/Anchor/FEVER/FEVER_RESULT"));
+		// after time is up, a capsule through the idle checker is not counted: no roulette starts
+		p.Do($"hit {Checker} {Cp}coinAll/{shot[3]}");
+		Assert.False(Engine.Lookup(Checker).GetComponent<Checker_Fever>()._isStart);
 		foreach (var t in list.Select(c => c._type).Distinct())
 			Assert.Equal(list.Count(c => c._type == t).ToString(), Digits($"UI Root (2D)/Camera/Anchor/FEVER/FEVER_RESULT/capsule_{t}/num"));
 		Assert.Contains("[scene] Menu", p.Do("tap UI Root (2D)/Camera/Anchor/FEVER/FEVER_RESULT/btn_next", "wait 3"));
