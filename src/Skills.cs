@@ -443,15 +443,22 @@ public class Skills : MonoBehaviour
                         {
                             // While a cut-in plays, the elapsed time is banked into SkillTimer.
                             // For example, 20 - 5 leaves 15, and the clock restarts from
-                            // PAUSE_ANIM so the cut-in time is not counted.
-                            SkillTimer[i] -= (Time.time - SkillStartTime[i]);
+                            // PAUSE_ANIM so the cut-in time is not counted. Coin-based skills
+                            // keep their count and start coin.
+                            if (TimeType == 0 || TimeType == 1)
+                            {
+                                SkillTimer[i] -= (Time.time - SkillStartTime[i]);
+                            }
                             TimePhase[i] = SKILL_TIMER.PAUSE_ANIM;
                         }
                         break;
                     case SKILL_TIMER.PAUSE_ANIM:
                         if (!scOpeSkill.cutInFlag)
                         {
-                            SkillStartTime[i] = Time.time;
+                            if (TimeType == 0 || TimeType == 1)
+                            {
+                                SkillStartTime[i] = Time.time;
+                            }
                             TimePhase[i] = SKILL_TIMER.PLAY;
                         }
                         break;
@@ -459,13 +466,13 @@ public class Skills : MonoBehaviour
                         //時間経過系のスキル以外はコインの枚数
                         if (TimeType == 0 || TimeType == 1)
                         {
-                            // Only time-based skills bank elapsed seconds on pause. Coin-based
-                            // ones keep their count unchanged.
+                            // Time-based skills bank the elapsed seconds on pause, coin-based
+                            // ones the coins taken so far, as RESUME restarts the reference.
                             SkillTimer[i] -= (Time.time - SkillStartTime[i]);
                         }
                         else
                         {
-                            SkillTimer[i] = (float)SkillTimer[i];
+                            SkillTimer[i] -= (Share.get().param.mainGame.coin - SkillStartTime[i]);
                         }
                         TimePhase[i] = SKILL_TIMER.PAUSE;
                         break;
@@ -685,7 +692,10 @@ public class Skills : MonoBehaviour
                 this.fontSkillTime[CardIndex].Value = gSkillDataTables[SkillID].time;
                 this.TimePhase[CardIndex] = Skills.SKILL_TIMER.PLAY;
                 SustainUse = true;
-                objSkillEff[CardIndex].SetActive(true);
+                if (UseType)
+                {
+                    objSkillEff[CardIndex].SetActive(true);
+                }
             }
             else if (UseType)
             {

@@ -15,9 +15,9 @@ public class MainGameTests
 		.FirstOrDefault(c => Engine.Lookup(c) is GameObject g && !Gs.scCreCoin.DragCoinObj.Contains(g));
 
 	/// A logged-in user in Menu, then param as the Menu leaves it before a race (decks of monster ids, mode 0 = easy), then MainGame.
-	static Play Race(bool pvp = false, int[] deck = null, int[] enemy = null)
+	static Play Race(bool pvp = false, int[] deck = null, int[] enemy = null, System.Action<GameServer.Server> setup = null)
 	{
-		var p = new Play();
+		var p = new Play(setup: setup);
 		p.ToMenu();
 		var g = Mg;
 		g.clear();
@@ -290,6 +290,51 @@ public class MainGameTests
 		Assert.DoesNotContain("IndexOutOfRange", log);
 		Assert.True(Gs.scCPC.total_coin_in > 0);
 		Assert.Equal(GameState.GAME_PHASE.PUSHER_GAME, Gs.GamePhase);
+	}
+
+	// a skill counted in coins (time type 2): the cut-in leaves its count as it was, the coins taken count it down, and no glow stays on the card
+	[Fact]
+	public void CoinCountedSkill_CountsCoinsThroughTheCutIn()
+	{
+		using var p = Race(setup: s => s.Master["monster_skill_master"][0]["actuate_time_type"] = 2);
+		PlayUntil(p, () => SkillReady(p));
+		int coin = Mg.coin;
+		p.Do($"tap {Ui}PLAYER/P_CARDS/p_skill_btn0/SkillOn", "frames 2");
+		Assert.True(Gs.scOpeSkill.cutInFlag);
+		for (int i = 0; i < 30 && Gs.scOpeSkill.cutInFlag; i++) p.Do("wait 0.5");
+		var count = Engine.Lookup(Ui + "PLAYER/P_CARDS/P_CARD0/p_card0_nf2").GetComponent<NumberFont>();
+		Assert.Equal(10, count.Value);
+		Collect(p, 3); p.Do("wait 1");
+		Assert.Equal(10 - (Mg.coin - coin), count.Value);
+		PlayUntil(p, () => Mg.coin - coin > 10);
+		Assert.False(count.gameObject.activeSelf);
+		Assert.False(Engine.Lookup(Ui + "PLAYER/P_CARDS/P_CARD0/EFF_card01(Clone)").activeSelf);
+	}
+
+	// a coin-counted skill paused by a stronger one of its kind goes on, when that one ends, from the coins it had left
+	[Fact]
+	public void CoinCountedSkill_PausedByAStrongerOne_KeepsItsCount()
+	{
+		using var p = Race(deck: new[] { 1, 7, 5, 8, 9 }, setup: s =>
+		{
+			var m = s.Master["monster_skill_master"].AsArray();
+			m[0]["actuate_time_type"] = 2; m[0]["actuate_time"] = 40;
+			m[3]["type"] = 1; m[3]["param1"] = 200;	// card 1: a faster dash, timed
+		});
+		PlayUntil(p, () => SkillReady(p));
+		int coin = Mg.coin;
+		p.Do($"tap {Ui}PLAYER/P_CARDS/p_skill_btn0/SkillOn", "wait 3");
+		Collect(p, 5); p.Do("wait 1");
+		int left = 40 - (Mg.coin - coin);
+		Gs.scSkill.UpdateSkillGauge(1, 100);	// card 1's gauge full, as the tutorial fills it
+		for (int i = 0; i < 30 && !(Shown(p, Ui + "PLAYER/P_CARDS/p_skill_btn1/SkillOn") && !Gs.scOpeSkill.cutInFlag && !Gs.scOpeSkill.isSkillBan); i++) p.Do("wait 0.5");
+		var count = Engine.Lookup(Ui + "PLAYER/P_CARDS/P_CARD0/p_card0_nf2").GetComponent<NumberFont>();
+		p.Do($"tap {Ui}PLAYER/P_CARDS/p_skill_btn1/SkillOn", "wait 16");	// its 10 s, then card 0's cut-in
+		Assert.Equal(2, Mg.monsterSkill);
+		for (int i = 0; i < 30 && Gs.scOpeSkill.cutInFlag; i++) p.Do("wait 0.5");
+		p.Do("frames 2");
+		Assert.True(count.gameObject.activeSelf);
+		Assert.Equal(left, count.Value);
 	}
 
 	// the heal skill shares the card's coins among the other living cards: with none, nothing is shared
