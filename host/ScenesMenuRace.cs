@@ -24,6 +24,7 @@ public static partial class Host
 			for (int a = 1; a <= areas[map]; a++) { Button(m + $"map{map:D2}/AREA{a:D2}/{a:D2}", null, "area"); P(m + $"map{map:D2}/AREA{a:D2}/", "iconClear", "iconNEW", "icon_easy", $"{a:D2}_name2"); }
 		}
 		Button(m + "map00/vs", null, "area");
+		Button(m + "map00/AREA_EVENT4/10", null, "area"); P(m + "map00/AREA_EVENT4/", "iconClear", "iconNEW", "10_name2");	// an event slot past 9
 
 		// race list: the scroll's item template win0 (a CellRace_race cell)
 		string rc = r + "RACE/";

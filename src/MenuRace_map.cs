@@ -330,7 +330,7 @@ public class MenuRace_map : BasePage
 						string areaName = (areaIndex_event < 10) ? "0" + areaIndex_event : "" + areaIndex_event;
 						SetArea(i, 0, areaIndex_event);
 						_map[0].area[areaIndex_event].transform.FindChild(areaName).GetComponent<UISprite>().spriteName = areaList[i].RaceGroupIcon;
-						_map[0].area[areaIndex_event].transform.FindChild("0" + areaIndex_event + "_name2").GetComponent<UILabel>().text = areaList[i].AreaName;
+						_map[0].area[areaIndex_event].transform.FindChild(areaName + "_name2").GetComponent<UILabel>().text = areaList[i].AreaName;
 						_map[0].area[areaIndex_event].name = areaList[i].RaceGroupID.ToString();
 					}
 				} else {

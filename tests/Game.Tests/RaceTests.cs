@@ -45,6 +45,17 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void TodaysWeekdayAreaInAnEventSlotPast9ShowsItsName()
+	{
+		int today = (int)System.DateTime.UtcNow.DayOfWeek;
+		using var p = new Play(setup: s => s.Master["area_master"].AsArray().Add(new System.Text.Json.Nodes.JsonObject { ["map_id"] = 0, ["area_id"] = 509, ["race_group_id"] = 4,
+			["race_group_icon"] = "RACE_map_day", ["area_name"] = "Weekday Cup", ["condition_type"] = -1, ["condition1"] = -1, ["condition2"] = -1, ["condition3"] = -1, ["type"] = 2, ["week"] = today == 0 ? 6 : today }));
+		ToRaceList(p);
+		Assert.Equal("Weekday Cup", Engine.Lookup(R + "MAP/map00/4/10_name2").GetComponent<UILabel>().text);
+		Assert.Equal("RACE_map_day", Engine.Lookup(R + "MAP/map00/4/10").GetComponent<UISprite>().spriteName);
+	}
+
+	[Fact]
 	public void ClearShowsGoldExpAndStars()
 	{
 		using var p = new Play();
