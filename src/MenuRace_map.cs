@@ -12,6 +12,7 @@ public class MenuRace_map : BasePage
 	DialogOver				_dialogOver;
 	Dialog					_dialog;
 	int						_mapId;
+	int						_nextMapId;		// the map sliding in, current once tweenMovedLeft runs
 	int						_maxCapMap;
 	int						_msg;
 	bool					_moving;
@@ -485,7 +486,7 @@ public class MenuRace_map : BasePage
 	
 	/// <summary>
 	/// The current map slides to -1000 while the next enters from +1000 over 0.3s. Only the
-	/// outgoing tween has a callback, and that callback clears _moving and advances _mapId.
+	/// outgoing tween has a callback, and that callback clears _moving and makes the next map current.
 	/// </summary>
 	void moveLeft()
 	{
@@ -495,6 +496,7 @@ public class MenuRace_map : BasePage
 		
 		_moving = true;
 		int mapNo = getMapId(_mapId+1);
+		_nextMapId = mapNo;
 		RaldanoHelper.setActive(_map[mapNo].gameObject, true);
 		_map[mapNo].AreaEasyActive(Share.get().save.gameMode);
 		
@@ -524,15 +526,14 @@ public class MenuRace_map : BasePage
 	}
 
 	/// <summary>
-	/// Runs when the outgoing tween ends. It hides the old map, then steps _mapId forward with
-	/// wraparound, matching getMapId.
+	/// Runs when the outgoing tween ends. It hides the old map, then makes the map that slid in
+	/// (moveLeft's next one, or moveEventPage's) current.
 	/// </summary>
 	void tweenMovedLeft()
 	{
 		_moving = false;
 		RaldanoHelper.setActive(_map[_mapId].gameObject, false);
-		_mapId++;
-		if( _mapId >= _maxCapMap ) _mapId = 0;
+		_mapId = _nextMapId;
 	}
 
 	void tweenMovedRight()
@@ -796,8 +797,8 @@ public class MenuRace_map : BasePage
 	}
 	
 	/// <summary>
-	/// Slides the target map in like moveLeft. Completion still goes through tweenMovedLeft, which
-	/// steps _mapId by one.
+	/// Slides the target map in like moveLeft. Completion goes through tweenMovedLeft, which makes
+	/// it current.
 	/// </summary>
 	public void moveEventPage(int selectID)
 	{
@@ -807,6 +808,7 @@ public class MenuRace_map : BasePage
 		
 		_moving = true;
 		int mapNo = selectID;
+		_nextMapId = mapNo;
 		RaldanoHelper.setActive(_map[mapNo].gameObject, true);
 		_map[mapNo].AreaEasyActive(Share.get().save.gameMode);
 		
