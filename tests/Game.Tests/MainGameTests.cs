@@ -45,7 +45,7 @@ public class MainGameTests
 		for (int i = 0; i < 40 && !done(); i++) { Shoot(p, 2); Collect(p, 8); p.Do("wait 1"); }
 		Assert.True(done());
 	}
-	static bool SkillReady(Play p) => Shown(p, Ui + "PLAYER/P_CARDS/p_skill_btn0/SkillOn") && !Gs.scOpeSkill.cutInFlag && !Gs.scOpeSkill.isSkillBan;
+	static bool SkillReady(Play p, int card = 0) => Shown(p, Ui + $"PLAYER/P_CARDS/p_skill_btn{card}/SkillOn") && !Gs.scOpeSkill.cutInFlag && !Gs.scOpeSkill.isSkillBan;
 	static bool Over() => Gs.GamePhase != GameState.GAME_PHASE.PUSHER_GAME;
 	static void WaitForTheEnemy(Play p)
 	{
@@ -327,7 +327,7 @@ public class MainGameTests
 		Collect(p, 5); p.Do("wait 1");
 		int left = 40 - (Mg.coin - coin);
 		Gs.scSkill.UpdateSkillGauge(1, 100);	// card 1's gauge full, as the tutorial fills it
-		for (int i = 0; i < 30 && !(Shown(p, Ui + "PLAYER/P_CARDS/p_skill_btn1/SkillOn") && !Gs.scOpeSkill.cutInFlag && !Gs.scOpeSkill.isSkillBan); i++) p.Do("wait 0.5");
+		for (int i = 0; i < 30 && !SkillReady(p, 1); i++) p.Do("wait 0.5");
 		var count = Engine.Lookup(Ui + "PLAYER/P_CARDS/P_CARD0/p_card0_nf2").GetComponent<NumberFont>();
 		p.Do($"tap {Ui}PLAYER/P_CARDS/p_skill_btn1/SkillOn", "wait 16");	// its 10 s, then card 0's cut-in
 		Assert.Equal(2, Mg.monsterSkill);
